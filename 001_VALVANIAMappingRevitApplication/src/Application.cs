@@ -1,0 +1,112 @@
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Events;
+using VALVANIA.Mapping.BLL.Contracts.Enums;
+using VALVANIA.Mapping.BLL.Contracts.Interfaces;
+using VALVANIA.Mapping.DI;
+using System;
+using System.Threading.Tasks;
+
+namespace VALVANIA.Mapping.Revit.Application
+{
+    [Transaction(TransactionMode.Manual)]
+    [Regeneration(RegenerationOption.Manual)]
+    public class Application : IExternalApplication
+    {
+
+        #region Private Fields
+
+        private readonly ServiceModule _di;
+        private readonly bool _firstTime;
+
+        #endregion
+
+        public Application()
+        {
+            _di = ServiceModule.GetInstance();
+        }
+
+        #region Private methods
+
+        private void OnApplication_ViewActivated(object sender, ViewActivatedEventArgs args)
+        {
+            // _firstTime is never assigned, so it stays false and this early return never runs.
+            if (_firstTime)
+            {
+                return;
+            }
+
+            UIApplication uiApplication = sender as UIApplication;
+            if (uiApplication != null)
+            {
+                _di.RevitService(uiApplication);
+            }
+        }
+
+        /// <summary>
+        /// Only Russian maps to ruRU; every other host language falls back to enUS.
+        /// </summary>
+        private Language GetRevitLanguage(LanguageType languageType)
+        {
+            Language result;
+            if (languageType == LanguageType.Russian)
+            {
+                result = Language.ruRU;
+            }
+            else
+            {
+                result = Language.enUS;
+            }
+            return result;
+        }
+
+        #endregion
+
+        public Result OnShutdown(UIControlledApplication uiControlledApplication)
+        {
+            // Blocks the host's shutdown thread until the close task finishes; the returned flag
+            // is ignored and shutdown always reports success.
+            bool closed = Task.Run<bool>(_di.CloseApplication).Result;
+            return Result.Succeeded;
+        }
+
+        public Result OnStartup(UIControlledApplication uiControlledApplication)
+        {
+            string methodInfo = "VALVANIA Test";
+            IMessageServise messageService = _di.MessageService(uiControlledApplication.MainWindowHandle);
+            Language currentLanguage = GetRevitLanguage(uiControlledApplication.ControlledApplication.Language);
+            _di.LocalizationService.SetLanguage(currentLanguage);
+
+            try
+            {
+                // Creating a tab whose name already exists throws; the exception is swallowed so
+                // startup continues and panels are added to the existing tab.
+                uiControlledApplication.CreateRibbonTab(methodInfo);
+            }
+            catch (Exception)
+            {
+            }
+
+            try
+            {
+                // A panel-creation failure is reported through the event aggregator and fails
+                // startup, so ViewActivated is never subscribed.
+                RibbonCreatorService ribbonCreatorService = new RibbonCreatorService(uiControlledApplication, _di.EventAggregator);
+                ribbonCreatorService.InsertRibbons(methodInfo);
+            }
+            catch (Exception e)
+            {
+                Exception exception = e;
+                Exception localException2 = new Exception(VALVANIA.Mapping.BLL.Services.Localization.Resx.Translation.ErroPluginPanelsCanNotCreated, exception);
+                _di.EventAggregator.ThrowException(this, localException2);
+                return Result.Failed;
+            }
+
+            // Subscribed last, only after the panels were created without error.
+            uiControlledApplication.ViewActivated += OnApplication_ViewActivated;
+            Result result = Result.Succeeded;
+            return result;
+        }
+    }
+}

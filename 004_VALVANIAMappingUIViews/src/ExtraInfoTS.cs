@@ -1,0 +1,7 @@
+namespace VALVANIA.Mapping.UI.Views
+{
+    public class ExtraInfoTS
+    {
+        internal static bool Flag;
+    }
+}

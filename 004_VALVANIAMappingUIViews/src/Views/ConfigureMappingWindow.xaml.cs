@@ -1,0 +1,97 @@
+using VALVANIA.Mapping.UI.Contracts.Interfaces.Applications;
+using VALVANIA.Mapping.UI.Contracts.Interfaces.Views;
+using System.Windows.Interop;
+using System.Windows;
+using VALVANIA.Mapping.BLL.Contracts.Interfaces;
+using System;
+using System.Windows.Input;
+using System.ComponentModel;
+
+namespace VALVANIA.Mapping.UI.Views.Views
+{
+    /// <summary>
+    /// Логика взаимодействия для ConfigureMappingWindow.xaml
+    /// </summary>
+    public partial class ConfigureMappingWindow : Window, IConfigureMappingView
+    {
+        /// <summary>
+        /// Ссылка на приложение
+        /// </summary>
+        private readonly IApplication _application;
+        /// <summary>
+        /// Агрегатор событий
+        /// </summary>
+        private readonly IEventAggregator _eventAggregator;
+
+        private void Window_Closing(object sender, CancelEventArgs e)
+        {
+            // Unsubscribing on close stops the aggregator from keeping a reference to this window
+            // and calling back into it after it is gone.
+            _eventAggregator.OnWindowClose -= Aggregator_OnWindowClose;
+        }
+        private void Aggregator_OnWindowClose(object sender, EventArgs e)
+        {
+            // Only a loaded window is closed, so the broadcast is ignored while this window has
+            // never been displayed.
+            if (IsLoaded)
+            {
+                Close();
+            }
+        }
+        private void Aggregator_OnShow(object sender, EventArgs e)
+        {
+            // When Fill reports false, the window stays hidden and no WindowShow event is raised.
+            bool isFilled = _application.Fill();
+            if (isFilled == false)
+            {
+                return;
+            }
+            Show();
+            _eventAggregator.WindowShow(this, EventArgs.Empty);
+        }
+        private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Tab)
+            {
+                // Tab is swallowed so focus cannot move between controls with the keyboard.
+                e.Handled = true;
+            }
+            if (e.Key == Key.Escape)
+            {
+                Close();
+            }
+        }
+
+        /// <inheritdoc/>
+        public IntPtr WindowHandle
+        {
+            get
+            {
+                // The handle is zero until the window's native source has been created, for
+                // example by Show.
+                IntPtr windowHandle = new WindowInteropHelper(this).Handle;
+                return windowHandle;
+            }
+        }
+        /// <inheritdoc/>
+        public new bool? ShowDialog()
+        {
+            return base.ShowDialog();
+        }
+        /// <inheritdoc/>
+        public void SetOwner(IntPtr windowHandle)
+        {
+            // The handle must belong to a WPF window on this thread. Otherwise FromHwnd gives null
+            // and reading RootVisual throws.
+            Owner = HwndSource.FromHwnd(windowHandle).RootVisual as Window;
+        }
+        /// <inheritdoc/>
+        public void ShowAndHide()
+        {
+            // The window is created and shown, then closed at once. A closed Window cannot be
+            // shown again.
+            Show();
+            Close();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using VALVANIA.Mapping.UI.Contracts.Interfaces.Contents;
+
+namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Applications
+{
+    /// <summary>
+    /// Window state shared by all applications: the current view and window size.
+    /// </summary>
+    public interface IApplication
+    {
+        IContent Content { get; set; }
+
+        int WidthWindow { get; set; }
+
+        int HeightWindow { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace VALVANIA.Mapping.BLL.Contracts.DTOs
+{
+    /// <summary>
+    /// One proposed link between a design-tool parameter and a supplier parameter for a category.
+    /// </summary>
+    public class MappingDTO
+    {
+        public ParameterDTO Revit { get; set; }
+        public ParameterDTO VALVANIA { get; set; }
+        public CategoryDTO Category { get; set; }
+        public bool IsAddToProject { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+internal class Module
+{
+    /// <summary>
+    /// Static field, so one value is shared by the whole process.
+    /// </summary>
+    public static byte Data;
+}

@@ -1,0 +1,10 @@
+namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Applications
+{
+    public interface IApplication
+    {
+        /// <summary>
+        /// Reports success as a flag so callers can stop before showing any window.
+        /// </summary>
+        bool Fill();
+    }
+}

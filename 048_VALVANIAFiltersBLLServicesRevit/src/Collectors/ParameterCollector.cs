@@ -1,0 +1,51 @@
+using Autodesk.Revit.DB;
+using VALVANIA.Filters.BLL.Contracts.Enums;
+using VALVANIA.Filters.BLL.Services.Revit.Extensions;
+
+namespace VALVANIA.Filters.BLL.Services.Revit.Collectors;
+
+internal class ParameterCollector
+{
+    private readonly Document _document;
+    private readonly ICollection<Category> _categories;
+
+    public ParameterCollector(Document document, IEnumerable<BuiltInCategory> categories)
+    {
+        _document = document;
+        // Categories are resolved once, at construction.
+        _categories = categories.Select(x => Category.GetCategory(document, x)).ToList();
+    }
+    
+    /// <summary>
+    /// Maps a spec to the storage kind. Reference specs and Custom count as Unknown, and any spec
+    /// not listed here falls through to Double.
+    /// </summary>
+    private ParameterStorageType StorageTypeFromSpecTypeId(ForgeTypeId spec)
+    {
+        ForgeTypeId[] specEnumeration =
+        [
+            SpecTypeId.Reference.Image,
+            SpecTypeId.Reference.LoadClassification,
+            SpecTypeId.Reference.Material
+        ];
+        ForgeTypeId[] specInteger =
+        [
+            SpecTypeId.Int.Integer,
+            SpecTypeId.Int.NumberOfPoles
+        ];
+        ForgeTypeId[] specString =
+        [
+            SpecTypeId.String.MultilineText,
+            SpecTypeId.String.Text,
+            SpecTypeId.String.Url
+        ];
+        // The reference specs must be tested before the Double fallback, or they would be reported
+        // as Double.
+        if (specEnumeration.Contains(spec)) return ParameterStorageType.Unknown;
+        if (specInteger.Contains(spec)) return ParameterStorageType.Integer;
+        if (specString.Contains(spec)) return ParameterStorageType.String;
+        if (spec.Equals(SpecTypeId.Custom)) return ParameterStorageType.Unknown;
+        if (spec == SpecTypeId.Boolean.YesNo) return ParameterStorageType.Boolean;
+        return ParameterStorageType.Double;
+    }
+}

@@ -1,0 +1,25 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+
+namespace VALVANIA.Filters.Revit.Application
+{
+    [Transaction(TransactionMode.Manual)]
+    [Regeneration(RegenerationOption.Manual)]
+    public class Application : IExternalApplication
+    {
+        public Result OnStartup(UIControlledApplication e)
+        {
+            // Startup must run before the panel is built, because it creates the ribbon service
+            // and the tab the panel goes into.
+            Result result = Initializer.OnStartup(e, "VALVANIA Test Filters");
+            Initializer.CreateRibbonPanelFilters(e);
+
+            return result;
+        }
+
+        public Result OnShutdown(UIControlledApplication e)
+        {
+            return Initializer.OnShutdown(e);
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
+{
+    internal partial class EventHandlerService : IExternalEventHandler, IDisposable
+    {
+        private string _transactionName;
+        private Func<object> _func;
+        private event EventHandler<object> onSuccess;
+        private event EventHandler<object> onFailed;
+        private event EventHandler<Exception> onAbort;
+        private readonly Func<object> _disposedFunction;
+
+        private void StoreTransactionName(string transactionName)
+        {
+            this._transactionName = transactionName;
+        }
+
+        private string? ReadTransactionName()
+        {
+            return this._transactionName;
+        }
+
+        private void StoreFunc(Func<object>? func)
+        {
+            // A null function is rejected here, so _func only becomes empty through direct
+            // assignment.
+            _func = func ?? throw new ArgumentNullException();
+        }
+
+        private Func<object>? ReadFunc()
+        {
+            return this._func;
+        }
+
+        private void ResetState()
+        {
+            // Puts back the placeholder function instead of null, because StoreFunc throws on
+            // null; all subscribers are dropped so the next run starts with no handlers.
+            this._func = this._disposedFunction;
+            this.TransactionName = string.Empty;
+            this.onSuccess = null;
+            this.onFailed = null;
+            this.onAbort = null;
+        }
+
+        private static string GetHandlerName()
+        {
+            return nameof(EventHandlerService);
+        }
+
+        /// <summary>
+        /// Returns true when no transaction name is set, telling the caller to fall back to the
+        /// default name; result starts as null either way.
+        /// </summary>
+        private bool PrepareResult(out object result)
+        {
+            result = null!;
+            return string.IsNullOrEmpty(this.TransactionName);
+        }
+
+        /// <summary>
+        /// Uses TransactionName as it stands; a Revit transaction needs a non-empty name to start,
+        /// so an empty name goes through CreateDefaultTransaction instead.
+        /// </summary>
+        private Autodesk.Revit.DB.Transaction CreateNamedTransaction(UIApplication uiapp, out string transactionName)
+        {
+            transactionName = this.TransactionName;
+            return new Autodesk.Revit.DB.Transaction(uiapp.ActiveUIDocument.Document, transactionName);
+        }
+
+        private Autodesk.Revit.DB.Transaction CreateDefaultTransaction(UIApplication uiapp, out string transactionName)
+        {
+            transactionName = this.GetName();
+            return new Autodesk.Revit.DB.Transaction(uiapp.ActiveUIDocument.Document, transactionName);
+        }
+
+        private void RunInTransaction(Autodesk.Revit.DB.Transaction transaction, out object result)
+        {
+            // onSuccess is raised before Commit, so handlers run while the transaction is still
+            // open and their model changes are committed with the work; if Commit throws, success
+            // has already been reported.
+            transaction.Start();
+            result = this.Func();
+            this.onSuccess?.Invoke(this, result!);
+            transaction.Commit();
+        }
+
+        private static void CommitTransaction(Autodesk.Revit.DB.Transaction transaction)
+        {
+            transaction.Commit();
+        }
+
+        private void AbortTransaction(Autodesk.Revit.DB.Transaction transaction, Exception ex, out Exception exception)
+        {
+            exception = ex;
+            // Rolls back before raising onAbort so handlers see the document with the failed work
+            // already undone.
+            transaction.RollBack();
+            this.onAbort?.Invoke(this, exception);
+        }
+
+        private void RaiseFailed(object result)
+        {
+            this.onFailed?.Invoke(this, result);
+        }
+
+        private static bool HasTransaction(Autodesk.Revit.DB.Transaction? transaction)
+        {
+            return transaction is not null;
+        }
+
+        private static void DisposeTransaction(Autodesk.Revit.DB.Transaction transaction)
+        {
+            transaction.Dispose();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Autodesk.Revit.DB;
+
+namespace VALVANIA.Mapping.BLL.Services.Revit.Updaters;
+
+internal partial class MappingUpdater
+{
+	private sealed partial class DocumentClosure
+	{
+		public Document document;
+
+		/// <summary>
+		/// A null result for an id is later removed by OfType in CollectChangedElements.
+		/// </summary>
+		private static Element GetElementCore(ref int state, ref int exitKind, ref int leaveTarget, DocumentClosure closure, ElementId id)
+		{
+			Element result = closure.document.GetElement(id);
+			exitKind = 0;
+			return result;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using Autodesk.Revit.DB;
+using VALVANIA.Mapping.BLL.Services.Revit.Extensions;
+
+namespace VALVANIA.Mapping.BLL.Services.Revit.Updaters;
+
+internal partial class MappingUpdater
+{
+	private sealed partial class CategoryClosure
+	{
+		public long categoryId;
+
+		/// <summary>
+		/// Matches an element against the category key that LoadMappings grouped by. Only elements
+		/// whose category id equals the key get that category's mappings.
+		/// </summary>
+		private static bool IsInCategoryCore(ref int state, ref int exitKind, ref int leaveTarget, Element element, CategoryClosure closure)
+		{
+			bool result = element.Category.Id.InvariantValue() == closure.categoryId;
+			exitKind = 0;
+			return result;
+		}
+	}
+}

@@ -1,0 +1,69 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using AutoMapper;
+using VALVANIA.Documentation.BLL.Contracts.DTOs;
+using VALVANIA.Documentation.BLL.Contracts.Interfaces;
+using VALVANIA.Documentation.DAL.Contracts;
+using VALVANIA.Documentation.DAL.Models.Inputs;
+
+namespace VALVANIA.Documentation.BLL.Services.Data
+{
+    /// <summary>
+    /// Serves project files and required schedules from the unit of work, returning the first
+    /// stored file whose extension matches exactly.
+    /// </summary>
+    public class LocalDataService : IDataService
+    {
+        private readonly IUnitOfWork _db;
+        private readonly IMapper _mapper;
+
+		public async Task<FileDTO> GetRevitProjectFileAsync()
+		{
+			ProjectFile projectFile;
+			IEnumerable<ProjectFile> projectFiles;
+			FileDTO result;
+
+			projectFiles = await _db.ProjectFiles.GetAllAsync();
+			// The match is ordinal and case-sensitive, so ".RVT" is not found. With several
+			// matches, the first in the order the repository returns wins. When none match,
+			// KeyNotFoundException is thrown instead of returning null.
+			projectFile = projectFiles.FirstOrDefault(a => a.Extension == ".rvt") ?? throw new KeyNotFoundException();
+
+			result = _mapper.Map<FileDTO>(projectFile);
+
+			return result;
+		}
+
+		#region Blocks
+
+		public async Task<FileDTO> GetRevitFamilyFileAsync()
+        {
+            var projectFiles = await _db.ProjectFiles.GetAllAsync();
+            // Same rule as the model file: an exact ".rfa" match, first one wins, and
+            // KeyNotFoundException when absent.
+            var familyFile = projectFiles.FirstOrDefault(a => a.Extension == ".rfa") ??
+                                            throw new KeyNotFoundException();
+            var fileDto = _mapper.Map<FileDTO>(familyFile);
+            return fileDto;
+        }
+        
+        public async Task<IEnumerable<RequiredScheduleDTO>> GetRequiredSchedulesAsync()
+        {
+            var requiredSchedules = await _db.RequiredSchedules.GetAllAsync();
+            var scheduleDtos = (IEnumerable<RequiredScheduleDTO>)requiredSchedules;
+            return scheduleDtos;
+        }
+
+        public async Task<FileDTO> GetExcelFileAsync()
+        {
+            var projectFiles = await _db.ProjectFiles.GetAllAsync();
+            // Only ".xlsx" matches, so ".xls" or ".xlsm" files cause KeyNotFoundException.
+            var excelFile = projectFiles.FirstOrDefault(a => a.Extension == ".xlsx") ??
+                                            throw new KeyNotFoundException();
+            var fileDto = _mapper.Map<FileDTO>(excelFile);
+            return fileDto;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,90 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace VALVANIA.Documentation.UI.Styles.TextBoxes
+{
+    public partial class TextInputValidatorInt : ResourceDictionary
+    {
+        private readonly int _integerPartNumber;
+
+        /// <summary>
+        /// A true result sets Handled, which blocks the typed text; a false result lets it through.
+        /// </summary>
+        private void TextBoxNumbers(object sender, TextCompositionEventArgs e)
+        {
+            if (!(sender is TextBox textBox)) return;
+            e.Handled = IsCharAllowed(textBox.Text, e.Text, textBox.SelectionStart, textBox.SelectionLength);
+        }
+
+        private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            // Space is blocked here because the space key does not reach PreviewTextInput in WPF.
+            if (e.Key == Key.Space) e.Handled = true;
+        }
+
+        private void TextBox_Pasting(object sender, DataObjectPastingEventArgs e)
+        {
+            if (!(sender is TextBox textBox)) return;
+            // Pastes with no string form are always cancelled.
+            var item = e.DataObject.GetDataPresent(typeof(string));
+            if (item)
+            {
+                var value = (string)e.DataObject.GetData(typeof(string));
+                var isText = IsTextAllowed(textBox.Text, value, textBox.SelectionStart, textBox.SelectionLength);
+                if (isText) e.CancelCommand();
+            }
+            else
+            {
+                e.CancelCommand();
+            }
+        }
+
+        /// <summary>
+        /// Returns true to reject the input, not to accept it.
+        /// </summary>
+        private bool IsCharAllowed(string target, string input, int replaceIndex, int replaceLength)
+        {
+            // no separators
+            if (input == "." || input == ",") return true;
+
+            // only digits
+            if (!char.IsDigit(input, input.Length - 1)) return true;
+
+            // check length
+            return !(target.Length - replaceLength + input.Length <= _integerPartNumber);
+        }
+
+        /// <summary>
+        /// Returns true to cancel the paste. It checks one character at a time, so the paste is
+        /// rejected at the first character that fails.
+        /// </summary>
+        private bool IsTextAllowed(string target, string input, int replaceIndex, int replaceLength)
+        {
+            var c = input[0];
+            var strAssembly = c.ToString();
+            if (IsCharAllowed(target, strAssembly, replaceIndex, replaceLength)) return true;
+
+            // Only the first character replaces the selection. Later characters are inserted with
+            // a replace length of 0 because the selection is already gone.
+            target = target.Remove(replaceIndex, replaceLength);
+            target = target.Insert(replaceIndex, strAssembly);
+            replaceIndex++;
+
+            var i = 1;
+            while (i < input.Length)
+            {
+                c = input[i];
+                strAssembly = c.ToString();
+                if (IsCharAllowed(target, strAssembly, replaceIndex, 0)) return true;
+
+                target = target.Insert(replaceIndex, strAssembly);
+                replaceIndex++;
+
+                i++;
+            }
+
+            return false;
+        }
+    }
+}

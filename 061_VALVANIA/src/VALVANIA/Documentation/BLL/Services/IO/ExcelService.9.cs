@@ -1,0 +1,158 @@
+using VALVANIA.Documentation.BLL.Contracts.DTOs;
+using VALVANIA.Documentation.BLL.Contracts.Interfaces;
+using VALVANIA.Documentation.BLL.Services.IO.Excels.Datas;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using VALVANIA.Documentation.BLL.Services.Localization.Resx;
+using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
+using static VALVANIA.Documentation.BLL.Contracts.Enums.ScheduleTypeEnum;
+using VALVANIA.Documentation.BLL.Contracts.Enums;
+
+namespace VALVANIA.Documentation.BLL.Services.IO
+{
+    public partial class ExcelService : IExcelService
+    {
+        #region Public methods
+
+        public async Task<bool> ReadExcelFileAsync(FileDTO excelFile, string saveFilePath, MainScheduleInformationDTO information)
+        {
+            await Task.Delay(1);
+
+            try
+            {
+                // The template bytes are copied into an expandable MemoryStream so the package can
+                // be opened for editing and grow when saved.
+                var stream = new MemoryStream(0);
+                stream.Write(excelFile.Data, 0, excelFile.Data.Length);
+                ExportSchedule(stream, information);
+                // Position is not reset after writing, but ToArray returns the whole buffer
+                // regardless, including changes flushed when the document is disposed.
+                File.WriteAllBytes(saveFilePath, stream.ToArray());
+            }
+            catch (Exception ex)
+            {
+                // Any failure in loading, editing or writing is wrapped and published through the
+                // event aggregator, and the caller only sees false.
+                var exception = new Exception(Translation.ErrorExportSxhedule, ex);
+                _eventAggregator.ThrowException(this, exception);
+                return false;
+            }
+
+            return true;
+        }
+
+        #endregion
+
+        #region Private methods
+
+        private void ExportSchedule(MemoryStream stream, MainScheduleInformationDTO information)
+        {
+            using (SpreadsheetDocument document = SpreadsheetDocument.Open(stream, true))
+            {
+                WorkbookPart workbookPart = document.WorkbookPart;
+
+                Workbook workbook = workbookPart.Workbook;
+
+                string sheetName = string.Format(Translation.ExcelSheetName, information.ScheduleType.GetDescription());
+
+                // The lookup matches the raw ExcelSheetName resource plus the copy suffix, not the
+                // formatted sheetName, so a template sheet is found only when its name equals that
+                // exact string.
+                Sheet copySheet = Sheets(document).FirstOrDefault(item => item.Name == Translation.ExcelSheetName + " (копия)");
+
+                WorksheetPart worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
+
+                if (copySheet != null)
+                {
+                    var copyWorkSheet = ((WorksheetPart)workbookPart.GetPartById(copySheet.Id)).Worksheet;
+                    // Clone gives the new part its own copy of the template's cell tree, so writes
+                    // below leave the template sheet unchanged.
+                    worksheetPart.Worksheet = (Worksheet)copyWorkSheet.Clone();
+                }
+                else
+                {
+                    worksheetPart.Worksheet = new Worksheet();
+                    worksheetPart.Worksheet.Append(new SheetData());
+                }
+
+                Worksheet worksheet = worksheetPart.Worksheet;
+
+                // A new Sheets element is appended to the workbook on every export rather than
+                // reusing the existing one.
+                Sheets sheets = workbook.AppendChild(new Sheets());
+
+                Sheet sheet = new Sheet()
+                {
+                    Id = workbook.WorkbookPart.GetIdOfPart(worksheetPart),
+                    SheetId = (uint)Sheets(document).Count() + 1,
+                    Name = sheetName
+                };
+                sheets.Append(sheet);
+
+                // First() throws if a cloned template has no SheetData; the exception then reaches
+                // the catch in ReadExcelFileAsync and is reported as an export failure.
+                SheetData sheetData = worksheet.Elements<SheetData>().First();
+
+                (CellStyleData, CellStyleData)? headerExcelStyles = GetDefaultStyleHeaderExcel();
+
+                CellStyleData headerExcelGenerateStyle = headerExcelStyles.GetValueOrDefault().Item1;
+
+                CellStyleData headerExcelStyle = headerExcelStyles.GetValueOrDefault().Item2;
+
+                //Шапка таблицы
+                InsertCellWithValue(sheetData, new CellData(2, 1), Translation.ExcelColumnNameNumber, CellValues.String, null);
+                InsertCellWithValue(sheetData, new CellData(2, 2), Translation.ExcelColumnNameVendorCode, CellValues.String, null);
+                InsertCellWithValue(sheetData, new CellData(2, 3), Translation.ExcelColumnNameNomination, CellValues.String, null);
+                InsertCellWithValue(sheetData, new CellData(2, 4), Translation.ExcelColumnNameAmount, CellValues.String, null);
+                InsertCellWithValue(sheetData, new CellData(2, 5), Translation.ExcelColumnNameUnits, CellValues.String, null);
+                InsertCellWithValue(sheetData, new CellData(2, 6), Translation.ExcelColumnNameМass, CellValues.String, null);
+
+                var startLine = 3;
+                // Counts one line per group plus one per item, offset so the last line number is
+                // produced; e.g. 2 groups with 5 items give 2 + 5 + 3 - 1 = 9.
+                var rowCount = information.Groups.Count() + information.Groups.SelectMany(el => el.Rows).Count() + startLine - 1;
+
+                ICollection<string> cellNameList = new List<string>();
+
+                var groupEnumerator = information.Groups.GetEnumerator();
+
+                while (groupEnumerator.MoveNext())
+                {
+                    var group = groupEnumerator.Current;
+                    var rowEnumerator = group.Rows.GetEnumerator();
+
+                    while (rowEnumerator.MoveNext())
+                    {
+                        var row = rowEnumerator.Current;
+
+                        CellStyleData cellStyle = null;
+
+                        InsertCellWithValue(sheetData, new CellData(startLine, 1), row.Number, CellValues.Number, cellStyle?.Number);
+                        InsertCellWithValue(sheetData, new CellData(startLine, 2), row.VendorCode, CellValues.String, cellStyle?.VendorCode);
+                        InsertCellWithValue(sheetData, new CellData(startLine, 3), row.Nomination, CellValues.String, cellStyle?.Nomination);
+
+                        var valueCell = new CellData(startLine, 4);
+                        var valueCellValue = (object)row.Amount;
+                        var valueType = row.UnitType;
+
+                        // Each item advances the target line; groups themselves write no line
+                        // here.
+                        startLine++;
+                    }
+                }
+
+                worksheet.Save();
+
+                document.Dispose();
+            }
+        }
+
+        #endregion
+    }
+}
