@@ -35,5 +35,41 @@ namespace VALVANIA.Documentation.BLL.Services.EventAggregators
         public event EventHandler<Language> OnRequestControlsError;
         public event EventHandler<Language> OnRequestTranslationForControls;
         public event EventHandler<Language> OnLanguageChanged;
+
+        public event EventHandler<Exception> OnExceptionThrowned;
+        public void ThrowException(object sender, Exception ex) => OnExceptionThrowned?.Invoke(sender, ex);
+
+        public event EventHandler<string> OnShowMessage;
+        public void ShowMessage(object sender, string message) => OnShowMessage?.Invoke(sender, message);
+
+        public event EventHandler<EventArgs> OnCloseCollectScheduleView;
+        public void CloseCollectScheduleView(object sender, EventArgs e) => OnCloseCollectScheduleView?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnCollectScheduleViewShow;
+        public void CollectScheduleViewShow(object sender, EventArgs e) => OnCollectScheduleViewShow?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnCollectScheduleViewClose;
+        public void CollectScheduleViewClose(object sender, EventArgs e) => OnCollectScheduleViewClose?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnClosePlaceOnSheetMainScheduleView;
+        public void ClosePlaceOnSheetMainScheduleView(object sender, EventArgs e) => OnClosePlaceOnSheetMainScheduleView?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnPlaceOnSheetMainScheduleViewShow;
+        public void PlaceOnSheetMainScheduleViewShow(object sender, EventArgs e) => OnPlaceOnSheetMainScheduleViewShow?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnPlaceOnSheetMainScheduleViewClose;
+        public void PlaceOnSheetMainScheduleViewClose(object sender, EventArgs e) => OnPlaceOnSheetMainScheduleViewClose?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnClosePlaceOnSheetScheduleView;
+        public void ClosePlaceOnSheetScheduleView(object sender, EventArgs e) => OnClosePlaceOnSheetScheduleView?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnPlaceOnSheetScheduleViewShow;
+        public void PlaceOnSheetScheduleViewShow(object sender, EventArgs e) => OnPlaceOnSheetScheduleViewShow?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnPlaceOnSheetScheduleViewClose;
+        public void PlaceOnSheetScheduleViewClose(object sender, EventArgs e) => OnPlaceOnSheetScheduleViewClose?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnProjectPresetLoaded;
+        public void ProjectPresetLoaded(object sender, EventArgs e) => OnProjectPresetLoaded?.Invoke(sender, e);
+        public event EventHandler<EventArgs> OnProjectPresetUnloaded;
+        public void ProjectPresetUnloaded(object sender, EventArgs e) => OnProjectPresetUnloaded?.Invoke(sender, e);
+
+        public event EventHandler<Language> OnUpdateLanguge;
+        public void UpdateLanguge(object sender, Language e) => OnUpdateLanguge?.Invoke(sender, e);
+        public event EventHandler<Language> OnLangugeSelected;
+        public void LangugeSelected(object sender, Language e) => OnLangugeSelected?.Invoke(sender, e);
+        public event EventHandler<Language> OnLanguageSelectedInRevit;
+        public void LanguageSelectedInRevit(object sender, Language e) => OnLanguageSelectedInRevit?.Invoke(sender, e);
    }
 }

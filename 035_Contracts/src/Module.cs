@@ -1,4 +1,4 @@
-internal class Module
+internal partial class Module
 {
     /// <summary>
     /// Static field, so one value is shared by the whole process.

@@ -72,8 +72,8 @@ namespace VALVANIA.Documentation.Revit.Application
         /// <returns>Language</returns>
         private Language GetRevitLanguage(Autodesk.Revit.ApplicationServices.LanguageType languageRevit)
         {
-            // Only Russian maps to Ru. Every other Revit interface language falls back to En.
-            Language currentLanguage = Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Ru : Language.En;
+            // Only Russian maps to Russian. Every other Revit interface language falls back to English.
+            Language currentLanguage = Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Russian : Language.English;
             return currentLanguage;
         }
         /// <summary>

@@ -85,7 +85,7 @@ namespace VALVANIA.Documentation.Revit.Application
         /// <returns>Language</returns>
         private static Language GetRevitLanguage(Autodesk.Revit.ApplicationServices.LanguageType languageRevit)
         {
-            Language currentLanguage = Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Ru : Language.En;
+            Language currentLanguage = Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Russian : Language.English;
             return currentLanguage;
         }
         /// <summary>
@@ -126,6 +126,6 @@ namespace VALVANIA.Documentation.Revit.Application
         /// </summary>
         /// <param name="lang">название языка</param>
         /// <returns>Language</returns>
-        private static Language GetLanguageByName(string lang) => lang == Language.Ru.ToString() ? Language.Ru : Language.En;
+        private static Language GetLanguageByName(string lang) => lang == Language.Russian.ToString() ? Language.Russian : Language.English;
     }
 }

@@ -32,7 +32,14 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             _application = application;
             _eventAggregator = eventAggregator;
+            _eventAggregator.OnUpdateLanguge += (sender, language) => UpdateTranslation();
         }
+
+        /// <summary>
+        /// Метод создания панелей плагина на вкладке
+        /// </summary>
+        /// <param name="tabName">вкладка меню Revit</param>
+        public void InsertRibbons(string tabName) => CreateRibbonPanelDocumentation(tabName);
 
         /// <summary>
         /// The button id is also the image base name, so both "&lt;id&gt;.png" and

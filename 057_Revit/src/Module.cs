@@ -1,4 +1,4 @@
-internal class Module
+internal partial class Module
 {
     /// <summary>
     /// Static, so a single value is shared across the whole process.

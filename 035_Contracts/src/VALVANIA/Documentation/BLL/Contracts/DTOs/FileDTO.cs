@@ -5,6 +5,10 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class FileDTO
 {
+    public string Name { get; set; }
+    public string Extension { get; set; }
+    public byte[] Bytes { get; set; }
+
     /// <summary>
     /// The name includes the extension, so whatever writes the bytes out can keep the file type.
     /// </summary>

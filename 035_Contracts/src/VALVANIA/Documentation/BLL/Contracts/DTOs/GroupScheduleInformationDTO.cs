@@ -7,6 +7,10 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class GroupScheduleInformationDTO
 {
+    public string Name { get; set; }
+    public double Stock { get; set; }
+    public IEnumerable<RowScheduleInformationDTO> Rows { get; set; }
+
     string name;//Имя группы
     /// <summary>
     /// Group weight is kept apart from its rows, so it need not equal the sum of the row weights.

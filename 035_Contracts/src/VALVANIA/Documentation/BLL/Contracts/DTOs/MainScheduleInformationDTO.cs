@@ -7,6 +7,9 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class MainScheduleInformationDTO
 {
+    public string Name { get; set; }
+    public IEnumerable<GroupScheduleInformationDTO> Groups { get; set; }
+
     string name;//Имя сети
     /// <summary>
     /// Entries are groups (GroupScheduleInformationDTO), not flat rows.

@@ -5,6 +5,9 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class ProjectPresetDTO
 {
+    public string AnnotationFamilyName { get; set; }
+    public string AnnotationFilePath { get; set; }
+
     string presetFile;//Файл предустановок
     string calculationFolder;//Папка с расчетом
 

@@ -5,6 +5,8 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class RequiredScheduleDTO
 {
+    public string Name { get; set; }
+
     string name;//Имя обязательной сети
 
     private string GetName()

@@ -6,6 +6,19 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class RowScheduleInformationDTO
 {
+    public string Number { get; set; }
+    public string VendorCode { get; set; }
+    public string Nomination { get; set; }
+    public double Amount { get; set; }
+    public string Unit { get; set; }
+    public ScheduleUnitTypeEnum UnitType { get; set; }
+    public double Mass { get; set; }
+    public string GroupName { get; set; }
+    public string Mark { get; set; }
+    public string Manufacturer { get; set; }
+    public string Note { get; set; }
+    public string Level { get; set; }
+
     /// <summary>
     /// Quantity is a whole number, while weight and stock are doubles and can hold fractions.
     /// </summary>

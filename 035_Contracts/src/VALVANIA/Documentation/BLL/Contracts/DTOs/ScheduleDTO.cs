@@ -6,6 +6,10 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class ScheduleDTO
 {
+    public string Name { get; set; }
+    public long Id { get; set; }
+    public IEnumerable<IEnumerable<string>> Data { get; set; }
+
     string name;//Название спецификации
     /// <summary>
     /// Kept apart from rows; a row is not forced to hold exactly columnCount cells.

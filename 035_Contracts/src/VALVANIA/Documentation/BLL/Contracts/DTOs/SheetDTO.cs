@@ -5,6 +5,9 @@ namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// </summary>
 public class SheetDTO
 {
+    public string Name { get; set; }
+    public long Id { get; set; }
+
     string name;//Имя листа
     int viewId;//ViewId
 

@@ -37,6 +37,13 @@ public interface IDomainService
 
     public Task<IEnumerable<SheetDTO>> GetSheets();
 
+    /// <summary>
+    /// Delivers the sheets, or the exception that stopped reading them, through the action.
+    /// </summary>
+    public Task GetSheets(Action<IEnumerable<SheetDTO>, Exception> action);
+
+    public Task GetPlaceOnSheetData(Action<IEnumerable<ScheduleDTO>, Exception> action);
+
     public Task<IEnumerable<ScheduleDTO>> GetSchedules();
     /// <summary>
     /// firstSheet and nextSheet let a schedule placed on the first sheet carry on onto a following

@@ -30,7 +30,7 @@ namespace VALVANIA.Documentation.BLL.Services.Localization
             // by a listener during that first UpdateLanguge call re-enters SetLanguage.
             _eventAggregator.OnLangugeSelected += Aggregator_OnLangugeSelected;
 
-            _currenLanguage = Language.EnglishEn;
+            _currenLanguage = Language.English;
             SetLanguage(_currenLanguage);
         }
 
@@ -56,7 +56,7 @@ namespace VALVANIA.Documentation.BLL.Services.Localization
                 // Fallback resets to English before reporting, so Language, Translation.Culture
                 // and listeners agree even when the requested culture failed; the error text is
                 // then read in English.
-                _currenLanguage = Language.EnglishEn;
+                _currenLanguage = Language.English;
 
                 Translation.Culture = System.Globalization.CultureInfo.CreateSpecificCulture(GetCultureString(_currenLanguage));
                 _eventAggregator.UpdateLanguge(this, _currenLanguage);
@@ -78,12 +78,12 @@ namespace VALVANIA.Documentation.BLL.Services.Localization
         {
             switch (language)
             {
-                case Language.RussianRu:
+                case Language.Russian:
                     return "ru-RU";
-                case Language.EnglishEn:
+                case Language.English:
                 default:
                     // Any unlisted Language value falls back to the neutral "en" culture, so only
-                    // RussianRu selects Russian resources.
+                    // Russian selects Russian resources.
                     return "en";
             }
         }

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using VALVANIA.Documentation.BLL.Contracts.Exception;
+using VALVANIA.Documentation.BLL.Contracts.Exceptions;
 using VALVANIA.Documentation.BLL.Services.Localization;
 using VALVANIA.Documentation.BLL.Services.Revit.ExtensionMethods;
 using System;
