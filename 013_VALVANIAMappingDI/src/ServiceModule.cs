@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using Autodesk.Revit.UI;
 using VALVANIA.Mapping.BLL.Contracts.Interfaces;
@@ -43,6 +44,22 @@ public class ServiceModule
 	private IConfigureMappingApplication _mockConfigureMappingApplication;
 
 	public static ServiceModule Instance => lazy.Value;
+
+	public static ServiceModule GetInstance() => Instance;
+
+	private ServiceModule()
+	{
+		_locationDocumentsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VALVANIA", "Mapping");
+		_locationDllPath = Path.GetDirectoryName(typeof(ServiceModule).Assembly.Location);
+		_locationDataBasePath = Path.Combine(_locationDocumentsPath, "DataBase");
+		_serviceProvider = new ServiceCollection()
+			.AddSingleton<IEventAggregator, BLL.Services.EventAggregator.EventAggregator>()
+			.AddSingleton<ILocalizationService, BLL.Services.Localization.LocalizationService>()
+			.AddSingleton<IUnitOfWork>(_ => CreateUnitOfWork())
+			.AddSingleton<IDataService>(_ => CreateLocalDataService())
+			.AddSingleton<IIOService>(CreateIOService)
+			.BuildServiceProvider();
+	}
 
     private string LocationDataBasePath =>_locationDataBasePath;
 
@@ -110,7 +127,7 @@ public class ServiceModule
   /// The temp folder is cleared before the database folder. Both run on every call, and the method
   /// always returns true.
   /// </summary>
-  public async Task<bool> InitializeAsync()
+  public async Task<bool> CloseApplication()
   {
 		if (IOService != null)
             await IOService.ClearTemp();

@@ -13,12 +13,36 @@ namespace VALVANIA.Mapping.BLL.Services.Domain
 {
     public class DomainService(IDataService dataService, IEventAggregator eventAggregator, IIOService ioService, ILocalizationService localizationService, IRevitService revitService, IMessageServise messageServise) : IDomainService
     {
-        private readonly IDataService DataService = dataService;
-        private readonly IEventAggregator EventAggregator = eventAggregator;
-        private readonly IIOService FileService = ioService;
-        private readonly ILocalizationService LocalizationService = localizationService;
-        private readonly IRevitService RevitService = revitService;
-        private readonly IMessageServise MessageServise = messageServise;
+        public IDataService DataService { get; } = dataService;
+        public IEventAggregator EventAggregator { get; } = eventAggregator;
+        public IIOService IOService { get; } = ioService;
+        public ILocalizationService LocalizationService { get; } = localizationService;
+        public IRevitService RevitService { get; } = revitService;
+        public IMessageServise MessageServise { get; } = messageServise;
+
+        /// <summary>
+        /// Reads the catalogue, the default mappings and the project, then checks the saved
+        /// mappings against them. The valid categories are those the VALVANIA parameters of the
+        /// project are bound to.
+        /// </summary>
+        public MappingSettingDTO GetInformation()
+        {
+            try
+            {
+                var valvaniaParameters = DataService.GetAllVALVANIAParameters().GetAwaiter().GetResult().ToList();
+                var mappingDefaults = DataService.GetDefaultMappings().GetAwaiter().GetResult().ToList();
+                var valvaniaSharedParameters = RevitService.GetVALVANIAParameters(valvaniaParameters).ToList();
+                var validCategoryIds = valvaniaSharedParameters.SelectMany(item => item.Categories).Select(item => item.Id).Distinct().ToList();
+                var sharedParameters = RevitService.GetShareParameters(valvaniaParameters.Select(item => item.Guid), validCategoryIds).ToList();
+
+                return CheckExistedMappingData(valvaniaParameters, mappingDefaults, valvaniaSharedParameters, validCategoryIds, sharedParameters, RevitService.GetSavedMappings());
+            }
+            catch (Exception exception)
+            {
+                EventAggregator.ThrowException(this, exception);
+                return null;
+            }
+        }
 
         /// <summary>
         /// Splits saved mappings into valid and broken ones against the current model and asks the
@@ -172,7 +196,7 @@ namespace VALVANIA.Mapping.BLL.Services.Domain
             }
         }
 
-        public void SaveMappings(IEnumerable<MappingSavedDTO> savedMappings)
+        public void RefreshMappings(IEnumerable<MappingSavedDTO> savedMappings)
         {
             try
             {

@@ -27,9 +27,10 @@ internal class RibbonCreatorService
         _application = application;
         _eventAggregator = eventAggregator;
         _buttons = new Dictionary<string, RibbonButton>();
+        _eventAggregator.OnUpdateLanguge += (sender, language) => UpdateTranslation();
     }
 
-    public void CreateRibbon(string tabName)
+    public void InsertRibbons(string tabName)
     {
         CreateRibbonPanelDocumentation(tabName);
     }
@@ -53,7 +54,7 @@ internal class RibbonCreatorService
         }
     }
 
-    private void CreateRibbonPanelDocumentation(string tabName)
+    internal void CreateRibbonPanelDocumentation(string tabName)
     {
         // Matches the panel by both its English and Russian names so that a panel made earlier
         // under either language is reused instead of being duplicated on the tab.
@@ -83,7 +84,7 @@ internal class RibbonCreatorService
 
         if (button != null)
         {
-            // Add throws on a duplicate key, so CreateRibbon is expected to run only once per
+            // Add throws on a duplicate key, so InsertRibbons is expected to run only once per
             // instance.
             _buttons.Add(idButton, button);
         }

@@ -6,9 +6,9 @@ namespace VALVANIA.Mapping.DAL.Models
     /// </summary>
     public class DefaultMapping
     {
-        private string Name { get; set; }
-        private Guid GlobalID { get; set; }
-        private string ObjectName { get; set; }
-        private Guid ObjectID { get; set; }
+        public string VALVANIAName { get; set; }
+        public Guid VALVANIAGuid { get; set; }
+        public string ADSKName { get; set; }
+        public Guid ADSKGuid { get; set; }
     }
 }

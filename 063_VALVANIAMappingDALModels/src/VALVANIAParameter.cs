@@ -4,11 +4,11 @@ namespace VALVANIA.Mapping.DAL.Models
 {
     public class VALVANIAParameter
     {
-        private string Name { get; set; }
-        private Guid GlobalID { get; set; }
+        public string Name { get; set; }
+        public Guid Guid { get; set; }
         /// <summary>
         /// Target names only, possibly several, carrying no Guid of their own.
         /// </summary>
-        private IEnumerable<string> ObjectName { get; set; }
+        public IEnumerable<string> Categories { get; set; }
     }
 }

@@ -12,6 +12,11 @@ public class DefaultMappingRepository : IRepository<DefaultMapping>
 {
     private readonly FileWorker _file;
 
+    public DefaultMappingRepository(string dataBasePath)
+    {
+        _file = new FileWorker(dataBasePath, FileWorker.DefaultMappingsFileName);
+    }
+
     public async Task<IEnumerable<DefaultMapping>> GetByPredicate(
         System.Linq.Expressions.Expression<Func<DefaultMapping, bool>> predicate
     )
@@ -26,7 +31,7 @@ public class DefaultMappingRepository : IRepository<DefaultMapping>
             .Where(predicate.Compile());
     }
 
-    public async Task<IEnumerable<DefaultMapping>> GetAll()
+    public async Task<IEnumerable<DefaultMapping>> GetAllAsync()
     {
         var records = await _file.ReadFile();
 

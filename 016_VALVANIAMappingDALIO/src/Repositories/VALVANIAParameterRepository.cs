@@ -14,11 +14,12 @@ namespace VALVANIA.Mapping.DAL.IO.Repositories
         readonly FileWorker _file;
 
         public VALVANIAParameterRepository() { _file = new(); }
+        public VALVANIAParameterRepository(string dataBasePath) { _file = new(dataBasePath, FileWorker.VALVANIAParametersFileName); }
         /// <summary>
         /// Rows are never dropped here, because the extractor always returns a new object. A row
         /// whose identifier fails to parse still appears, with Guid.Empty.
         /// </summary>
-        public async Task<IEnumerable<VALVANIAParameter>> GetAll() => (await _file.ReadFile()).Select(ExtractVALVANIAParameter).Where(obj => obj != null);
+        public async Task<IEnumerable<VALVANIAParameter>> GetAllAsync() => (await _file.ReadFile()).Select(ExtractVALVANIAParameter).Where(obj => obj != null);
         /// <summary>
         /// Unlike GetAll, rows with an unparsable identifier (Guid.Empty) are excluded before the
         /// predicate runs. The expression is compiled on every call.

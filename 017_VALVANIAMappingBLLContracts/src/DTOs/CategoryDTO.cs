@@ -1,12 +1,13 @@
 namespace VALVANIA.Mapping.BLL.Contracts.DTOs
 {
     /// <summary>
-    /// Names a design-tool element category; Id is its integer identifier.
+    /// Names a design-tool element category; Id is its element id value.
     /// </summary>
     public class CategoryDTO
     {
         public string Name { get; set; }
         public string FullName { get; set; }
-        public int Id { get; set; }
+        public long Id { get; set; }
+        public string BuiltInCategoryName { get; set; }
     }
 }

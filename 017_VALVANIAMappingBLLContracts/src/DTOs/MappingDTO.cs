@@ -5,9 +5,9 @@ namespace VALVANIA.Mapping.BLL.Contracts.DTOs
     /// </summary>
     public class MappingDTO
     {
-        public ParameterDTO Revit { get; set; }
-        public ParameterDTO VALVANIA { get; set; }
+        public ParameterDTO SharedParameter { get; set; }
+        public ParameterDTO VALVANIAParameter { get; set; }
         public CategoryDTO Category { get; set; }
-        public bool IsAddToProject { get; set; }
+        public bool IsOn { get; set; }
     }
 }

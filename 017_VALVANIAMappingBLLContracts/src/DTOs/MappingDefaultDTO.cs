@@ -8,7 +8,7 @@ namespace VALVANIA.Mapping.BLL.Contracts.DTOs
         /// Pairs a design-tool parameter Guid with the supplier parameter Guid it links to by
         /// default.
         /// </summary>
-        public Guid Revit { get; set; }
+        public Guid ADSK { get; set; }
         public Guid VALVANIA { get; set; }
     }
 }

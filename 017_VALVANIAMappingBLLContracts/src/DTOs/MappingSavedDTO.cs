@@ -3,13 +3,14 @@ using System;
 namespace VALVANIA.Mapping.BLL.Contracts.DTOs
 {
     /// <summary>
-    /// A persisted link; CategoryId is a Guid here, unlike the integer CategoryDTO.Id.
+    /// A persisted link; CategoryId is the category's element id value, like CategoryDTO.Id.
     /// </summary>
     public class MappingSavedDTO
     {
-        public bool AddToProject { get; set; }
-        public Guid ParameterId { get; set; }
-        public Guid CategoryId { get; set; }
+        public bool IsOn { get; set; }
+        public Guid VALVANIA { get; set; }
+        public Guid Shared { get; set; }
+        public long CategoryId { get; set; }
         public int BindingTypeId { get; set; }
     }
 }

@@ -16,6 +16,10 @@ namespace VALVANIA.Mapping.BLL.Contracts.DTOs
         /// Default supplier-to-design-tool pairs, offered alongside the shared and project
         /// parameter lists.
         /// </summary>
-        public IEnumerable<MappingDefaultDTO> DefalutMappings { get; set; }
+        public IEnumerable<MappingDefaultDTO> DefaultMappings { get; set; }
+        public IEnumerable<ParameterDTO> VALVANIAParameters { get; set; }
+        public IEnumerable<CategoryDTO> ValidCategories { get; set; }
+        public IEnumerable<MappingDTO> SavedMappings { get; set; }
+        public IEnumerable<MappingDTO> NotUsedMappings { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace VALVANIA.Mapping.BLL.Contracts.DTOs
     public class ParameterDTO
     {
         public string Name { get; set; }
-        public Guid Id { get; set; }
+        public Guid Guid { get; set; }
         public IEnumerable<CategoryDTO> Categories { get; set; }
     }
 }

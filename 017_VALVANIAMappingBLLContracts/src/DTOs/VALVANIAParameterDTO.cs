@@ -11,5 +11,6 @@ namespace VALVANIA.Mapping.BLL.Contracts.DTOs
         public string Name { get; set; }
         public Guid Guid { get; set; }
         public IEnumerable<string> PossibleValues { get; set; }
+        public IEnumerable<string> Categories { get; set; }
     }
 }

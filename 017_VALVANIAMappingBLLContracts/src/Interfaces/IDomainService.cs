@@ -6,7 +6,7 @@ namespace VALVANIA.Mapping.BLL.Contracts.Interfaces
     /// <summary>
     /// Single access point to the other services, plus reading and refreshing the mapping state.
     /// </summary>
-    public interface IDomainService
+    public partial interface IDomainService
     {
         IDataService DataService { get; }
         IEventAggregator EventAggregator { get; }
@@ -16,6 +16,5 @@ namespace VALVANIA.Mapping.BLL.Contracts.Interfaces
         IMessageServise MessageServise { get; }
 
         void RefreshMappings(IEnumerable<MappingSavedDTO> mappings);
-        MappingSettingDTO GetInformation();
     }
 }

@@ -5,7 +5,7 @@ namespace VALVANIA.Mapping.BLL.Contracts.Interfaces
     /// <summary>
     /// Source of the settings that fill the mapping views.
     /// </summary>
-    public interface IDomainService
+    public partial interface IDomainService
     {
         /// <summary>
         /// May return null; callers treat null as nothing to load.

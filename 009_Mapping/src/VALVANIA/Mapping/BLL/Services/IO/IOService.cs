@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using VALVANIA.Mapping.BLL.Contracts.Enums;
-using VALVANIA.Mapping.BLL.Contracts.Events;
 using VALVANIA.Mapping.BLL.Contracts.Interfaces;
 
 namespace VALVANIA.Mapping.BLL.Services.IO
@@ -24,7 +23,7 @@ namespace VALVANIA.Mapping.BLL.Services.IO
         public string PluginDataBasePath => GetPluginPath($"{_dataBasePath}");
         /// <summary>
         /// Every read of these path properties creates the folder if it is absent, so callers can
-        /// use the result directly; reading PluginTempPath after ClearTempAsync recreates an empty
+        /// use the result directly; reading PluginTempPath after ClearTemp recreates an empty
         /// temporary folder.
         /// </summary>
         public string PluginTempPath => GetPluginPath($"{_tempPath}");
@@ -33,6 +32,7 @@ namespace VALVANIA.Mapping.BLL.Services.IO
         {
             _documentsPath = documentsPath;
             _dataBasePath = dataBasePath;
+            eventAggregator.OnExceptionThrowned += (sender, ex) => LogException(ex);
             // A fresh GUID in braces gives each instance its own temporary folder, so two
             // instances never share or delete each other's files.
             _tempPath = Path.Combine(Path.GetTempPath(), $"{{{Guid.NewGuid()}}}");
@@ -42,7 +42,7 @@ namespace VALVANIA.Mapping.BLL.Services.IO
             }
         }
 
-        public async Task<bool> ClearDataBaseAsync()
+        public async Task<bool> ClearDataBaseFolder()
         {
             try
             {
@@ -68,7 +68,7 @@ namespace VALVANIA.Mapping.BLL.Services.IO
             }
         }
 
-        public async Task<bool> ClearTempAsync()
+        public async Task<bool> ClearTemp()
         {
             try
             {

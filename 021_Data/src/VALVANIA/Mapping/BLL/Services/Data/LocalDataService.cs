@@ -32,7 +32,7 @@ public class LocalDataService : IDataService
 
     #region Methods
 
-    public async Task<IEnumerable<MappingDefaultDTO>> GetAllMappings()
+    public async Task<IEnumerable<MappingDefaultDTO>> GetDefaultMappings()
     {
         var mappings
             = await _db.DefaultMappings.GetAllAsync();
@@ -42,7 +42,7 @@ public class LocalDataService : IDataService
         return _mapper.Map<IEnumerable<MappingDefaultDTO>>(mappings);
     }
 
-    public async Task<IEnumerable<VALVANIAParameterDTO>> GetVALVANIAParameters()
+    public async Task<IEnumerable<VALVANIAParameterDTO>> GetAllVALVANIAParameters()
     {
         var valvaNiaParameters
             = await _db.VALVANIAParameters.GetAllAsync();

@@ -13,8 +13,8 @@ public class MappingProfile : Profile
         // Member names differ between entity and DTO here, so the two GUIDs are mapped explicitly;
         // other members match by name.
         CreateMap<DefaultMapping, MappingDefaultDTO>()
-            .ForMember(dest => dest.VALVANIADefaultMappingGuid, opt => opt.MapFrom(p => p.VALVANIAGuid))
-            .ForMember(dest => dest.ADSKDefaultMappingGuid, opt => opt.MapFrom(p => p.ADSKGuid));
+            .ForMember(dest => dest.VALVANIA, opt => opt.MapFrom(p => p.VALVANIAGuid))
+            .ForMember(dest => dest.ADSK, opt => opt.MapFrom(p => p.ADSKGuid));
 
         // Relies entirely on matching member names.
         CreateMap<VALVANIAParameter, VALVANIAParameterDTO>();
