@@ -12,6 +12,11 @@ namespace VALVANIA.Mapping.DAL.UnitOfWork
         private IRepository<VALVANIAParameter> _valvaNiaParameters;
         public IRepository<DefaultMapping> _defaultMappings;
 
+        public UnitOfWork(string dataBasePath)
+        {
+            _dataBasePath = dataBasePath;
+        }
+
         /// <summary>
         /// Created on first read and then reused; the lazy check is not synchronized, so two
         /// threads reading at once can each build a repository.
