@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using VALVANIA.Documentation.BLL.Contracts.Enums;
 
 namespace VALVANIA.Documentation.BLL.Contracts.DTOs;
 /// <summary>
@@ -9,6 +10,7 @@ public class MainScheduleInformationDTO
 {
     public string Name { get; set; }
     public IEnumerable<GroupScheduleInformationDTO> Groups { get; set; }
+    public ScheduleTypeEnum ScheduleType { get; set; }
 
     string name;//Имя сети
     /// <summary>

@@ -29,7 +29,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 // The template bytes are copied into an expandable MemoryStream so the package can
                 // be opened for editing and grow when saved.
                 var stream = new MemoryStream(0);
-                stream.Write(excelFile.Data, 0, excelFile.Data.Length);
+                stream.Write(excelFile.Bytes, 0, excelFile.Bytes.Length);
                 ExportSchedule(stream, information);
                 // Position is not reset after writing, but ToArray returns the whole buffer
                 // regardless, including changes flushed when the document is disposed.
@@ -39,7 +39,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             {
                 // Any failure in loading, editing or writing is wrapped and published through the
                 // event aggregator, and the caller only sees false.
-                var exception = new Exception(Translation.ErrorExportSxhedule, ex);
+                var exception = new Exception(string.Format(Translation.ErrorExportSxhedule, information?.Name, saveFilePath), ex);
                 _eventAggregator.ThrowException(this, exception);
                 return false;
             }
@@ -83,9 +83,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                 Worksheet worksheet = worksheetPart.Worksheet;
 
-                // A new Sheets element is appended to the workbook on every export rather than
-                // reusing the existing one.
-                Sheets sheets = workbook.AppendChild(new Sheets());
+                // The template's Sheets element is reused; a workbook holds only one.
+                Sheets sheets = workbook.Sheets ?? workbook.AppendChild(new Sheets());
 
                 Sheet sheet = new Sheet()
                 {
@@ -125,6 +124,16 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 while (groupEnumerator.MoveNext())
                 {
                     var group = groupEnumerator.Current;
+
+                    //Строка группы
+                    InsertCellWithValue(sheetData, new CellData(startLine, 1), "", CellValues.String, headerExcelGenerateStyle?.Number);
+                    InsertCellWithValue(sheetData, new CellData(startLine, 2), "", CellValues.String, headerExcelGenerateStyle?.VendorCode);
+                    InsertCellWithValue(sheetData, new CellData(startLine, 3), group.Name, CellValues.String, headerExcelGenerateStyle?.Nomination);
+                    InsertCellWithValue(sheetData, new CellData(startLine, 4), "", CellValues.String, headerExcelGenerateStyle?.Amount);
+                    InsertCellWithValue(sheetData, new CellData(startLine, 5), "(◕‿◕)", CellValues.String, headerExcelGenerateStyle?.Unit);
+                    InsertCellWithValue(sheetData, new CellData(startLine, 6), "", CellValues.String, headerExcelGenerateStyle?.Mass);
+                    startLine++;
+
                     var rowEnumerator = group.Rows.GetEnumerator();
 
                     while (rowEnumerator.MoveNext())
@@ -141,8 +150,12 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                         var valueCellValue = (object)row.Amount;
                         var valueType = row.UnitType;
 
-                        // Each item advances the target line; groups themselves write no line
-                        // here.
+                        // Штучные единицы (1, 2) - целое количество, длина и масса (3, 4) - с двумя знаками
+                        InsertCellWithValue(sheetData, valueCell, valueCellValue, CellValues.Number, (int)valueType > 2 ? cellStyle?.AmountBitDeth : cellStyle?.Amount);
+                        InsertCellWithValue(sheetData, new CellData(startLine, 5), row.Unit, CellValues.String, cellStyle?.Unit);
+                        InsertCellWithValue(sheetData, new CellData(startLine, 6), (object)row.Mass, CellValues.Number, cellStyle?.Mass);
+
+                        // Each item advances the target line, as each group row does above.
                         startLine++;
                     }
                 }

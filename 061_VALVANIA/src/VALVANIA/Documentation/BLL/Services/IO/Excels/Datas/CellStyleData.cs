@@ -1,6 +1,3 @@
-using BEExcel.BLL.Utils.Excels;
-using VALVANIA.Documentation.Domain.Entities.Shared.Styles;
-
 namespace VALVANIA.Documentation.BLL.Services.IO.Excels.Datas;
 
 /// <summary>
@@ -47,4 +44,21 @@ internal class CellStyleData
     /// Стиль
     /// </summary>
     private CellStyleData? Style { get; set; }
+
+    /// <summary>
+    /// Индексы стилей колонок: номер, код изделия, наименование, количество (целое и с двумя знаками), единицы, масса
+    /// </summary>
+    public uint Number { get; set; }
+
+    public uint VendorCode { get; set; }
+
+    public uint Nomination { get; set; }
+
+    public uint Amount { get; set; }
+
+    public uint AmountBitDeth { get; set; }
+
+    public uint Unit { get; set; }
+
+    public uint Mass { get; set; }
 }
