@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using VALVANIA.Filters.BLL.Contracts.Enums;
 using VALVANIA.Filters.BLL.Services.Revit.Extensions;
+using VALVANIA.Filters.BLL.Services.Revit.Models;
 
 namespace VALVANIA.Filters.BLL.Services.Revit.Collectors;
 
@@ -14,6 +15,29 @@ internal class ParameterCollector
         _document = document;
         // Categories are resolved once, at construction.
         _categories = categories.Select(x => Category.GetCategory(document, x)).ToList();
+    }
+
+    /// <summary>
+    /// Parameters of the project (ParameterElement) that filters can use for all the categories;
+    /// parameters whose storage kind is Unknown cannot form a rule and are left out.
+    /// </summary>
+    public IEnumerable<ParameterRevitData> GetFilterableParameters()
+    {
+        ICollection<ElementId> categoryIds = _categories.Select(x => x.Id).ToList();
+        return ParameterFilterUtilities.GetFilterableParametersInCommon(_document, categoryIds)
+            .Select(x => _document.GetElement(x))
+            .OfType<ParameterElement>()
+            .Select(x => new ParameterRevitData
+            {
+                Id = x.Id,
+                Name = x.Name,
+                Guid = x is SharedParameterElement shared ? shared.GuidValue : Guid.Empty,
+                CategoryIds = categoryIds,
+                IsShared = x is SharedParameterElement,
+                StorageType = StorageTypeFromSpecTypeId(x.GetDefinition().GetDataType())
+            })
+            .Where(x => x.StorageType != ParameterStorageType.Unknown)
+            .ToList();
     }
     
     /// <summary>

@@ -5,7 +5,6 @@ using VALVANIA.Filters.BLL.Contracts.Enums;
 using VALVANIA.Filters.BLL.Services.Revit.Collectors;
 using VALVANIA.Filters.BLL.Services.Revit.Exceptions;
 using VALVANIA.Filters.BLL.Services.Revit.Extensions;
-using VALVANIA.Filters.BLL.Services.Revit.Factory;
 using VALVANIA.Filters.BLL.Services.Revit.Utils;
 using System;
 using System.Collections.Generic;

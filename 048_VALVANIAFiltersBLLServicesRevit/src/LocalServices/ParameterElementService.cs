@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using VALVANIA.Filters.BLL.Contracts.DomainDTO;
-using VALVANIA.Filters.BLL.Services.Localization.Models;
 using VALVANIA.Filters.BLL.Services.Revit.Models;
 using VALVANIA.Filters.BLL.Services.Revit.Utils;
 

@@ -55,7 +55,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.Utils
         }
 
         public static object? GetValue(
-            Parameter parameter
+            this Parameter parameter
         ) {
             // A missing parameter gives null rather than throwing, so lookups that found nothing
             // can be passed straight in.
@@ -76,7 +76,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.Utils
         }
 
         public static object? GetEmptyValue(
-            Parameter parameter
+            this Parameter parameter
         ) {
             if (parameter is null)
             {
@@ -98,7 +98,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.Utils
         /// </summary>
         /// <param name="element">Элемент</param>
         /// <param name="parameterGuid">GUID параметра</param>
-        public static Parameter GetParameterByGuid(Element element, Guid parameterGuid)
+        public static Parameter GetParameterByGuid(this Element element, Guid parameterGuid)
             => element.get_Parameter(parameterGuid);
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.Utils
         /// </summary>
         /// <param name="element">Элемент, из которого запрашивается параметр</param>
         /// <param name="parameterName">Имя параметра</param>
-        public static Parameter GetParameterByName(Element element, string parameterName)
+        public static Parameter GetParameterByName(this Element element, string parameterName)
             => element.LookupParameter(parameterName);
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using VALVANIA.Filters.BLL.Services.Localization.Resx;
+using VALVANIA.Filters.BLL.Contracts.Enums;
 
 namespace VALVANIA.Filters.Revit.Application;
 
@@ -29,7 +30,29 @@ public class RibbonCreatorService
     private readonly Dictionary<string, RibbonButton> _buttons;
     #endregion
 
+    #region Constructors
+
+    /// <summary>
+    ///     Конструктор сервиса ленты
+    /// </summary>
+    /// <param name="application">Приложение Revit</param>
+    public RibbonCreatorService(UIControlledApplication application)
+    {
+        _application = application;
+        _buttons = new Dictionary<string, RibbonButton>();
+    }
+
+    #endregion
+
     #region Methods
+
+    /// <summary>
+    ///     Обработчик смены языка: переименовывает панель и кнопки
+    /// </summary>
+    public void EventAggregator_OnUpdateLanguage(object sender, Language language)
+    {
+        UpdateRibbonTexts();
+    }
 
     /// <summary>
     ///     Метод создаёт ленту всех элементов фильтров

@@ -1,0 +1,27 @@
+using System.Globalization;
+using VALVANIA.Filters.BLL.Contracts.Enums;
+using VALVANIA.Filters.BLL.Services.Localization.Resx;
+
+namespace VALVANIA.Filters.BLL.Services.Localization
+{
+    /// <summary>
+    /// Сервис локализации
+    /// </summary>
+    public class LocalizationService
+    {
+        /// <summary>
+        /// Текущий язык
+        /// </summary>
+        public Language Language { get; private set; } = Language.en_US;
+
+        /// <summary>
+        /// Установить локализацию строк плагина
+        /// </summary>
+        /// <param name="language">Язык</param>
+        public void SetLanguage(Language language)
+        {
+            Language = language;
+            Strings.Culture = CultureInfo.GetCultureInfo(language == Language.ru_RU ? "ru-RU" : "en");
+        }
+    }
+}
