@@ -14,17 +14,22 @@ namespace VALVANIA.Documentation.DAL.UnitOfWork
         private IRepository<RequiredSchedule> _requiredScheduleRepository;
         #endregion
 
+        public UnitOfWork(string dataBasePath)
+        {
+            _dataBasePath = dataBasePath;
+        }
+
         /// <summary>
         /// Created on first read, and the same instance is returned on every later read. Unlike the
         /// schedule store, it is built without the database path.
         /// </summary>
-        public IRepository<ProjectFile> ProjectFileRepository => this._projectFileRepository ??
+        public IRepository<ProjectFile> ProjectFiles => this._projectFileRepository ??
                                                                  (this._projectFileRepository = new ProjectFileRepository());
 
         /// <summary>
         /// Built from _dataBasePath on first read, then reused.
         /// </summary>
-        public IRepository<RequiredSchedule> RequiredScheduleRepository => this._requiredScheduleRepository ??
+        public IRepository<RequiredSchedule> RequiredSchedules => this._requiredScheduleRepository ??
                                                                            (this._requiredScheduleRepository = new RequiredScheduleRepository(this._dataBasePath));
         /// <summary>
         /// Only suppresses finalization; the cached repositories are neither disposed nor cleared.

@@ -1,6 +1,9 @@
 using Autodesk.Revit.UI;
+using AutoMapper;
+using VALVANIA.Documentation.BLL.Contracts.DTOs;
 using VALVANIA.Documentation.BLL.Contracts.Interfaces;
 using VALVANIA.Documentation.BLL.Services.Domain;
+using VALVANIA.Documentation.BLL.Services.Data;
 using VALVANIA.Documentation.BLL.Services.EventAggregators;
 using VALVANIA.Documentation.BLL.Services.IO;
 using VALVANIA.Documentation.BLL.Services.Localization;
@@ -15,6 +18,8 @@ using Documentation.BLL.Mocks;
 using Microsoft.Extensions.DependencyInjection;
 using VALVANIA.Documentation.DAL.Contracts;
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace VALVANIA.Documentation.DI;
@@ -46,6 +51,7 @@ public class ServiceModule
     private IDataService? _dataService;
     private IRevitService? _revitService;
     private IMessageServise? _messageService;
+    private nint _ownerHandle;
 
     private ICollectScheduleApplication? _collectScheduleApplication;
     private ICollectScheduleApplication? _mockCollectScheduleApplication;
@@ -60,6 +66,26 @@ public class ServiceModule
     /// Экземпляр модуля
     /// </summary>
     public static ServiceModule Instance => lazy.Value;
+
+    public static ServiceModule GetInstance() => lazy.Value;
+
+    private ServiceModule()
+    {
+        _locationDllPath = Path.GetDirectoryName(typeof(ServiceModule).Assembly.Location);
+        _locationDocumentsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VALVANIA", "Documentation");
+        _locationDataBasePath = Path.Combine(_locationDocumentsPath, "DataBase");
+
+        ServiceCollection services = new();
+        // Одни и те же агрегатор и сервис локализации для всех подписчиков
+        services.AddSingleton<IEventAggregator, EventAggregator>();
+        services.AddSingleton<ILocalizationService, LocalizationService>();
+        services.AddSingleton<IUnitOfWork>(provider => new UnitOfWork(_locationDataBasePath));
+        services.AddSingleton<IMapper>(provider => new MapperConfiguration(config => config.AddProfile<MappingProfile>()).CreateMapper());
+        services.AddSingleton<IDataService, LocalDataService>();
+        services.AddSingleton<IExcelService, ExcelService>();
+        services.AddSingleton<IIOService>(provider => new IOService(provider.GetRequiredService<IEventAggregator>(), _locationDocumentsPath, _locationDataBasePath));
+        _serviceProvider = services.BuildServiceProvider();
+    }
 
     public string LocationDocumentsPath => _locationDocumentsPath;
 
@@ -105,6 +131,11 @@ public class ServiceModule
     /// </summary>
     public IMessageServise MessageService(nint ownerHandle)
     {
+        if (_messageService == null)
+        {
+            _ownerHandle = ownerHandle;
+        }
+
         return _messageService ??= new MessageServise(EventAggregator, ownerHandle);
     }
 
@@ -168,9 +199,9 @@ public class ServiceModule
         return new CollectScheduleWindow(ownerHandle, MockCollectScheduleApplication(ownerHandle), EventAggregator);
     }
 
-    public IPlaceOnSheetScheduleView PlaceOnSheetScheduleView(UIApplication uiApplication)
+    public IPlaceOnSheetScheduleView PlaceOnSheetScheduleView(IPlaceOnSheetScheduleApplication application, string documentTitle, IEnumerable<SheetDTO> sheets)
     {
-        return new PlaceOnSheetScheduleWindow(uiApplication.MainWindowHandle, PlaceOnSheetScheduleApplication(uiApplication), EventAggregator);
+        return new PlaceOnSheetScheduleWindow(_ownerHandle, application, EventAggregator, documentTitle, sheets);
     }
 
     public IPlaceOnSheetScheduleView MockPlaceOnSheetScheduleView(nint ownerHandle)
@@ -179,17 +210,11 @@ public class ServiceModule
     }
 
     /// <summary>
-    /// An explicit owner handle takes precedence over the Revit main window, letting this window be
-    /// parented to another window.
+    /// The window is owned by the Revit main window the message service was created for.
     /// </summary>
-    public IPlaceOnSheetMainSheduleView PlaceOnSheetMainScheduleView(UIApplication uiApplication, nint? ownerHandle = null)
+    public IPlaceOnSheetMainSheduleView PlaceOnSheetMainScheduleView(IPlaceOnSheetMainScheduleApplication application, string documentTitle, IEnumerable<SheetDTO> sheets)
     {
-        if (ownerHandle.HasValue)
-        {
-            return new PlaceOnSheetMainScheduleWindow(ownerHandle.GetValueOrDefault(), PlaceOnSheetMainScheduleApplication(uiApplication), EventAggregator);
-        }
-
-        return new PlaceOnSheetMainScheduleWindow(uiApplication.MainWindowHandle, PlaceOnSheetMainScheduleApplication(uiApplication), EventAggregator);
+        return new PlaceOnSheetMainScheduleWindow(_ownerHandle, application, EventAggregator, documentTitle, sheets);
     }
 
     public IPlaceOnSheetMainSheduleView MockPlaceOnSheetMainScheduleView(nint ownerHandle)
@@ -201,6 +226,11 @@ public class ServiceModule
     /// Temporary files are cleared before the database folder; each await finishes before the next
     /// starts, and an exception from either ends the method without returning false.
     /// </summary>
+    public async Task<bool> CloseApplication()
+    {
+        return await IOService.ClearTemp();
+    }
+
     public async Task<bool> RunUpdateAsync()
     {
         if (this.IOService != null)

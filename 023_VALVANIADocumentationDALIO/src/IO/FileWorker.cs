@@ -15,21 +15,17 @@ namespace VALVANIA.Documentation.DAL.IO.IO
         private readonly string _filePath;
         private readonly string _extension;
 
-        public FileWorker()
+        public FileWorker(string dataBasePath)
         {
                     _extension = "txt";
         _fileName = ".VALVANIA_Document";
 
-        // GetDirectoryName on a base directory ending in a separator returns that directory
-        // itself, so the file sits in the application folder.
-        _filePath =
-            Path.Combine(
-                Path.GetDirectoryName(
-                    AppDomain.CurrentDomain.BaseDirectory), _fileName + '.' + _extension);
+        // The file sits in the database folder.
+        _filePath = Path.Combine(dataBasePath, _fileName + '.' + _extension);
         }
         #endregion
 
-        public async Task<IEnumerable<string[]>> GetTypeData()
+        public async Task<IEnumerable<string[]>> ReadFile()
         {
             // Yields once so the rest runs after the caller resumes; the file reads below are
             // synchronous.
@@ -79,9 +75,9 @@ namespace VALVANIA.Documentation.DAL.IO.IO
                 File.Delete(_filePath);
             }
 
-            // A missing resource or one that is not a string writes an empty file rather than
-            // failing.
-            var str = DataBaseStorage.ResourceManager.GetObject(_fileName) as string ?? string.Empty;
+            // A missing resource writes an empty file rather than failing.
+            var str = DataBaseStorage.RequiredSchedule ?? string.Empty;
+            Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
             File.WriteAllText(_filePath, str);
         }
     }

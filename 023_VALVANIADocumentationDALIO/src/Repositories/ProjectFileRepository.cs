@@ -1,4 +1,5 @@
 using VALVANIA.Documentation.DAL.Contracts.Repositories;
+using VALVANIA.Documentation.DAL.IO.Files;
 using VALVANIA.Documentation.DAL.Models.Inputs;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,10 +14,23 @@ namespace VALVANIA.Documentation.DAL.IO.Repositories
     public class ProjectFileRepository : IRepository<ProjectFile>
     {
         private readonly IEnumerable<ProjectFile> _projectFiles;
+
+        /// <summary>
+        /// The stored files: template project, annotation family and Excel template.
+        /// </summary>
+        public ProjectFileRepository()
+        {
+            _projectFiles = new List<ProjectFile>
+            {
+                new ProjectFile { Name = "DKCD_Template.rvt", Extension = ".rvt", Bytes = DataBaseStorage.DKCD_Template_ },
+                new ProjectFile { Name = "403_VALVANIA_Schedule.rfa", Extension = ".rfa", Bytes = DataBaseStorage._403_VALVANIA_Schedule },
+                new ProjectFile { Name = "Excel_Template.xlsx", Extension = ".xlsx", Bytes = DataBaseStorage.Excel_Template_ },
+            };
+        }
         /// <summary>
         /// Query all entities.
         /// </summary>
-        public async Task<IEnumerable<ProjectFile>> Query()
+        public async Task<IEnumerable<ProjectFile>> GetAllAsync()
         {
             // The delay makes the call finish asynchronously after a timer tick instead of
             // returning a completed task.
@@ -27,7 +41,7 @@ namespace VALVANIA.Documentation.DAL.IO.Repositories
         /// <summary>
         /// Query the entities matching the predicate.
         /// </summary>
-        public async Task<IEnumerable<ProjectFile>> Query(
+        public async Task<IEnumerable<ProjectFile>> FindAsync(
             Expression<System.Func<ProjectFile, bool>> predicate)
         {
             await Task.Delay(1);

@@ -17,6 +17,11 @@ namespace VALVANIA.Documentation.DAL.IO.Repositories
 
         #endregion private members
 
+        public RequiredScheduleRepository(string dataBasePath)
+        {
+            _file = new FileWorker(dataBasePath);
+        }
+
         #region public methods
 
         public async Task<IEnumerable<RequiredSchedule>> GetAllAsync()

@@ -18,7 +18,13 @@ namespace VALVANIA.Documentation.BLL.Services.Data
         private readonly IUnitOfWork _db;
         private readonly IMapper _mapper;
 
-		public async Task<FileDTO> GetRevitProjectFileAsync()
+        public LocalDataService(IUnitOfWork db, IMapper mapper)
+        {
+            _db = db;
+            _mapper = mapper;
+        }
+
+		public async Task<FileDTO> GetProjectFileAsync()
 		{
 			ProjectFile projectFile;
 			IEnumerable<ProjectFile> projectFiles;
@@ -37,7 +43,7 @@ namespace VALVANIA.Documentation.BLL.Services.Data
 
 		#region Blocks
 
-		public async Task<FileDTO> GetRevitFamilyFileAsync()
+		public async Task<FileDTO> GetAnnotationFileAsync()
         {
             var projectFiles = await _db.ProjectFiles.GetAllAsync();
             // Same rule as the model file: an exact ".rfa" match, first one wins, and
@@ -48,10 +54,10 @@ namespace VALVANIA.Documentation.BLL.Services.Data
             return fileDto;
         }
         
-        public async Task<IEnumerable<RequiredScheduleDTO>> GetRequiredSchedulesAsync()
+        public async Task<IEnumerable<RequiredScheduleDTO>> GetRequiredScheduleNamesAsync()
         {
             var requiredSchedules = await _db.RequiredSchedules.GetAllAsync();
-            var scheduleDtos = (IEnumerable<RequiredScheduleDTO>)requiredSchedules;
+            var scheduleDtos = _mapper.Map<IEnumerable<RequiredScheduleDTO>>(requiredSchedules);
             return scheduleDtos;
         }
 

@@ -237,6 +237,15 @@ namespace VALVANIA.Documentation.BLL.Services.Localization.Resx {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Спецификация ({0}).
+        /// </summary>
+        public static string ExcelSheetName {
+            get {
+                return ResourceManager.GetString("ExcelSheetName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Нет.
         /// </summary>
         public static string FormDialogMessageNo {
