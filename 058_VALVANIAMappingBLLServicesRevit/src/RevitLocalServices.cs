@@ -32,6 +32,36 @@ namespace VALVANIA.Mapping.BLL.Services.Revit
 
         private static nint[] _handles;
 
+        public RevitLocalServices(Autodesk.Revit.UI.UIApplication uiApplication) : base(uiApplication)
+        {
+            _serviceEventHandler = new EventHandlerService();
+            _schemaService = new SchemaService();
+            _parameterService = new ParameterService();
+            _transactionBuider = new TransactionBuider(_serviceEventHandler);
+            _schemaMappingService = new SchemaMappingService(_schemaService);
+            _mappingUpdater = new MappingUpdater(_schemaMappingService, _parameterService);
+            _updaterMappingService = new MappingUpdaterService(uiApplication, _mappingUpdater);
+        }
+
+        public VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract.TransactionBuider TransactionBuider
+        {
+            get { int state = 0, flag = 0, offset = 0; return GetTransactionBuider(ref state, ref flag, ref offset, this); }
+        }
+
+        public VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.SchemaMappingService SchemaMappingService
+        {
+            get { int state = 0, flag = 0, offset = 0; return GetSchemaMappingService(ref state, ref flag, ref offset, this); }
+        }
+
+        public VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.MappingUpdaterService UpdaterMappingService
+        {
+            get { int state = 0, flag = 0, offset = 0; return GetUpdaterMappingService(ref state, ref flag, ref offset, this); }
+        }
+
+        private static void getIconFileGetPublicKeyString()
+        {
+        }
+
         /// <summary>
         /// Runs once, before the first use of this type. If getIconFileGetPublicKeyString throws,
         /// it surfaces as TypeInitializationException and the type stays unusable for the rest of

@@ -15,11 +15,16 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
 {
     private readonly Interfaces.IRevitServices _revitLocalServices;
 
+    public RevitService(Autodesk.Revit.UI.UIApplication uiApplication) : base(uiApplication)
+    {
+        _revitLocalServices = new RevitLocalServices(uiApplication);
+    }
+
     /// <summary>
     /// Returns shared parameters not in the given Guids, each with only those requested categories
     /// it is bound to; parameters matching none are left out.
     /// </summary>
-    public IEnumerable<ParameterDTO> UsedParameters(IEnumerable<Guid> valvaNiaParameterGuids, IEnumerable<long> categoryIds)
+    public IEnumerable<ParameterDTO> GetShareParameters(IEnumerable<Guid> valvaNiaParameterGuids, IEnumerable<long> categoryIds)
     {
         IEnumerable<Datas.ParameterRevitData> parameters = GetSharedParameters().Where(parameter => !valvaNiaParameterGuids.Contains(parameter.Guid));
         ICollection<ParameterDTO> usedParameters = new List<ParameterDTO>();
@@ -61,7 +66,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
         return usedParameters;
     }
 
-    public IEnumerable<ParameterDTO> ScheduledParameters(IEnumerable<VALVANIAParameterDTO> valvaNiaParameters)
+    public IEnumerable<ParameterDTO> GetVALVANIAParameters(IEnumerable<VALVANIAParameterDTO> valvaNiaParameters)
     {
         IEnumerable<Guid> valvaNiaParameterGuids = valvaNiaParameters.Select(static parameter => parameter.Guid);
         IEnumerable<Datas.ParameterRevitData> parameters = GetSharedParameters().Where(parameter => valvaNiaParameterGuids.Contains(parameter.Guid));
@@ -113,7 +118,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
     /// For an id with no category in the document this returns Name "Invalid" and Id -1 rather than
     /// null.
     /// </summary>
-    public CategoryDTO GetCategory(long categoryId)
+    public CategoryDTO GetCategoryByCategoryId(long categoryId)
     {
         Category? category = Category.GetCategory(Document, (BuiltInCategory)categoryId);
         if (category is null)
@@ -132,7 +137,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
         };
     }
 
-    public IEnumerable<MappingSavedDTO> GetMappings()
+    public IEnumerable<MappingSavedDTO> GetSavedMappings()
     {
         return _revitLocalServices.SchemaMappingService.GetMappings(Document);
     }
@@ -142,7 +147,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
     /// schema. Duplicate category ids per parameter are collapsed by Distinct. First throws if a
     /// saved Guid is no longer bound as a shared instance parameter in the document.
     /// </summary>
-    public void Save(IEnumerable<MappingSavedDTO> savedMappings, TransactionEventDTO transactionEvent)
+    public void SaveMappings(IEnumerable<MappingSavedDTO> savedMappings, TransactionEventDTO transactionEvent = null)
     {
         // Everything inside SetFunction runs as one named transaction, so the stored mappings and
         // the refreshed triggers are produced from the same pass over the bound parameters.
@@ -163,7 +168,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
                         kvp => sharedParameters.First(parameter => parameter.Guid == kvp.Key).Id,
                         static kvp => kvp.Value.Select(static categoryId => categoryId.ConvertToElementId()));
 
-                _revitLocalServices.SchemaMappingService.SaveMappings(Document, savedMappings);
+                _revitLocalServices.SchemaMappingService.SaveMappings(savedMappings, Document);
                 _revitLocalServices.UpdaterMappingService.UpdateTriggers(triggers);
 
                 return true;

@@ -8,9 +8,9 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.Datas
     {
         public ParameterRevitData(string providerName, Guid externalDefinitionGuid, ElementId bindingParameterElementId, CategorySet categorySet)
         {
-            ProviderName = providerName;
-            ExternalDefinitionGuid = externalDefinitionGuid;
-            BindingParameterElementId = bindingParameterElementId;
+            Name = providerName;
+            Guid = externalDefinitionGuid;
+            Id = bindingParameterElementId;
             // Categories always starts as an empty list, so an empty set leaves it empty rather
             // than null.
             Categories = new List<Category>();
@@ -22,12 +22,16 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.Datas
                 Categories.Add((Category)iterator.Current);
         }
 
-        public string ProviderName { get; set; }
+        public ParameterRevitData(CategorySet categorySet) : this(null, Guid.Empty, null, categorySet)
+        {
+        }
+
+        public string Name { get; set; }
 
         public ICollection<Category> Categories { get; set; }
 
-        public Guid ExternalDefinitionGuid { get; set; }
+        public Guid Guid { get; set; }
 
-        public ElementId BindingParameterElementId { get; set; }
+        public ElementId Id { get; set; }
     }
 }

@@ -24,7 +24,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.Extensions
             return id.Value;
         }
 
-        public static ElementId ToElementId(this long value)
+        public static ElementId ConvertToElementId(this long value)
         {
             return new ElementId(value);
         }

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using VALVANIA.Mapping.BLL.Contracts.DTOs;
-using VALVANIA.Mapping.BLL.Contracts.Services;
 using VALVANIA.Mapping.BLL.Services.Localization.Resx;
 
 namespace VALVANIA.Mapping.BLL.Services.Revit.LocalServices
@@ -14,6 +13,11 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.LocalServices
     public class BaseRevit
     {
         protected readonly UIApplication _uIApplication;
+
+        public BaseRevit(UIApplication uiApplication)
+        {
+            _uIApplication = uiApplication;
+        }
 
         protected Document Document => _uIApplication.ActiveUIDocument.Document;
 

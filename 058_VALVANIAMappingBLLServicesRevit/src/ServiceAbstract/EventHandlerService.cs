@@ -13,6 +13,76 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         private event EventHandler<Exception> onAbort;
         private readonly Func<object> _disposedFunction;
 
+        public EventHandlerService()
+        {
+            _disposedFunction = () => null;
+            _func = _disposedFunction;
+        }
+
+        public string TransactionName
+        {
+            get => ReadTransactionName();
+            set => StoreTransactionName(value);
+        }
+
+        public Func<object> Func
+        {
+            get => ReadFunc();
+            set => StoreFunc(value);
+        }
+
+        /// <summary>
+        /// Raised inside the open transaction, before Commit.
+        /// </summary>
+        public event EventHandler<object> EventBeforeCompleted
+        {
+            add => onSuccess += value;
+            remove => onSuccess -= value;
+        }
+
+        /// <summary>
+        /// Raised last, after a commit or a roll-back.
+        /// </summary>
+        public event EventHandler<object> EventCompleted
+        {
+            add => onFailed += value;
+            remove => onFailed -= value;
+        }
+
+        public event EventHandler<Exception> EventException
+        {
+            add => onAbort += value;
+            remove => onAbort -= value;
+        }
+
+        public string GetName() => GetHandlerName();
+
+        public void Execute(UIApplication uiapp)
+        {
+            Autodesk.Revit.DB.Transaction transaction = null;
+            object result = null;
+            try
+            {
+                transaction = PrepareResult(out result) ? CreateDefaultTransaction(uiapp, out _) : CreateNamedTransaction(uiapp, out _);
+                RunInTransaction(transaction, out result);
+            }
+            catch (Exception ex)
+            {
+                AbortTransaction(transaction, ex, out _);
+            }
+            finally
+            {
+                if (HasTransaction(transaction))
+                {
+                    DisposeTransaction(transaction);
+                }
+            }
+
+            RaiseFailed(result);
+        }
+
+        public void Dispose() => ResetState();
+
         private void StoreTransactionName(string transactionName)
         {
             this._transactionName = transactionName;

@@ -9,6 +9,20 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
     internal partial class SchemaService
     {
         /// <summary>
+        /// Возвращает зарегистрированную схему или null
+        /// </summary>
+        /// <param name="guid">Идентификатор схемы</param>
+        public Schema GetSchema(Guid guid) => Schema.Lookup(guid);
+
+        /// <summary>
+        /// Проверяет, хранит ли элемент данные указанной схемы
+        /// </summary>
+        /// <param name="element">Элемент Revit</param>
+        /// <param name="guid">Идентификатор схемы</param>
+        public bool ElementHasEntity(Element element, Guid? guid)
+            => guid.HasValue && element.GetEntitySchemaGuids().Contains(guid.Value);
+
+        /// <summary>
         /// Устанавливает значение в хранилище данных для указанного элемента
         /// </summary>
         /// <typeparam name="T">Тип значения</typeparam>

@@ -12,6 +12,40 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         private readonly EventHandlerService _eventHandlerService;
         private readonly ExternalEvent _externalEvent;
 
+        public TransactionBuider(EventHandlerService eventHandlerService)
+        {
+            _eventHandlerService = eventHandlerService;
+            _externalEvent = ExternalEvent.Create(_eventHandlerService);
+        }
+
+        /// <summary>
+        /// Сбрасывает имя, функцию и обработчики предыдущей транзакции
+        /// </summary>
+        /// <returns>Текущий экземпляр TransactionBuider для цепочки вызовов</returns>
+        public TransactionBuider InitializeComponent()
+        {
+            _eventHandlerService.Dispose();
+            return this;
+        }
+
+        /// <summary>
+        /// Устанавливает события транзакции из DTO объекта без типа результата
+        /// </summary>
+        /// <param name="transactionEvent">DTO объект, содержащий обработчики событий</param>
+        /// <returns>Текущий экземпляр TransactionBuider для цепочки вызовов</returns>
+        public TransactionBuider SetEvents(TransactionEventDTO transactionEvent)
+        {
+            if (transactionEvent is not null)
+            {
+                _eventHandlerService.EventBeforeCompleted += (o, e) => transactionEvent.OnBeforeComplete?.Invoke(o, e);
+                _eventHandlerService.EventCompleted += (o, e) => transactionEvent.OnComplete?.Invoke(o, e);
+                _eventHandlerService.EventException += (o, e) => transactionEvent.OnException?.Invoke(o, e);
+            }
+            return this;
+        }
+
+        private void ServiceEventHandler_OnDispose(object sender, object result) => _eventHandlerService.Dispose();
+
         /// <summary>
         /// Устанавливает имя транзакции
         /// </summary>
@@ -107,10 +141,10 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         /// <summary>
         /// Запускает выполнение транзакции
         /// </summary>
-        public void Excecute()
+        public void Raise()
         {
             // The disposal handler joins EventCompleted last, after any callbacks registered
-            // earlier, so it runs after them; calling Excecute again subscribes it a second time.
+            // earlier, so it runs after them; calling Raise again subscribes it a second time.
             _eventHandlerService.EventCompleted += ServiceEventHandler_OnDispose;
             // Raise only queues the request; the transaction runs later when Revit calls the
             // external event handler, so configuration must be complete before this call and

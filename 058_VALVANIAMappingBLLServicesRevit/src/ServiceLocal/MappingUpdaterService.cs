@@ -1,8 +1,6 @@
 using Autodesk.Revit.DB;
 
-using VALVANIA.Mapping.BLL.Contracts.Revit.IServicesLocal;
 using VALVANIA.Mapping.BLL.Services.Localization;
-using VALVANIA.Mapping.BLL.Services.Localization.BLLServices.Services.Revit.ServiceLocal;
 using VALVANIA.Mapping.BLL.Services.Revit.LocalServices;
 using VALVANIA.Mapping.BLL.Services.Revit.Updaters;
 
@@ -16,11 +14,21 @@ internal class MappingUpdaterService : BaseRevit
 {
     private readonly MappingUpdater _mappingUpdater;
 
+    internal MappingUpdaterService(Autodesk.Revit.UI.UIApplication uiApplication, MappingUpdater mappingUpdater) : base(uiApplication)
+    {
+        _mappingUpdater = mappingUpdater;
+    }
+
+    /// <summary>
+    /// Writes the exception to the trace log.
+    /// </summary>
+    private static void LogException(Exception exception) => System.Diagnostics.Trace.TraceError(exception.ToString());
+
     /// <summary>
     /// Registers the MappingUpdater if needed, removes its existing triggers
-    /// and adds a trigger for every element type and its instance categories.
+    /// and adds a trigger for every watched parameter and its categories.
     /// </summary>
-    /// <param name="categoriesElementTypeFromCategoriesInstance">Element types mapped to the categories of their instances.</param>
+    /// <param name="categoriesElementTypeFromCategoriesInstance">Ids of the watched parameters mapped to the ids of their categories.</param>
     internal void UpdateTriggers(Dictionary<ElementId, IEnumerable<ElementId>> categoriesElementTypeFromCategoriesInstance)
     {
         try
@@ -36,7 +44,7 @@ internal class MappingUpdaterService : BaseRevit
 
             foreach (KeyValuePair<ElementId, IEnumerable<ElementId>> keyValuePair in categoriesElementTypeFromCategoriesInstance)
             {
-                // One change type per key, taken from the element type's id; an empty map leaves
+                // One change type per key, taken from the parameter's id; an empty map leaves
                 // the updater registered with no triggers.
                 ChangeType changeType = Element.GetChangeTypeParameter(keyValuePair.Key);
                 ElementMulticategoryFilter elementMulticategoryFilter = new(keyValuePair.Value.ToList());

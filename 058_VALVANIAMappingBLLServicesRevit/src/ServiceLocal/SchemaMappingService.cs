@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using VALVANIA.Mapping.BLL.Contracts.DTOs;
-using VALVANIA.Mapping.BLL.Contracts.Services;
 using VALVANIA.Mapping.BLL.Services.Localization.Resx;
 using VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract;
 using System;
@@ -22,8 +21,16 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal
         private readonly string _schemaName;
         private readonly string _fieldName;
 
+        public SchemaMappingService(SchemaService schemaService)
+        {
+            _schemaService = schemaService;
+            _shemaGuid = new Guid("6b0f4d8e-2c51-4f7a-9e3d-1a7c5b2e8f40");
+            _schemaName = "VALVANIAMapping";
+            _fieldName = "Mappings";
+        }
+
         /// <summary>
-        /// Throws when the schema is not registered, so callers must create it before saving.
+        /// Throws when the schema is not registered; saving creates it first.
         /// </summary>
         private Schema GetSchema() => _schemaService.GetSchema(_shemaGuid)
                                     ?? throw new Exception(Translation.ErrorSchemaNotFound);
@@ -72,7 +79,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal
 
         public void SaveMappings(IEnumerable<MappingSavedDTO> mappings, Document document)
         {
-            var schema = GetSchema();
+            var schema = GetOrCreateSchema();
             IList<string> values = new List<string>();
 
             foreach (var mapping in mappings.OfType<MappingSavedDTO>())
@@ -86,7 +93,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal
         {
             // Empty parts are discarded, so "a//b/c/d" still yields four parts and parses.
             var parts = value.Trim()
-                .Split('/', StringSplitOptions.None)
+                .Split(new[] { '/' }, StringSplitOptions.None)
                 .Where(part => !string.IsNullOrEmpty(part))
                 .Select(part => part.Trim())
                 .ToList();

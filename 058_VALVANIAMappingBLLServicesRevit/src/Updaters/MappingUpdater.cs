@@ -34,6 +34,150 @@ internal partial class MappingUpdater : IRevitUpdater, IUpdater
 	private readonly UpdaterId _updaterId;
 
 	/// <summary>
+	/// The add-in id of the .addin manifest and a fixed updater id.
+	/// </summary>
+	internal MappingUpdater(SchemaMappingService schemaMappingService, ParameterService parameterService)
+	{
+		_schemaMappingService = schemaMappingService;
+		_parameterService = parameterService;
+		_addInId = new AddInId(new Guid("95472ED8-35CD-471E-8A1C-9791355EBC91"));
+		_updaterId = new UpdaterId(_addInId, new Guid("3f9c2a71-8d4e-4b6a-a5c2-0e7d91b4f6a3"));
+	}
+
+	/// <summary>
+	/// One step of Execute; every step reads and writes the shared run state.
+	/// </summary>
+	private delegate void Step(ref int state, ref int exitKind, ref int leaveTarget, Exception exception, ref DocumentClosure closure, ref IEnumerable<ElementId> changedIds, ref IEnumerable<Element> elements, ref bool noElements, ref Dictionary<long, Dictionary<Guid, IEnumerable<Guid>>> mappings, ref Dictionary<long, Dictionary<Guid, IEnumerable<Guid>>>.Enumerator mappingEnumerator, ref KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> mappingEntry, ref CategoryClosure categoryClosure, ref IEnumerable<Element> categoryElements, ref Dictionary<Guid, IEnumerable<Guid>> parameterMap, ref IEnumerator<Element> elementEnumerator, ref Element element, ref Dictionary<Guid, IEnumerable<Guid>>.Enumerator parameterMapEnumerator, ref KeyValuePair<Guid, IEnumerable<Guid>> parameterPair, ref Parameter sourceParameter, ref bool sourceMissing, ref object value, ref bool valueIsNull, ref IEnumerator<Guid> targetEnumerator, ref Guid targetGuid, ref Parameter targetParameter, ref bool targetMissing, UpdaterData data, MappingUpdater updater);
+
+	/// <summary>
+	/// Runs the steps: for each enabled category of the saved mappings, each changed element of that
+	/// category and each source parameter, copies the source value to every target parameter.
+	/// </summary>
+	public void Execute(UpdaterData data)
+	{
+		int state = 0, exitKind = 0, leaveTarget = 0;
+		DocumentClosure closure = null;
+		IEnumerable<ElementId> changedIds = null;
+		IEnumerable<Element> elements = null, categoryElements = null;
+		bool noElements = false, sourceMissing = false, valueIsNull = false, targetMissing = false;
+		Dictionary<long, Dictionary<Guid, IEnumerable<Guid>>> mappings = null;
+		Dictionary<long, Dictionary<Guid, IEnumerable<Guid>>>.Enumerator mappingEnumerator = default;
+		KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> mappingEntry = default;
+		CategoryClosure categoryClosure = null;
+		Dictionary<Guid, IEnumerable<Guid>> parameterMap = null;
+		IEnumerator<Element> elementEnumerator = null;
+		Element element = null;
+		Dictionary<Guid, IEnumerable<Guid>>.Enumerator parameterMapEnumerator = default;
+		KeyValuePair<Guid, IEnumerable<Guid>> parameterPair = default;
+		Parameter sourceParameter = null, targetParameter = null;
+		object value = null;
+		IEnumerator<Guid> targetEnumerator = null;
+		Guid targetGuid = default;
+
+		void Run(Step step) => step(ref state, ref exitKind, ref leaveTarget, null, ref closure, ref changedIds, ref elements, ref noElements, ref mappings, ref mappingEnumerator, ref mappingEntry, ref categoryClosure, ref categoryElements, ref parameterMap, ref elementEnumerator, ref element, ref parameterMapEnumerator, ref parameterPair, ref sourceParameter, ref sourceMissing, ref value, ref valueIsNull, ref targetEnumerator, ref targetGuid, ref targetParameter, ref targetMissing, data, this);
+
+		Run(CollectChangedElements);
+		if (state == 2)
+		{
+			Run(ReturnFromExecute);
+			return;
+		}
+
+		Run(LoadMappings);
+		try
+		{
+			for (Run(MoveNextMapping); state == 5; Run(MoveNextMappingAgain))
+			{
+				Run(StartCategory);
+				try
+				{
+					for (Run(MoveNextElement); state == 7; Run(MoveNextElement))
+					{
+						Run(ReadCurrentElement);
+						try
+						{
+							for (Run(MoveNextSourcePair); state == 9; Run(MoveNextSourcePairAgain))
+							{
+								Run(ReadSourceParameter);
+								if (state == 10)
+									continue;
+
+								Run(ReadSourceValue);
+								Run(state == 12 ? CheckValue : CreateIsTrueSiteAndCheckValue);
+								if (state == 15)
+									continue;
+
+								Run(StartTargetLoop);
+								try
+								{
+									for (Run(MoveNextTarget); state == 18;)
+									{
+										Run(ReadTargetParameter);
+										if (state == 19)
+										{
+											Run(MoveNextTarget);
+											continue;
+										}
+
+										Run(CheckSetValueSite);
+										Run(state == 21 ? SetTargetValue : CreateSetValueSiteAndSetTargetValue);
+									}
+								}
+								finally
+								{
+									Run(CheckTargetEnumerator);
+									if (state == 27)
+										Run(DisposeTargetEnumerator);
+								}
+							}
+						}
+						finally
+						{
+							Run(DisposeParameterMapEnumerator);
+						}
+					}
+				}
+				finally
+				{
+					Run(CheckElementEnumerator);
+					if (state == 36)
+						Run(DisposeElementEnumerator);
+				}
+			}
+		}
+		finally
+		{
+			Run(DisposeMappingEnumerator);
+		}
+
+		Run(ReturnFromExecute);
+	}
+
+	public UpdaterId GetUpdaterId()
+	{
+		int state = 0, exitKind = 0, leaveTarget = 0;
+		return GetUpdaterIdValue(ref state, ref exitKind, ref leaveTarget, this);
+	}
+
+	public ChangePriority GetChangePriority()
+	{
+		int state = 0, exitKind = 0, leaveTarget = 0;
+		return GetChangePriorityValue(ref state, ref exitKind, ref leaveTarget);
+	}
+
+	public string GetUpdaterName()
+	{
+		int state = 0, exitKind = 0, leaveTarget = 0;
+		return GetUpdaterNameValue(ref state, ref exitKind, ref leaveTarget);
+	}
+
+	public string GetAdditionalInformation()
+	{
+		int state = 0, exitKind = 0, leaveTarget = 0;
+		return GetAdditionalInformationValue(ref state, ref exitKind, ref leaveTarget);
+	}
+
+	/// <summary>
 	/// Runs when the per-category element loop is left. Element enumerators come from a LINQ Where,
 	/// so disposing them releases the underlying query iterator.
 	/// </summary>

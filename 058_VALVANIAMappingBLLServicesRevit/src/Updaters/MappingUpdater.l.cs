@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -26,8 +27,8 @@ internal partial class MappingUpdater
 		public static Func<MappingSavedDTO, long> CategoryIdSelector;
 
 		/// <summary>
-		/// Used with MappedSelector to group target GUIDs under their source GUID inside one
-		/// category.
+		/// Used with MappedSelector to group target (shared) GUIDs under their source (VALVANIA)
+		/// GUID inside one category.
 		/// </summary>
 		public static Func<MappingSavedDTO, Guid> SharedSelector;
 
@@ -44,6 +45,43 @@ internal partial class MappingUpdater
 		public static Func<KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>>, long> CategoryPairKey;
 
 		public static Func<KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>>, Dictionary<Guid, IEnumerable<Guid>>> CategoryPairValue;
+
+		static LambdaCache()
+		{
+			int state = 0, exitKind = 0, leaveTarget = 0;
+			CreateInstance(ref state, ref exitKind, ref leaveTarget);
+		}
+
+		internal bool IsValid(Element element)
+		{
+			int state = 0, exitKind = 0, leaveTarget = 0;
+			CheckElement(ref state, ref exitKind, ref leaveTarget, element);
+			if (state == 3)
+				CheckElementId(ref state, ref exitKind, ref leaveTarget, element);
+			return state == 4
+				? SelectIsValidObject(ref state, ref exitKind, ref leaveTarget, element)
+				: RejectElement(ref state, ref exitKind, ref leaveTarget, element);
+		}
+
+		internal bool IsOn(MappingSavedDTO mapping) { int s = 0, e = 0, l = 0; return SelectIsOn(ref s, ref e, ref l, mapping); }
+
+		internal long GetCategoryId(MappingSavedDTO mapping) { int s = 0, e = 0, l = 0; return SelectCategoryId(ref s, ref e, ref l, mapping); }
+
+		internal KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> ToCategoryPair(IGrouping<long, MappingSavedDTO> group) { int s = 0, e = 0, l = 0; return BuildCategoryPair(ref s, ref e, ref l, group); }
+
+		internal long GetCategoryKey(KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> pair) { int s = 0, e = 0, l = 0; return SelectCategoryKey(ref s, ref e, ref l, ref pair); }
+
+		internal Dictionary<Guid, IEnumerable<Guid>> GetCategoryValue(KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> pair) { int s = 0, e = 0, l = 0; return SelectCategoryValue(ref s, ref e, ref l, ref pair); }
+
+		internal Guid GetShared(MappingSavedDTO mapping) { int s = 0, e = 0, l = 0; return SelectShared(ref s, ref e, ref l, mapping); }
+
+		internal Guid GetMapped(MappingSavedDTO mapping) { int s = 0, e = 0, l = 0; return SelectMapped(ref s, ref e, ref l, mapping); }
+
+		internal KeyValuePair<Guid, IEnumerable<Guid>> ToGuidPair(IGrouping<Guid, Guid> group) { int s = 0, e = 0, l = 0; return CreateGuidPair(ref s, ref e, ref l, group); }
+
+		internal Guid GetGuidKey(KeyValuePair<Guid, IEnumerable<Guid>> pair) { int s = 0, e = 0, l = 0; return SelectGuidKey(ref s, ref e, ref l, ref pair); }
+
+		internal IEnumerable<Guid> GetGuidValue(KeyValuePair<Guid, IEnumerable<Guid>> pair) { int s = 0, e = 0, l = 0; return SelectGuidValue(ref s, ref e, ref l, ref pair); }
 
 		private static long SelectCategoryId(ref int state, ref int exitKind, ref int leaveTarget, MappingSavedDTO mapping)
 		{
@@ -117,8 +155,8 @@ internal partial class MappingUpdater
 		}
 
 		/// <summary>
-		/// Reads the VALVANIA property. It is used as the target GUID in each source-to-targets
-		/// group.
+		/// Reads the VALVANIA property. It is used as the source GUID in each source-to-targets
+		/// group, the parameter whose change triggers the updater.
 		/// </summary>
 		private static Guid SelectMapped(ref int state, ref int exitKind, ref int leaveTarget, MappingSavedDTO mapping)
 		{
@@ -165,7 +203,7 @@ internal partial class MappingUpdater
 		private static KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> BuildCategoryPair(ref int state, ref int exitKind, ref int leaveTarget, IGrouping<long, MappingSavedDTO> group)
 		{
 			KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> result = new KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>>(group.Key, group
-				.GroupBy(SharedSelector ?? (SharedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetShared)), MappedSelector ?? (MappedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetMapped)))
+				.GroupBy(MappedSelector ?? (MappedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetMapped)), SharedSelector ?? (SharedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetShared)))
 				.Select(GuidGroupToPair ?? (GuidGroupToPair = new Func<IGrouping<Guid, Guid>, KeyValuePair<Guid, IEnumerable<Guid>>>(Instance.ToGuidPair)))
 				.ToDictionary(GuidPairKey ?? (GuidPairKey = new Func<KeyValuePair<Guid, IEnumerable<Guid>>, Guid>(Instance.GetGuidKey)), GuidPairValue ?? (GuidPairValue = new Func<KeyValuePair<Guid, IEnumerable<Guid>>, IEnumerable<Guid>>(Instance.GetGuidValue))));
 			exitKind = 0;

@@ -8,6 +8,8 @@ internal partial class MappingUpdater
 	{
 		public Document document;
 
+		internal Element GetElement(ElementId id) { int s = 0, e = 0, l = 0; return GetElementCore(ref s, ref e, ref l, this, id); }
+
 		/// <summary>
 		/// A null result for an id is later removed by OfType in CollectChangedElements.
 		/// </summary>

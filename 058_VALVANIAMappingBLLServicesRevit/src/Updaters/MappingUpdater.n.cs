@@ -9,6 +9,8 @@ internal partial class MappingUpdater
 	{
 		public long categoryId;
 
+		internal bool IsInCategory(Element element) { int s = 0, e = 0, l = 0; return IsInCategoryCore(ref s, ref e, ref l, element, this); }
+
 		/// <summary>
 		/// Matches an element against the category key that LoadMappings grouped by. Only elements
 		/// whose category id equals the key get that category's mappings.
