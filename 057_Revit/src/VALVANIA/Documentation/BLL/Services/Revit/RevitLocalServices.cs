@@ -1,3 +1,4 @@
+using Autodesk.Revit.UI;
 using VALVANIA.Documentation.BLL.Services.Revit.ServiceAbstract;
 using VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract;
 using VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal;
@@ -25,5 +26,25 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
         private readonly SchemaScheduleStockService _schemaScheduleStockService;
         private readonly SheduleInformationService _sheduleInformationService;
         private readonly ViewSheetService _viewSheetService;
+
+        public RevitLocalServices(UIApplication uiApplication)
+        {
+            _collectorService = new CollectorService();
+            _schemaService = new SchemaService();
+            _transactionBuider = new TransactionBuider();
+            _viewService = new ViewService { UIApplication = uiApplication };
+            _loadElementsService = new LoadElementsService(_collectorService);
+            _schemaScheduleStockService = new SchemaScheduleStockService(_schemaService);
+            _sheduleInformationService = new SheduleInformationService();
+            _viewSheetService = new ViewSheetService();
+        }
+
+        public CollectorService CollectorService => _collectorService;
+        public TransactionBuider TransactionBuider => _transactionBuider;
+        public ViewService ViewService => _viewService;
+        public LoadElementsService LoadElementsService => _loadElementsService;
+        public SchemaScheduleStockService SchemaScheduleStockService => _schemaScheduleStockService;
+        public SheduleInformationService SheduleInformationService => _sheduleInformationService;
+        public ViewSheetService ViewSheetService => _viewSheetService;
     }
 }

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Autodesk.Revit.UI;
+
 using Autodesk.Revit.DB;
 
 using VALVANIA.Documentation.BLL.Contracts.DTOs;
@@ -20,12 +22,18 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 	{
 		private readonly RevitLocalServices _localServices;
 
+		public RevitService(UIApplication uiApplication)
+		{
+			this._uIApplication = uiApplication;
+			this._localServices = new RevitLocalServices(uiApplication);
+		}
+
 		#region Public methods
-		public IEnumerable<SheetDTO> GetAnnotationFamilySymbols() => this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_TitleBlocks).Select(x => this.GetFamilySymbol(x));
+		public IEnumerable<SheetDTO> GetSheets() => this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_TitleBlocks).Select(x => this.GetFamilySymbol(x));
 
-		public bool IsAnnotationFamilyLoaded(ProjectPresetDTO presetDTO) => this._localServices.LoadElementsService.IsFamilyLoaded(this.Document, presetDTO.AnnotationFamilyName);
+		public bool IsProjectPresetLoaded(ProjectPresetDTO presetDTO) => this._localServices.LoadElementsService.IsFamilyLoaded(this.Document, presetDTO.AnnotationFamilyName);
 
-		public void LoadAnnotationFamily(ProjectPresetDTO presetDTO, TransactionEventDTO events)
+		public void LoadProjectPreset(ProjectPresetDTO presetDTO, TransactionEventDTO events = null)
 		{
 			// Loads the family only when absent, so repeated calls do not reload it.
 			this._localServices.TransactionBuider.InitializeComponent().SetName(Localization.Resx.Translation.RevitTransactionNameProjectSetup).SetEvents(events).SetFunction<Boolean>(() =>
@@ -39,7 +47,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 
 		public IEnumerable<ScheduleDTO> GetSchedules() => this._localServices.CollectorService.GetElements<ViewSchedule>(this.Document).Select(x => this.GetSchedule(x));
 
-		public IEnumerable<ScheduleDTO> GetSchedulesByNames(IEnumerable<String> names) => this._localServices.CollectorService.GetElementsByNames<ViewSchedule>(this.Document, names).Select(x => this.GetSchedule(x));
+		public IEnumerable<ScheduleDTO> GetSchedules(IEnumerable<String> names) => this._localServices.CollectorService.GetElementsByNames<ViewSchedule>(this.Document, names).Select(x => this.GetSchedule(x));
 
 		public IEnumerable<IEnumerable<String>> GetDataFromSchedule(String scheduleName)
 		{
@@ -51,7 +59,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 			return data;
 		}
 
-		public void SaveStock(IEnumerable<(String schema, Double stock)> stocksToSave, TransactionEventDTO events)
+		public void SaveStockForVALVANIASchedule(IEnumerable<(String kpsName, Double value)> stocksToSave, TransactionEventDTO events = null)
 		{
 			this._localServices.TransactionBuider.InitializeComponent().SetName(Localization.Resx.Translation.RevitTransactionNameSaveStockForMainSchedule).SetEvents(events).SetFunction<Boolean>(() =>
 			{
@@ -64,7 +72,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		/// Runs outside a transaction, so callbacks are raised here and errors are wrapped before
 		/// being reported.
 		/// </summary>
-		public void ChangeView(Int32 viewId, TransactionEventDTO events)
+		public void ChangeActiveView(Int32 viewId, TransactionEventDTO events = null)
 		{
 			try
 			{
@@ -86,9 +94,9 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		/// schedule.Data is placed. FillSheet returns the index of the next unplaced row. Runs in
 		/// one transaction, and callbacks receive the first sheet's id.
 		/// </summary>
-		public void PlaceOnSheetSchedule(String annotationFamilyName, SheetDTO firstSheet, SheetDTO nextSheet, ScheduleDTO schedule, TransactionEventDTO<Int32> events)
+		public void PlaceOnSheetSchedule(ScheduleDTO schedule, String annotationFamilyName, SheetDTO firstSheet, SheetDTO nextSheet, TransactionEventDTO<Int32> events = null)
 		{
-			this._localServices.TransactionBuider.InitializeComponent().SetName(Localization.Resx.Translation.RevitTransactionNamePlaceOnSheetSchedule).SetEvents(events).SetFunction<Int64>(() =>
+			this._localServices.TransactionBuider.InitializeComponent().SetName(Localization.Resx.Translation.RevitTransactionNamePlaceOnSheetSchedule).SetEvents(events).SetFunction<Int32>(() =>
 			{
 				try
 				{
@@ -138,7 +146,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 						this.Document.Regenerate();
 					}
 
-					return firstViewSheet.Id.InvariantValue();
+					return (Int32)firstViewSheet.Id.InvariantValue();
 				}
 				catch (RevitException)
 				{
@@ -156,7 +164,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		/// template, so rows reflect the template. Rows are grouped by GroupName. A group with no
 		/// saved stock gets 0. The loaded schedule is deleted again before returning.
 		/// </summary>
-		public void GetDataFromMainSchedule(String scheduleName, String tempDocumentFile, TransactionEventDTO<MainScheduleInformationDTO> events)
+		public void GetDataFromMainSchedule(String tempDocumentFile, String scheduleName, TransactionEventDTO<MainScheduleInformationDTO> events = null)
 		{
 			this._localServices.TransactionBuider.InitializeComponent().SetName(Localization.Resx.Translation.RevitTransactionNameGetDataFromMainSchedule).SetEvents(events).SetFunction<MainScheduleInformationDTO>(() =>
 			{

@@ -71,7 +71,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
             return result;
         }
 
-        private static Schema GetSchemaByGuid(Guid guid) => Schema.Lookup(guid);
+        public Schema GetSchema(Guid guid) => Schema.Lookup(guid);
 
         private static bool RemoveEntity(Element element, Schema schema)
         {
@@ -84,7 +84,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
             return element.DeleteEntity(schema);
         }
 
-        private static bool ElementHasEntity(Element element, Guid? schemeGuid)
+        public bool ElementHasEntity(Element element, Guid? schemeGuid)
         {
             if (element is null)
                 return false;

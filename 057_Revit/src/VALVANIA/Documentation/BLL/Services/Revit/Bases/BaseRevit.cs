@@ -16,6 +16,16 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.Bases
 
         #endregion
 
+        #region Public Properties
+
+        public UIApplication UIApplication => this._uIApplication;
+
+        public UIDocument UIDocument => this._uIApplication.ActiveUIDocument;
+
+        public Document Document => this._uIApplication.ActiveUIDocument.Document;
+
+        #endregion
+
         #region Public Methods
 
         /// <summary>

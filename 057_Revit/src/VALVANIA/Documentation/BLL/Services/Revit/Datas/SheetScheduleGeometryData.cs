@@ -4,7 +4,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.Datas
 {
     /// <summary>
     /// Holds where a schedule sits on a sheet. Start, end, width and height are read-only, but
-    /// Location can be reassigned after construction.
+    /// CurrentPoint can be reassigned after construction.
     /// </summary>
     internal class SheetScheduleGeometryData
     {
@@ -12,6 +12,15 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.Datas
         private readonly XYZ _endPoint;
         private readonly double _width;
         private readonly double _height;
+
+        public SheetScheduleGeometryData(XYZ startPoint, XYZ endPoint, double width, double height)
+        {
+            this._startPoint = startPoint;
+            this._endPoint = endPoint;
+            this._width = width;
+            this._height = height;
+            this.CurrentPoint = startPoint;
+        }
 
         public XYZ StartPoint
         {
@@ -47,9 +56,9 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.Datas
 
         /// <summary>
         /// Settable, unlike the other members, so a caller can move the placement without building
-        /// a new instance.
+        /// a new instance. Starts at StartPoint.
         /// </summary>
-        public XYZ Location
+        public XYZ CurrentPoint
         {
             get;
             set;

@@ -8,7 +8,7 @@ using System.Globalization;
 
 namespace VALVANIA.Documentation.BLL.Services.Revit.ServiceAbstract
 {
-    internal abstract class ViewService : RequestService
+    internal class ViewService : RequestService
     {
         /// <summary>
         /// Overload for callers holding a raw numeric view id; it is converted to an ElementId

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
 {
-    internal abstract class CollectorService : RequestService
+    internal class CollectorService : RequestService
     {
         public IEnumerable<Element>? GetElements<T>(Document document)
         {
@@ -84,7 +84,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
         /// WhereElementIsElementType limits the category filter to types, so placed instances of
         /// the category are left out.
         /// </summary>
-        private IEnumerable<FamilySymbol> GetSymbolFamiliesByCategory(Document document, BuiltInCategory category)
+        public IEnumerable<FamilySymbol> GetAllFamilySymbolsByCategory(Document document, BuiltInCategory category)
         {
             IEnumerable<FamilySymbol> collection = 
                 new FilteredElementCollector(document)

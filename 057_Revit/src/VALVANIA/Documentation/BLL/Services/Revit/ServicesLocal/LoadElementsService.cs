@@ -10,12 +10,17 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
     {
         private readonly CollectorService _collectorService;
 
+        public LoadElementsService(CollectorService collectorService)
+        {
+            _collectorService = collectorService;
+        }
+
         public bool IsScheduleLoaded(Document relatedDocument, string idName)
         {
             return _collectorService.IsElementInDocument<ViewSchedule>(relatedDocument, idName);
         }
 
-        public bool IsTypeLoaded(Document relatedDocument, string idName)
+        public bool IsFamilyLoaded(Document relatedDocument, string idName)
         {
             return _collectorService.IsElementInDocument<Family>(relatedDocument, idName);
         }
@@ -77,7 +82,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
             documentTo.Delete(elementToDelete.Id);
         }
 
-        public Family LoadType(Document documentTo, string nameOfFamily,
+        public Family LoadFamily(Document documentTo, string nameOfFamily,
             bool overwriteParameterValues = false)
         {
             var familyLoadOptions = new FamilyLoadOptions(overwriteParameterValues);

@@ -31,12 +31,20 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         /// </summary>
         private readonly string _fieldName;
 
+        public SchemaScheduleStockService(SchemaService schemaService)
+        {
+            _schemaService = schemaService;
+            _shemaMappingGuid = new Guid("3B5E0C7A-9D41-4F26-8E1B-6A2D47C9F0E3");
+            _schemaName = "VALVANIADocumentationStock";
+            _fieldName = "Stocks";
+        }
+
         /// <summary>
         /// Записывает значения в схему коэффициентов.
         /// </summary>
         /// <param name="document">Документ.</param>
         /// <param name="value">Значения для записи.</param>
-        private void AddValue(Document document, IEnumerable<(string Key, double Value)> value)
+        public void SaveStock(Document document, IEnumerable<(string Key, double Value)> value)
         {
             var schema = GetSchema();
             var element = SchemaElement(document);
@@ -184,12 +192,12 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         /// </summary>
         /// <param name="document">Дкоумент.</param>
         /// <returns>Прочитанные данные.</returns>
-        private IEnumerable<(string Key, double Value)> ReadValues(Document document)
+        public IEnumerable<(string Key, double Stock)> GetSavedStockForVALVANIASchedule(Document document)
         {
             // Checking first keeps a read from creating the schema as a side effect of GetSchema.
             if (!IsSchemaCreated)
             {
-                return Array.Empty<(string Key, double Value)>();
+                return Array.Empty<(string Key, double Stock)>();
             }
 
             var schema = GetSchema();
@@ -197,14 +205,14 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
             // entity for it, so this check must come before the read.
             if (!IsElementHasTraceEntity(document))
             {
-                return Array.Empty<(string Key, double Value)>();
+                return Array.Empty<(string Key, double Stock)>();
             }
 
             var element = SchemaElement(document);
             var values = _schemaService.GetValue<IList<string>>(element, schema, _fieldName);
             if (values == null)
             {
-                return Array.Empty<(string Key, double Value)>();
+                return Array.Empty<(string Key, double Stock)>();
             }
 
             return ConverFromSchema(values);

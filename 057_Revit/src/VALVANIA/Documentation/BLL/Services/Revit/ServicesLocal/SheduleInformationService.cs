@@ -16,7 +16,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         /// two cells empty are dropped. A row with an empty second cell is kept unchanged as a
         /// group heading. Every other row gets its first cell overwritten with a running number.
         /// </summary>
-        internal IEnumerable<IEnumerable<string>> GetScheduleTable(ViewSchedule schedule)
+        internal IEnumerable<IEnumerable<string>> GetDataFromSchedule(ViewSchedule schedule)
         {
             // Refreshes the schedule so the cell text reflects the current model before reading.
             schedule.RefreshData();
@@ -64,7 +64,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
             return result;
         }
 
-        internal IEnumerable<RowScheduleInformationDTO> GetScheduleRows(ViewSchedule schedule)
+        internal IEnumerable<RowScheduleInformationDTO> GetDataFromVALVANIASchedule(ViewSchedule schedule)
         {
             schedule.RefreshData();
             var tableData = schedule.GetTableData();
@@ -118,26 +118,26 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         }
 
         /// <summary>
-        /// Matching is exact and case-sensitive, so any other spelling or spacing yields Unknown.
+        /// Matching is exact and case-sensitive, so any other spelling or spacing yields None.
         /// </summary>
         private ScheduleUnitTypeEnum GetUnitType(string unit)
         {
             if (string.IsNullOrEmpty(unit))
             {
-                return ScheduleUnitTypeEnum.Unknown;
+                return ScheduleUnitTypeEnum.None;
             }
 
             return unit switch
             {
-                "м" => ScheduleUnitTypeEnum.Meter,
-                "m" => ScheduleUnitTypeEnum.Meter,
-                "кг." => ScheduleUnitTypeEnum.Kilogram,
-                "kg." => ScheduleUnitTypeEnum.Kilogram,
-                "уп." => ScheduleUnitTypeEnum.Pkg,
-                "pkg." => ScheduleUnitTypeEnum.Pkg,
-                "шт." => ScheduleUnitTypeEnum.Pcs,
-                "pcs." => ScheduleUnitTypeEnum.Pcs,
-                _ => ScheduleUnitTypeEnum.Unknown
+                "м" => ScheduleUnitTypeEnum.Length,
+                "m" => ScheduleUnitTypeEnum.Length,
+                "кг." => ScheduleUnitTypeEnum.Mass,
+                "kg." => ScheduleUnitTypeEnum.Mass,
+                "уп." => ScheduleUnitTypeEnum.Packaging,
+                "pkg." => ScheduleUnitTypeEnum.Packaging,
+                "шт." => ScheduleUnitTypeEnum.Pieces,
+                "pcs." => ScheduleUnitTypeEnum.Pieces,
+                _ => ScheduleUnitTypeEnum.None
             };
         }
     }

@@ -59,6 +59,20 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         private readonly double _defaultLineIndentation;
 
         /// <summary>
+        /// Значения раскладки в футах (из миллиметров): поля листа, высоты строк и линий
+        /// </summary>
+        public ViewSheetService()
+        {
+            _defaultFirstSheetMargin = new SizeData(20.ToFt(), 10.ToFt(), 5.ToFt(), 60.ToFt());
+            _defaultNextSheetMargin = new SizeData(20.ToFt(), 10.ToFt(), 5.ToFt(), 20.ToFt());
+            _lineEstimate = 40;
+            _defaultRowHeight = 8.ToFt();
+            _defaultLineHeight = 3.ToFt();
+            _defaultBetweenLineHeight = 1.ToFt();
+            _defaultLineIndentation = 2.ToFt();
+        }
+
+        /// <summary>
         /// Метод "RemoveRevitProhibitedSymbols"
         /// </summary>
         /// <param name="value">Строка</param>
@@ -101,14 +115,14 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         }
 
         /// <summary>
-        /// Метод "CreateSheet"
+        /// Метод "CreateViewSheet"
         /// </summary>
         /// <param name="document">Проект</param>
         /// <param name="viewSheetType">Тип листа</param>
         /// <param name="sheetName">Имя</param>
         /// <param name="sheetNumber">Номер</param>
         /// <returns>Лист</returns>
-        internal ViewSheet CreateSheet(
+        internal ViewSheet CreateViewSheet(
             Document document,
             ElementId viewSheetType,
             string sheetName,
@@ -217,7 +231,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         }
 
         /// <summary>
-        /// Метод "CreateViewSheetData"
+        /// Метод "FillSheet"
         /// </summary>
         /// <param name="document">Проект</param>
         /// <param name="sheet">Лист</param>
@@ -227,13 +241,13 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         /// <param name="i">Строка: Данные</param>
         /// <returns>Строка, на которой остановилось заполнение</returns>
         /// <exception cref="ArgumentNullException">Не найден элемент</exception>
-        internal int CreateViewSheetData(
+        internal int FillSheet(
             Document document,
             ViewSheet sheet,
             FamilySymbol symbol,
             IEnumerable<IEnumerable<string>> data,
-            ref SheetScheduleGeometryData geometry,
-            ref int i)
+            SheetScheduleGeometryData geometry,
+            int i)
         {
             // Each row is copied to a list so its second cell can be rewritten with the wrapped
             // text.
@@ -242,7 +256,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
             // Every call places a header first, so each sheet begins with its own header row.
             CreateViewSheetHeader(document, sheet, symbol, ref geometry);
 
-            // The index is passed by ref, so filling resumes from the caller's value.
+            // Filling resumes from the caller's index.
             for (; i < sortedLists.Count(); i++)
             {
                 var row = sortedLists[i];
@@ -286,10 +300,10 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
                     }
                 }
 
-                // The loop stops before i++ runs, so the returned value is the index of the last
-                // row placed, not the next one.
+                // The returned value is the index of the next row to place.
                 if (geometry.CurrentPoint.Y - next_row_height < geometry.EndPoint.Y)
                 {
+                    i++;
                     break;
                 }
             }
