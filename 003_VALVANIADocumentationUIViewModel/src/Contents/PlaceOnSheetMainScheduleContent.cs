@@ -42,8 +42,10 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
         }        
         public SheetDTO NextSheet { get => _nextSheet; set => SetProperty(ref _nextSheet, value); }
 
-        public PlaceOnSheetMainScheduleContent()
+        public PlaceOnSheetMainScheduleContent(IDomainService domainService, PlaceOnSheetMainScheduleApplication placeOnSheetMainScheduleApplication)
         {
+            _domainService = domainService;
+            _placeOnSheetMainScheduleApplication = placeOnSheetMainScheduleApplication;
             _schedule = new MainScheduleInformationDTO();
             _firstSheetCollection = new ObservableCollection<SheetDTO>();
             _nextSheetCollection = new ObservableCollection<SheetDTO>();
@@ -76,39 +78,38 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
             {
                 // Match by Name rather than by reference, since the new list may hold different
                 // objects for the same sheet. The result is null if the old sheet is gone.
-                _firstSheet = _firstSheetCollection.FirstOrDefault(x => x.Name == oldFirstSheet.Name);
+                FirstSheet = _firstSheetCollection.FirstOrDefault(x => x.Name == oldFirstSheet.Name);
             }
-            // The fields are written directly from here on, so no change notification is raised
-            // for the chosen sheets.
+            // The chosen sheets are set through the properties, so bound views show them.
             if (_firstSheet == null)
             {
                 // With exactly one sheet it becomes the choice, whatever its name.
                 if (_firstSheetCollection.Count == 1)
                 {
-                    _firstSheet = _firstSheetCollection.First();
+                    FirstSheet = _firstSheetCollection.First();
                 }
                 else if (_firstSheetCollection.Count > 1)
                 {
                     // Case-insensitive substring match. The first match in name order wins, and
                     // the result stays null if no name matches. An empty list leaves it null.
-                    _firstSheet = _firstSheetCollection.FirstOrDefault(x => x.Name.ToLowerInvariant().Contains("перв"));
+                    FirstSheet = _firstSheetCollection.FirstOrDefault(x => x.Name.ToLowerInvariant().Contains("перв"));
                 }
             }
             if (oldNextSheet != null)
             {
                 // Same name-based restore as for the first sheet. The next sheet may end up being
                 // the same sheet as the first.
-                _nextSheet = _nextSheetCollection.FirstOrDefault(x => x.Name == oldNextSheet.Name);
+                NextSheet = _nextSheetCollection.FirstOrDefault(x => x.Name == oldNextSheet.Name);
             }
             if (_nextSheet == null)
             {
                 if (_nextSheetCollection.Count == 1)
                 {
-                    _nextSheet = _nextSheetCollection.First();
+                    NextSheet = _nextSheetCollection.First();
                 }
                 else if (_nextSheetCollection.Count > 1)
                 {
-                    _nextSheet = _nextSheetCollection.FirstOrDefault(x => x.Name.ToLowerInvariant().Contains("след"));
+                    NextSheet = _nextSheetCollection.FirstOrDefault(x => x.Name.ToLowerInvariant().Contains("след"));
                 }
             }
         }

@@ -128,9 +128,8 @@ public class PlaceOnSheetScheduleContent : ObservableObject, IPlaceOnSheetSchedu
         if (oldSchedule is not null)
         {
             // Matching is by Name, not by reference, because the new list holds different DTO
-            // instances. The field is set directly, so no PropertyChanged is raised for the
-            // restored value.
-            _schedule = _scheduleCollection.FirstOrDefault(s => s.Name == oldSchedule.Name);
+            // instances.
+            Schedule = _scheduleCollection.FirstOrDefault(s => s.Name == oldSchedule.Name);
             if (_schedule is not null)
             {
                 return;
@@ -140,13 +139,13 @@ public class PlaceOnSheetScheduleContent : ObservableObject, IPlaceOnSheetSchedu
         // stays null.
         if (_scheduleCollection.Count == 1)
         {
-            _schedule = _scheduleCollection.First();
+            Schedule = _scheduleCollection.First();
         }
         else if (_scheduleCollection.Count > 1)
         {
             // This is a case-insensitive substring match. If no name contains the fragment, the
             // selection stays null.
-            _schedule = _scheduleCollection.FirstOrDefault(s => s.Name.ToLowerInvariant().Contains("valvania"));
+            Schedule = _scheduleCollection.FirstOrDefault(s => s.Name.ToLowerInvariant().Contains("valvania"));
         }
     }
 
@@ -166,7 +165,7 @@ public class PlaceOnSheetScheduleContent : ObservableObject, IPlaceOnSheetSchedu
 
         if (oldFirstSheet is not null)
         {
-            _firstSheet = _firstSheetCollection.FirstOrDefault(sheet => sheet.Name == oldFirstSheet.Name);
+            FirstSheet = _firstSheetCollection.FirstOrDefault(sheet => sheet.Name == oldFirstSheet.Name);
         }
         // This runs when there was no earlier choice or its name is no longer present. One sheet
         // is taken as is; otherwise the first name containing the fragment is used, or null.
@@ -174,11 +173,11 @@ public class PlaceOnSheetScheduleContent : ObservableObject, IPlaceOnSheetSchedu
         {
             if (_firstSheetCollection.Count == 1)
             {
-                _firstSheet = _firstSheetCollection.First();
+                FirstSheet = _firstSheetCollection.First();
             }
             else if (_firstSheetCollection.Count > 1)
             {
-                _firstSheet = _firstSheetCollection.FirstOrDefault(sheet => sheet.Name.ToLowerInvariant().Contains("перв"));
+                FirstSheet = _firstSheetCollection.FirstOrDefault(sheet => sheet.Name.ToLowerInvariant().Contains("перв"));
             }
         }
 
@@ -186,7 +185,7 @@ public class PlaceOnSheetScheduleContent : ObservableObject, IPlaceOnSheetSchedu
         // both.
         if (oldNextSheet is not null)
         {
-            _nextSheet = _nextSheetCollection.FirstOrDefault(sheet => sheet.Name == oldNextSheet.Name);
+            NextSheet = _nextSheetCollection.FirstOrDefault(sheet => sheet.Name == oldNextSheet.Name);
             if (_nextSheet is not null)
             {
                 // Returning here is safe only because the next-sheet step is the last one in the
@@ -196,11 +195,11 @@ public class PlaceOnSheetScheduleContent : ObservableObject, IPlaceOnSheetSchedu
         }
         if (_nextSheetCollection.Count == 1)
         {
-            _nextSheet = _nextSheetCollection.First();
+            NextSheet = _nextSheetCollection.First();
         }
         else if (_nextSheetCollection.Count > 1)
         {
-            _nextSheet = _nextSheetCollection.FirstOrDefault(sheet => sheet.Name.ToLowerInvariant().Contains("след"));
+            NextSheet = _nextSheetCollection.FirstOrDefault(sheet => sheet.Name.ToLowerInvariant().Contains("след"));
         }
     }
 

@@ -9,7 +9,7 @@ namespace VALVANIA.Documentation.UI.Views.Contents
     {
         public PlaceOnSheetMainScheduleContent()
         {
-            // Loads the XAML layout, which is an empty grid.
+            // Loads the XAML layout: the sheet choices and the place and cancel buttons.
             this.InitializeComponent();
         }
     }

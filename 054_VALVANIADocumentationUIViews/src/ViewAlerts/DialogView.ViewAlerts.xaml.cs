@@ -17,6 +17,16 @@ namespace VALVANIA.Documentation.UI.Views.ViewAlerts
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Shows the text under the title, owned by the given native window (Revit's main window).
+        /// </summary>
+        public DialogView(string title, string text, IntPtr owner) : this()
+        {
+            Title = title;
+            TextBlockWarning.Text = text;
+            new WindowInteropHelper(this).Owner = owner;
+        }
+
         #endregion
 
         #region Commands
@@ -87,8 +97,7 @@ namespace VALVANIA.Documentation.UI.Views.ViewAlerts
         /// </summary>
         private void ButtonYes_Click(object sender, RoutedEventArgs e)
         {
-            Close();
-
+            // Setting DialogResult closes the modal window and makes ShowDialog return true.
             DialogResult = true;
         }
 

@@ -17,6 +17,16 @@ namespace VALVANIA.Documentation.UI.Views.ViewAlerts
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Shows the text under the title, owned by the given native window (Revit's main window).
+        /// </summary>
+        public WarningView(string title, string text, IntPtr owner) : this()
+        {
+            Title = title;
+            TextBlockWarning.Text = text;
+            new WindowInteropHelper(this).Owner = owner;
+        }
+
         #endregion
 
         #region Commands

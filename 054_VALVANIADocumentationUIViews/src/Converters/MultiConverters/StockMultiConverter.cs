@@ -14,17 +14,17 @@ namespace VALVANIA.Documentation.UI.Views.Converters.MultiConverters
         {
             object result;
             string strStockPercent = values[0] as string;
-            // Dots become commas before parsing, so "5.5" parses as 5,5 under a comma-decimal
-            // culture; the culture argument is never used.
+            // Commas become dots and the text is parsed invariantly, so "5,5" and "5.5" both give
+            // 5.5 whatever the culture.
             if (strStockPercent != null
-                && double.TryParse(strStockPercent.Replace('.', ','), out double deStockPercent)
+                && double.TryParse(strStockPercent.Replace(',', '.'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double deStockPercent)
                 && values[1] is double deQuantity
                 && values[2] is ScheduleUnitTypeEnum enUnitType)
             {
                 switch (enUnitType)
                 {
-                    case ScheduleUnitTypeEnum.Piece:
-                    case ScheduleUnitTypeEnum.Set:
+                    case ScheduleUnitTypeEnum.Pieces:
+                    case ScheduleUnitTypeEnum.Packaging:
                     {
                         // Adds the reserve and rounds up to a whole count, e.g. 10 pieces at 15%
                         // gives 11.5, shown as 12.
@@ -33,8 +33,8 @@ namespace VALVANIA.Documentation.UI.Views.Converters.MultiConverters
                         result = deCeiling.ToString();
                         break;
                     }
-                    case ScheduleUnitTypeEnum.Meter:
-                    case ScheduleUnitTypeEnum.Kilogram:
+                    case ScheduleUnitTypeEnum.Length:
+                    case ScheduleUnitTypeEnum.Mass:
                     {
                         double deTotal = deQuantity + deQuantity * deStockPercent * 0.01;
                         double deRounded = Math.Round(deTotal, 2);

@@ -9,5 +9,7 @@ namespace VALVANIA.Documentation.UI.Contracts.Interfaces.Applications
     public interface IPlaceOnSheetMainScheduleApplication : IApplication
     {
         void Fill(MainScheduleInformationDTO information, IEnumerable<SheetDTO> sheets);
+        void Fill(MainScheduleInformationDTO information);
+        void SetSheets(IEnumerable<SheetDTO> sheets);
     }
 }

@@ -9,5 +9,7 @@ namespace VALVANIA.Documentation.UI.Contracts.Interfaces.Applications
     public interface IPlaceOnSheetScheduleApplication : IApplication
     {
         void Fill(IEnumerable<ScheduleDTO> schedules, IEnumerable<SheetDTO> sheets);
+        void Fill(IEnumerable<ScheduleDTO> schedules);
+        void SetSheets(IEnumerable<SheetDTO> sheets);
     }
 }

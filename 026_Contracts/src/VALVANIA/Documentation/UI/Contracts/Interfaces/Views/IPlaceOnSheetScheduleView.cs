@@ -1,0 +1,6 @@
+namespace VALVANIA.Documentation.UI.Contracts.Interfaces.Views
+{
+    public interface IPlaceOnSheetScheduleView : IView
+    {
+    }
+}
