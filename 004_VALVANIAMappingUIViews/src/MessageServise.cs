@@ -21,13 +21,20 @@ namespace VALVANIA.Mapping.UI.Views
         /// </summary>
         private readonly IEventAggregator _aggregator;
 
+        public MessageServise(IEventAggregator aggregator, IntPtr owner)
+        {
+            _aggregator = aggregator;
+            _owner = owner;
+            _aggregator.OnExceptionThrowned += ThrowException;
+            _aggregator.OnShowMessage += (sender, message) => ShowMessage(message);
+        }
 
         /// <summary>
         /// Обработать исключение
         /// </summary>
         /// <param name="from">Источник обращения к обработчику</param>
         /// <param name="ex">Ошибка</param>
-        private void ThrowException(object from, Exception ex)
+        public void ThrowException(object from, Exception ex)
         {
             // The source's ToString() text goes above the exception message, separated by blank
             // lines. A null source throws here before the window is shown.
@@ -38,7 +45,7 @@ namespace VALVANIA.Mapping.UI.Views
         /// Вывести оповещение пользователю
         /// </summary>
         /// <param name="description">Информация об оповещении</param>
-        private void ShowMessage(string description)
+        public void ShowMessage(string description)
         {
             var view = new WarningView(Translation.FormMessageTitle, description, _owner);
             view.ShowDialog();
@@ -48,7 +55,7 @@ namespace VALVANIA.Mapping.UI.Views
         /// </summary>
         /// <param name="description">ИНформация для запроса у пользователя</param>
         /// <returns>Boolean результат задания вопроса</returns>
-        private bool AskQuestion(string description)
+        public bool ShowDialog(string description)
         {
             DialogView dialogView = new DialogView(Translation.FormDialogMessageTitle, description, _owner);
             // The dialog is modal, so the call blocks until the user closes it.
@@ -62,6 +69,15 @@ namespace VALVANIA.Mapping.UI.Views
             }
 
             return false;
+        }
+        /// <summary>
+        /// Вывести сообщение в окне диалога
+        /// </summary>
+        /// <param name="description">Текст сообщения</param>
+        public void ShowDialogMessage(string description)
+        {
+            var view = new WarningView(Translation.FormDialogMessageTitle, description, _owner);
+            view.ShowDialog();
         }
     }
 }

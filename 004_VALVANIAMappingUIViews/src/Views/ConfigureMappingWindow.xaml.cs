@@ -23,6 +23,19 @@ namespace VALVANIA.Mapping.UI.Views.Views
         /// </summary>
         private readonly IEventAggregator _eventAggregator;
 
+        public ConfigureMappingWindow(IntPtr owner, IConfigureMappingApplication application, IEventAggregator eventAggregator)
+        {
+            InitializeComponent();
+            SetOwner(owner);
+            _application = application;
+            _eventAggregator = eventAggregator;
+            DataContext = application;
+            _eventAggregator.OnWindowClose += Aggregator_OnWindowClose;
+        }
+        /// <summary>
+        /// Показ через интерфейс: окно сначала заполняется
+        /// </summary>
+        void IView.Show() => Aggregator_OnShow(this, EventArgs.Empty);
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             // Unsubscribing on close stops the aggregator from keeping a reference to this window
@@ -81,10 +94,12 @@ namespace VALVANIA.Mapping.UI.Views.Views
         /// <inheritdoc/>
         public void SetOwner(IntPtr windowHandle)
         {
-            // The handle must belong to a WPF window on this thread. Otherwise FromHwnd gives null
-            // and reading RootVisual throws.
-            Owner = HwndSource.FromHwnd(windowHandle).RootVisual as Window;
+            // With a zero or foreign handle, FromHwnd gives null and the window opens without an
+            // owner instead of throwing.
+            Owner = HwndSource.FromHwnd(windowHandle)?.RootVisual as Window;
         }
+        /// <inheritdoc/>
+        public IntPtr GetIntPtr() => WindowHandle;
         /// <inheritdoc/>
         public void ShowAndHide()
         {

@@ -1,6 +1,6 @@
 namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Applications
 {
-    public interface IApplication
+    public partial interface IApplication
     {
         /// <summary>
         /// Reports success as a flag so callers can stop before showing any window.

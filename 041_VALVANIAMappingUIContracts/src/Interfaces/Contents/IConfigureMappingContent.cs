@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Contents
 {
-    public interface IConfigureMappingContent : IContent
+    public partial interface IConfigureMappingContent : IContent
     {
         /// <summary>
         /// Each tuple pairs one category with one parameter; nothing here enforces unique pairs.

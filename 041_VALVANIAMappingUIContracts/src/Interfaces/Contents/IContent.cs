@@ -2,7 +2,7 @@ using VALVANIA.Mapping.BLL.Contracts.DTOs;
 
 namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Contents
 {
-    public interface IContent
+    public partial interface IContent
     {
         /// <summary>
         /// Rebuilds the screen from saved mapping settings, the shared entry point for every

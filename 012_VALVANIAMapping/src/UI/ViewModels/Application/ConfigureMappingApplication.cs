@@ -3,6 +3,7 @@ using VALVANIA.Mapping.BLL.Contracts.Interfaces;
 using VALVANIA.Mapping.BLL.Contracts.DTOs;
 using VALVANIA.Mapping.UI.Contracts.Interfaces.Applications;
 using VALVANIA.Mapping.UI.Contracts.Interfaces.Contents;
+using VALVANIA.Mapping.UI.ViewModels.Contents;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,6 +44,20 @@ namespace VALVANIA.Mapping.UI.ViewModels.Application
             _addMappingsByParameter = addMappingsByParameter ?? throw new ArgumentNullException($"{nameof(IAddMappingsByParameterContent)} ({nameof(addMappingsByParameter)}) is <null>.");
         }
 
+        /// <summary>
+        /// Creates the three contents over this application, as the window uses them.
+        /// </summary>
+        public ConfigureMappingApplication(IDomainService domainService)
+        {
+            _domainService = domainService;
+
+            _configureMapping = new ConfigureMappingContent(domainService, this);
+
+            _addMappingsByCategory = new AddMappingsByCategoryContent(domainService, this);
+
+            _addMappingsByParameter = new AddMappingsByParameterContent(domainService, this);
+        }
+
         public IContent Content 
         { get => content; 
             set => SetProperty(ref content, value); 
@@ -64,7 +79,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Application
         /// Returns false and leaves Content unchanged when no settings come back, so the window has
         /// nothing to show.
         /// </summary>
-        public bool Load()
+        public bool Fill()
         {
             MappingSettingDTO mappingSetting = _domainService.GetInformation();
 
@@ -98,7 +113,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Application
         /// Return path from the add views: non-empty pairs are added to the main view first, and
         /// the main view is shown in every case, including null or empty input.
         /// </summary>
-        public void NewContentByCategory(IEnumerable<(CategoryDTO, ParameterDTO)> selectedParameters)
+        public void ChangeContentToConfigureMapping(IEnumerable<(CategoryDTO, ParameterDTO)> selectedParameters)
         {
             if (selectedParameters != null && selectedParameters.Any())
             {
@@ -113,10 +128,10 @@ namespace VALVANIA.Mapping.UI.ViewModels.Application
         }
 
         /// <summary>
-        /// Switches to the by-category view; it keeps whatever Load filled in.
+        /// Switches to the by-category view; it keeps whatever Fill filled in.
         /// </summary>
-        public void NewContentByCategory() => Content = _addMappingsByCategory;
+        public void ChangeContentToAddParametersByCategory() => Content = _addMappingsByCategory;
 
-        public void NewContentByParameter() => Content = _addMappingsByParameter;
+        public void ChangeContentToAddParametersByParameter() => Content = _addMappingsByParameter;
     }
 }

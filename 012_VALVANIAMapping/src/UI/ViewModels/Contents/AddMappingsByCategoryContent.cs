@@ -28,7 +28,15 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         #endregion
 
         #region Constructor
+        public AddMappingsByCategoryContent(IDomainService domainService, ConfigureMappingApplication configureMappingApplication)
+        {
+            _domainService = domainService;
+            _configureMappingApplication = configureMappingApplication;
 
+            ApplyCommand = new RelayCommand(Apply);
+            FilterCommand = new RelayCommand(Filter);
+            CancelCommand = new RelayCommand(SwitchValues);
+        }
         #endregion
 
         #region Properties
@@ -40,7 +48,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
                 SetProperty(ref _category, value);
                 // Runs even when the same category is set again, so any change of category
                 // rebuilds the list with every box unchecked and drops any name sort. A null
-                // category gives an empty list. Before LoadMappingSetting has run, a non-null
+                // category gives an empty list. Before Fill has run, a non-null
                 // category would hit an unloaded parameter list.
                 ParameterCollection = _category == null ? new ObservableCollection<CheckableItem<ParameterDTO>>() :
                                                           new ObservableCollection<CheckableItem<ParameterDTO>>(_allParameterCollection.Where(i => i.Categories.Any(j => j.Id == _category.Id)).Select(i => new CheckableItem<ParameterDTO>(i, false)));
@@ -65,7 +73,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         #endregion
 
         #region Methods
-        public void LoadMappingSetting(MappingSettingDTO mappingSetting)
+        public void Fill(MappingSettingDTO mappingSetting)
         {
             // Parameters are sorted by name here, so each category's list starts out ascending and
             // the first Filter flips it to descending.

@@ -108,10 +108,13 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         _configureMappingApplication.ChangeContentToConfigureMapping(null);
         CategoryCollection.ToList().ForEach(item => item.IsChecked = false);
     });
+        }
 
+        public void Fill(MappingSettingDTO mappingSetting)
+        {
             // Parameters are listed by name. The first one is preselected, or none if the list is
             // empty, which leaves the categories empty.
-            ParameterCollection = new ObservableCollection<ParameterDTO>(_domainService.VALVANIAParameters.OrderBy(p => p.Name));
+            ParameterCollection = new ObservableCollection<ParameterDTO>(mappingSetting.VALVANIAParameters.OrderBy(p => p.Name));
             Parameter = ParameterCollection.FirstOrDefault();
         }
     }

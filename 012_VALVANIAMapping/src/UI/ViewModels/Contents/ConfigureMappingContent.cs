@@ -1,4 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using VALVANIA.Mapping.BLL.Contracts.DTOs;
 using VALVANIA.Mapping.BLL.Contracts.Interfaces;
 using VALVANIA.Mapping.BLL.Services.Localization.Resx;
@@ -20,6 +21,22 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         private readonly ConfigureMappingApplication _configureMappingApplication;
 
         private ObservableCollection<IMappingControl> _mappingCollection;
+
+        public ConfigureMappingContent(IDomainService domainService, ConfigureMappingApplication configureMappingApplication)
+        {
+            _domainService = domainService;
+            _configureMappingApplication = configureMappingApplication;
+
+            AddMapingCommand = new RelayCommand(AddParametersByCategory);
+            AddedByCompanyCheck = new RelayCommand(AddParametersByParameter);
+            ApplyPersonalSettingCommand = new RelayCommand(ApplySettings);
+            ApplyCompanySettingCommand = new RelayCommand(ApplySettings);
+            ResetCompanySettingCommand = new RelayCommand(() => _configureMappingApplication.Fill());
+            OrderByVALVANIACommand = new RelayCommand(OrderByVALVANIA);
+            OrderBySubscriptionParameterCommand = new RelayCommand(OrderBySubscriptionParameter);
+            OrderBySharedParameterCommand = new RelayCommand(OrderBySharedParameter);
+            OrderByCategoryCommand = new RelayCommand(OrderByCategory);
+        }
 
         public ICommand AddMapingCommand { get; set; }
 
@@ -57,7 +74,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         /// Replaces the whole list with saved rows sorted by VALVANIA name; the backing field is
         /// set directly, so the change is raised by hand below.
         /// </summary>
-        private void CreateLocalDataStore(MappingSettingDTO result)
+        public void Fill(MappingSettingDTO result)
         {
             _mappingCollection = new ObservableCollection<IMappingControl>();
 
@@ -130,7 +147,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             }
         }
 
-        public void AddMapping(IEnumerable<(CategoryDTO, ParameterDTO)> mappings)
+        public void AddMappings(IEnumerable<(CategoryDTO, ParameterDTO)> mappings)
         {
             foreach ((CategoryDTO, ParameterDTO) mapping in mappings)
             {
@@ -170,7 +187,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
 
                     // Rows with a null category would throw here; every row must carry a category.
                     IEnumerable<Guid> exeptParameters = _mappingCollection
-                        .Where(m => m.Category.Id == model.Category.Id)
+                        .Where(m => m != model && m.Category.Id == model.Category.Id)
                         .Where(m => m.SharedParameter != null)
                         .Select(m => m.SharedParameter.Guid);
                     IEnumerable<ParameterDTO> sharedParameters = _sharedParameters

@@ -11,6 +11,12 @@ namespace VALVANIA.Mapping.UI.ViewModels.Models
 
         private T _item;
 
+        public CheckableItem(T item, bool isChecked = false)
+        {
+            _item = item;
+            _isChecked = isChecked;
+        }
+
         public T Item { get => _item; set => SetProperty(ref _item, value); }
 
         public bool IsChecked { get => _isChecked; set => SetProperty(ref _isChecked, value); }

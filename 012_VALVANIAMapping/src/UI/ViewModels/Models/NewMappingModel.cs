@@ -25,9 +25,9 @@ namespace VALVANIA.Mapping.UI.ViewModels.Models
         public Action<NewMappingModel>? UpdateValues { get; set; }
 
         /// <summary>
-        /// Plain properties: changing Parameter or Category later does not update bindings.
+        /// Plain properties: changing VALVANIAParameter or Category later does not update bindings.
         /// </summary>
-        public ParameterDTO? Parameter { get; set; }
+        public ParameterDTO? VALVANIAParameter { get; set; }
 
         public CategoryDTO? Category { get; set; }
 

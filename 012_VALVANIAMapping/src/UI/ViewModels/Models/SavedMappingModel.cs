@@ -11,10 +11,10 @@ namespace VALVANIA.Mapping.UI.ViewModels.Models
     /// </summary>
     internal class SavedMappingModel : ObservableObject, IMappingControl
     {
-        private readonly bool _isSaved;
+        private readonly bool _isSaved = true;
         private bool _isOn;
 
-        public ParameterDTO? Parameter { get; set; }
+        public ParameterDTO? VALVANIAParameter { get; set; }
 
         public ParameterDTO? SharedParameter { get; set; }
 

@@ -5,7 +5,7 @@ namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Applications
     /// <summary>
     /// Window state shared by all applications: the current view and window size.
     /// </summary>
-    public interface IApplication
+    public partial interface IApplication
     {
         IContent Content { get; set; }
 

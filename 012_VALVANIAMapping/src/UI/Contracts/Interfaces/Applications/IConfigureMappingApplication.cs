@@ -5,21 +5,19 @@ using System.Collections.Generic;
 namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Applications
 {
     /// <summary>
-    /// Window flow: Load once, then switch between the main view and the two add views.
+    /// Window flow: Fill once, then switch between the main view and the two add views.
     /// </summary>
     public interface IConfigureMappingApplication : IApplication
     {
-        bool Load();
-
         bool Save();
 
-        void NewContentByParameter();
+        void ChangeContentToAddParametersByParameter();
 
-        void NewContentByCategory();
+        void ChangeContentToAddParametersByCategory();
 
         /// <summary>
         /// Returns to the main view, adding any chosen category-parameter pairs.
         /// </summary>
-        void NewContentByCategory(IEnumerable<(CategoryDTO, ParameterDTO)> selectedParameters);
+        void ChangeContentToConfigureMapping(IEnumerable<(CategoryDTO, ParameterDTO)> selectedParameters);
     }
 }

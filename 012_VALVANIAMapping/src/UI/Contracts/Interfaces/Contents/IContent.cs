@@ -5,11 +5,7 @@ namespace VALVANIA.Mapping.UI.Contracts.Interfaces.Contents
     /// <summary>
     /// A view that can be shown as the window content.
     /// </summary>
-    public interface IContent
+    public partial interface IContent
     {
-        /// <summary>
-        /// Called once per load with the same settings for every view.
-        /// </summary>
-        void Fill(MappingSettingDTO mappingSetting);
     }
 }

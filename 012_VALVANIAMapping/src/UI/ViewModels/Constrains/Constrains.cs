@@ -1,0 +1,3 @@
+namespace VALVANIA.Mapping.UI.ViewModels.Constrains
+{
+}
