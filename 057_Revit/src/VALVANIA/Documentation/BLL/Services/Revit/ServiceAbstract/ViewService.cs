@@ -3,6 +3,7 @@ using Autodesk.Revit.UI;
 using VALVANIA.Documentation.BLL.Contracts.Exceptions;
 using VALVANIA.Documentation.BLL.Services.Localization;
 using VALVANIA.Documentation.BLL.Services.Revit.ExtensionMethods;
+using VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract;
 using System;
 using System.Globalization;
 
