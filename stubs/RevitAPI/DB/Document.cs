@@ -34,7 +34,9 @@ namespace Autodesk.Revit.DB
         public Document()
         {
             Create = new Creation.Document(this);
+            Loading = true;
             ProjectInformation = AddElement(new ProjectInfo { Name = "Project Information", Category = Category.Of(BuiltInCategory.OST_ProjectInformation) });
+            Loading = false;
         }
 
         public string Title { get; set; } = "Project1";
