@@ -7,4 +7,7 @@ namespace VALVANIA.Documentation.BLL.Contracts.Exceptions;
 /// </summary>
 public class RevitException: Exception
 {
+    public RevitException(string message) : base(message)
+    {
+    }
 }
