@@ -24,6 +24,10 @@
 //   element class=<Element|CableTray|Duct> category=<OST_x> name=<text> [box=...] [@<param>=<value>]...
 //   filter name=<text> categories=<OST_x>,...               an existing view filter without rules
 //   project [@<param>=<value>]...                          values of Project Information parameters
+//   entity schema=<guid> [schemaname=<text>] [element=<name>] <field>:<Int|Bool|String|Strings>=<value>...
+//                                                          extensible-storage entity on the named element (default:
+//                                                          Project Information); Strings is an array field, items
+//                                                          separated by '|'. The schema is registered if unknown.
 // A parameter value token is @<name>=<value> (or "@<name with spaces>=<value>"); the parameter must be declared by a
 // parameter line, a binding or the symbol, or carry its type: @<name>:<T>=<value>. YesNo values are 0/1.
 using System.Globalization;
@@ -151,6 +155,30 @@ namespace Autodesk.Revit.StandIn
                             break;
                         case "project":
                             created = document.ProjectInformation;
+                            break;
+                        case "entity":
+                            var host = Get("element") is string hostName ? Find<Element>(document, hostName) : document.ProjectInformation;
+                            var fields = tokens.Skip(1).Where(t => t.Contains(":") && t.IndexOf(':') < t.IndexOf('=')).ToList();
+                            var builder = new DB.ExtensibleStorage.SchemaBuilder(Guid.Parse(Get("schema"))).SetSchemaName(Get("schemaname", "Schema"));
+                            foreach (var f in fields)
+                            {
+                                var fieldName = f.Substring(0, f.IndexOf(':'));
+                                var fieldType = f.Substring(f.IndexOf(':') + 1, f.IndexOf('=') - f.IndexOf(':') - 1);
+                                if (fieldType == "Strings") builder.AddArrayField(fieldName, typeof(string));
+                                else builder.AddSimpleField(fieldName, fieldType == "Int" ? typeof(int) : fieldType == "Bool" ? typeof(bool) : typeof(string));
+                            }
+                            var schema = builder.Finish();
+                            var entity = new DB.ExtensibleStorage.Entity(schema);
+                            foreach (var f in fields)
+                            {
+                                var field = schema.GetField(f.Substring(0, f.IndexOf(':')));
+                                var fieldValue = f.Substring(f.IndexOf('=') + 1);
+                                if (field.IsArray) entity.Set<IList<string>>(field, fieldValue.Split('|').Where(x => x != "").ToList());
+                                else if (field.ValueType == typeof(int)) entity.Set(field, int.Parse(fieldValue, CultureInfo.InvariantCulture));
+                                else if (field.ValueType == typeof(bool)) entity.Set(field, bool.Parse(fieldValue));
+                                else entity.Set(field, fieldValue);
+                            }
+                            host.SetEntity(entity);
                             break;
                         default:
                             throw new FormatException("unknown keyword " + keyword);
