@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.StandIn;
+using Autodesk.Revit.UI;
+using AutoMapper;
+using VALVANIA.Documentation.BLL.Contracts.Enums;
+using VALVANIA.Documentation.BLL.Services.Data;
+using VALVANIA.Documentation.BLL.Services.Domain;
+using VALVANIA.Documentation.BLL.Services.EventAggregators;
+using VALVANIA.Documentation.BLL.Services.IO;
+using VALVANIA.Documentation.BLL.Services.Revit;
+using VALVANIA.Documentation.DAL.UnitOfWork;
+using VALVANIA.Documentation.DI;
+using VALVANIA.Documentation.Revit.Application;
+using Xunit;
+using RevitApplication = Autodesk.Revit.ApplicationServices.Application;
+
+namespace VALVANIA.Tests.Documentation
+{
+    // Switches the process-wide Translation culture: tests that read Translation texts share this collection.
+    [Collection("Documentation Translation")]
+    public class DocumentationStartTests
+    {
+        private static UIControlledApplication Start(LanguageType language)
+        {
+            var ui = new UIApplication(new RevitApplication());
+            var application = new UIControlledApplication(ui, new ControlledApplication { Language = language });
+            Assert.Equal(Result.Succeeded, Initializer.OnStartup("VALVANIA Test", application));
+            return application;
+        }
+
+        [Fact]
+        public void Initializer_OnStartup_CreatesTheTabInRevitsLanguage()
+        {
+            var application = Start(LanguageType.Russian);
+
+            Assert.Empty(application.GetRibbonPanels("VALVANIA Test"));
+            Assert.Equal(Language.Russian, ServiceModule.GetInstance().LocalizationService.Language);
+        }
+
+        [Fact]
+        public void SelectLanguage_PublishesTheUpdateWithTextsInTheNewLanguage()
+        {
+            Start(LanguageType.English_USA);
+            var labels = new System.Collections.Generic.List<(Language, string)>();
+            // The ribbon itself cannot be built under Mono (its buttons need WPF images), so the labels its
+            // OnUpdateLanguge handler reads are recorded instead.
+            ServiceModule.GetInstance().EventAggregator.OnUpdateLanguge += (sender, language) =>
+                labels.Add((language, VALVANIA.Documentation.BLL.Services.Localization.Resx.Translation.RevitRibbonPanelNameDocumentation));
+
+            Initializer.SelectLanguage("Russian");
+            Initializer.SelectLanguage("English");
+
+            Assert.Equal(new[] { (Language.Russian, "Документация"), (Language.English, "Documentation") }, labels);
+        }
+
+        [Fact]
+        public async Task DataService_ReadsTheShippedFilesAndRequiredSchedules()
+        {
+            var data = ServiceModule.GetInstance().DataService;
+
+            var name = Assert.Single(await data.GetRequiredScheduleNamesAsync()).Name;
+            var template = ModelFile.Parse(System.Text.Encoding.UTF8.GetString((await data.GetProjectFileAsync()).Bytes));
+            Assert.Contains(template.Elements.OfType<ViewSchedule>(), schedule => schedule.Name == name);
+            var annotation = ModelFile.Parse(System.Text.Encoding.UTF8.GetString((await data.GetAnnotationFileAsync()).Bytes));
+            Assert.Contains(annotation.Elements.OfType<Family>(), family => family.Name == "403_VALVANIA_Schedule");
+            Assert.Equal(".xlsx", (await data.GetExcelFileAsync()).Extension);
+        }
+
+        [Fact]
+        public async Task CheckAndLoadProjectPreset_LoadsTheAnnotationFamilyOnce()
+        {
+            var document = ModelFile.Parse("document title=Project");
+            var ui = new UIApplication(new RevitApplication()) { ActiveUIDocument = new UIDocument(document) };
+            var aggregator = new EventAggregator();
+            aggregator.OnExceptionThrowned += (sender, ex) => throw new Exception("reported", ex);
+            var mapper = new MapperConfiguration(config => config.AddProfile<MappingProfile>()).CreateMapper();
+            var data = new LocalDataService(new UnitOfWork(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())), mapper);
+            var domain = new DomainService(new IOService(aggregator, null, null), null, data, aggregator, null, new RevitService(ui), null);
+            var runs = 0;
+
+            await domain.CheckAndLoadProjectPreset(() => runs++);
+            ExternalEvent.RunPending(ui);
+            await domain.CheckAndLoadProjectPreset(() => runs++);
+
+            Assert.Empty(ExternalEvent.RunPending(ui));
+            Assert.Equal(2, runs);
+            Assert.Single(document.Elements.OfType<Family>(), family => family.Name == "403_VALVANIA_Schedule");
+        }
+    }
+}
