@@ -9,6 +9,7 @@ using VALVANIA.Filters.BLL.Contracts.Enums;
 using VALVANIA.Filters.BLL.Services.Localization.Resx;
 using VALVANIA.Filters.DI;
 using VALVANIA.Filters.Revit.Commands;
+using VALVANIA.Filters.Revit.Commands.ButtonAvailability;
 using Xunit;
 
 namespace VALVANIA.Tests.Filters
@@ -181,6 +182,17 @@ filter name=Other_Filter categories=OST_CableTray
 
             Assert.Equal(expected, FilterNames(document));
             Assert.Equal(3, expected.Count);
+        }
+
+        [Theory]
+        [InlineData("view name=Plan type=FloorPlan active=true", true)]
+        [InlineData("sheet name=Sheet number=A1 active=true", false)]
+        [InlineData("document family=true\nview name=Plan type=FloorPlan active=true", false)]
+        public void Buttons_AvailableOnlyOnProjectViewsThatTakeFilters(string model, bool expected)
+        {
+            _host.Open(model);
+
+            Assert.Equal(expected, new RibbonButtonAvailability().IsCommandAvailable(_host.UIApplication, null));
         }
     }
 }
