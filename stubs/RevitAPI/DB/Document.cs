@@ -65,6 +65,8 @@ namespace Autodesk.Revit.DB
                 if (element == null) throw new ArgumentException("The element " + id + " does not exist in the document.");
                 // Elements owned by a deleted view (placed annotations, title blocks) go with it.
                 var owned = _elements.Values.Where(x => x.OwnerViewId == id).Select(x => x.Id).ToList();
+                // A deleted filter leaves the views it was applied to.
+                foreach (var view in _elements.Values.OfType<View>().Where(v => v.Filters.Contains(id)).ToList()) view.RemoveFilter(id);
                 RemoveElement(element);
                 deleted.Add(id);
                 foreach (var o in owned.Where(o => GetElement(o) != null)) { RemoveElement(GetElement(o)); deleted.Add(o); }

@@ -16,9 +16,16 @@ namespace Autodesk.Revit.UI
     {
         protected ButtonData(string name, string text) : base(name) { Text = text; }
 
+        // Images are held as object: a field of a WPF type would make the class unloadable where WPF is missing (Mono).
+        private object _largeImage;
+        private object _image;
+
         public string Text { get; set; }
-        public ImageSource LargeImage { get; set; }
-        public ImageSource Image { get; set; }
+        public ImageSource LargeImage { get => (ImageSource)_largeImage; set => _largeImage = value; }
+        public ImageSource Image { get => (ImageSource)_image; set => _image = value; }
+
+        internal object LargeImageObject => _largeImage;
+        internal object ImageObject => _image;
     }
 
     public class PushButtonData : ButtonData
@@ -58,12 +65,16 @@ namespace Autodesk.Revit.UI
         internal RibbonButton(ButtonData data) : base(data)
         {
             ItemText = data.Text;
-            Image = data.Image;
-            LargeImage = data.LargeImage;
+            _image = data.ImageObject;
+            _largeImage = data.LargeImageObject;
         }
 
-        public ImageSource Image { get; set; }
-        public ImageSource LargeImage { get; set; }
+        // Held as object, as in ButtonData.
+        private object _image;
+        private object _largeImage;
+
+        public ImageSource Image { get => (ImageSource)_image; set => _image = value; }
+        public ImageSource LargeImage { get => (ImageSource)_largeImage; set => _largeImage = value; }
     }
 
     public class PushButton : RibbonButton
