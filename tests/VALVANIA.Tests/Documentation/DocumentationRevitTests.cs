@@ -17,6 +17,7 @@ using Xunit;
 
 namespace VALVANIA.Tests.Documentation
 {
+    [Collection("Documentation")]
     public class DocumentationRevitTests
     {
         private const string Model = @"

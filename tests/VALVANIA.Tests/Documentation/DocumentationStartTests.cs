@@ -21,8 +21,8 @@ using RevitApplication = Autodesk.Revit.ApplicationServices.Application;
 
 namespace VALVANIA.Tests.Documentation
 {
-    // Switches the process-wide Translation culture: tests that read Translation texts share this collection.
-    [Collection("Documentation Translation")]
+    // Process-wide state (Translation culture, ExternalEvent queue, ServiceModule): Documentation tests share one collection.
+    [Collection("Documentation")]
     public class DocumentationStartTests
     {
         private static UIControlledApplication Start(LanguageType language)
