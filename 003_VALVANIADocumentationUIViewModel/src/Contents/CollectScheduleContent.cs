@@ -109,7 +109,8 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
         }
 
         /// <summary>
-        /// Количество с резервом: штуки и упаковки округляются вверх до целого, длина и масса - вверх до сотых.
+        /// Количество с резервом, как в таблице окна: штуки и упаковки округляются вверх до целого,
+        /// длина и масса - вверх до сотых (погрешность вычислений отбрасывается до округления).
         /// </summary>
         private static double AddStock(double amount, double stock, ScheduleUnitTypeEnum unitType)
         {
@@ -118,11 +119,10 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
             {
                 case ScheduleUnitTypeEnum.Pieces:
                 case ScheduleUnitTypeEnum.Packaging:
-                    return Math.Ceiling(total);
+                    return Math.Ceiling(Math.Round(total, 9));
                 case ScheduleUnitTypeEnum.Length:
                 case ScheduleUnitTypeEnum.Mass:
-                    double rounded = Math.Round(total, 2);
-                    return rounded < total ? Math.Round(total + 0.01, 2) : rounded;
+                    return Math.Ceiling(Math.Round(total * 100, 9)) / 100;
                 default:
                     return amount;
             }

@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.StandIn;
+using Autodesk.Revit.UI;
+using VALVANIA.Documentation.BLL.Contracts.DTOs;
+using VALVANIA.Documentation.BLL.Contracts.Interfaces;
+using VALVANIA.Documentation.BLL.Services.Domain;
+using VALVANIA.Documentation.BLL.Services.Revit;
+using VALVANIA.Documentation.DI;
+using VALVANIA.Documentation.UI.ViewModels.Applications;
+using VALVANIA.Documentation.UI.ViewModels.Contents;
+using Xunit;
+
+namespace VALVANIA.Tests.Documentation
+{
+    /// <summary>
+    /// The view models as the windows drive them, over DomainService and RevitService on a stand-in project.
+    /// </summary>
+    [Collection("Documentation Revit")]
+    public class DocumentationViewModelTests
+    {
+        private const string Model = @"
+document title=Project
+symbol name=""Первый лист"" family=""ВАЛ_Основная надпись"" category=OST_TitleBlocks size=0.689,0.974
+symbol name=""Последующие листы"" family=""ВАЛ_Основная надпись"" category=OST_TitleBlocks size=0.689,0.974
+schedule ""name=VALVANIA_Спецификация""
+row """" ""Кран шаровой""
+row """" ""Задвижка""
+";
+
+        /// <summary>
+        /// The project with the annotation family loaded by the preset check, as the commands start.
+        /// </summary>
+        private static (UIApplication ui, Document document, IDomainService domain) Open()
+        {
+            var document = ModelFile.Parse(Model);
+            var ui = new UIApplication(new Autodesk.Revit.ApplicationServices.Application()) { ActiveUIDocument = new UIDocument(document) };
+            var module = ServiceModule.GetInstance();
+            var domain = new DomainService(module.IOService, module.ExcelService, module.DataService, module.EventAggregator, module.LocalizationService, new RevitService(ui), module.MessageService(ui.MainWindowHandle));
+            var loaded = false;
+            domain.CheckAndLoadProjectPreset(() => loaded = true);
+            RunUntil(ui, () => loaded);
+            return (ui, document, domain);
+        }
+
+        /// <summary>
+        /// Runs the raised external events, as Revit does when idle, until the awaited calls have reached Revit.
+        /// </summary>
+        private static void RunUntil(UIApplication ui, Func<bool> done)
+        {
+            for (var i = 0; i < 500 && !done(); i++)
+            {
+                Thread.Sleep(10);
+                ExternalEvent.RunPending(ui);
+            }
+
+            Assert.True(done());
+        }
+
+        private static CollectScheduleContent Collect(UIApplication ui, CollectScheduleApplication application)
+        {
+            var content = (CollectScheduleContent)application.Content;
+            application.Fill();
+            RunUntil(ui, () => content.Groups.Any());
+            return content;
+        }
+
+        private static string[] Placed(Document document, string parameter) => document.Elements.OfType<FamilyInstance>()
+            .Where(instance => instance.Symbol.Name == "403_VALVANIA_Schedule" && instance.LookupParameter("Header").AsInteger() == 0)
+            .Select(instance => instance.LookupParameter(parameter).AsString().Trim())
+            .ToArray();
+
+        [Fact]
+        public void PlaceOnSheetSchedule_ResolveCommand_PlacesThePickedScheduleOnNewSheets()
+        {
+            var (ui, document, domain) = Open();
+            var application = new PlaceOnSheetScheduleApplication(domain);
+            domain.GetPlaceOnSheetData((schedules, e) => application.Fill(schedules));
+            domain.GetSheets((sheets, e) => application.SetSheets(sheets));
+            var content = (PlaceOnSheetScheduleContent)application.Content;
+
+            content.ResolveCommand.Execute(null);
+            RunUntil(ui, () => Placed(document, "Data 2").Length == 2);
+
+            Assert.Equal(new[] { "VALVANIA_Спецификация 001" }, document.Elements.OfType<ViewSheet>().Select(sheet => sheet.Name));
+            Assert.Equal(new[] { "Кран шаровой", "Задвижка" }, Placed(document, "Data 2"));
+        }
+
+        [Fact]
+        public void CollectSchedule_ReserveRaisesTheAmountsOfTheSelectedRowsAndIsSavedInTheProject()
+        {
+            var (ui, _, domain) = Open();
+            var application = new CollectScheduleApplication(domain);
+            MainScheduleInformationDTO placed = null;
+            application.AttachOnPlace(schedule => placed = schedule);
+            var content = Collect(ui, application);
+
+            content.Groups.Single(group => group.Item.Name == "Арматура").Stock = 10;
+            content.Groups.Single(group => group.Item.Name == "Трубопроводы").Stock = 10;
+            content.Levels.Single(level => level.Item == "Уровень 2").IsChecked = false;
+            content.PlaceOnSheetCommand.Execute(null);
+            ExternalEvent.RunPending(ui);
+
+            // 4 and 2 pieces + 10% round up to whole pieces, 12.5 m + 10% keeps its hundredths; level 2 rows are left out
+            Assert.Equal(new[] { ("KS-050", 5d), ("ZD-100", 3d), ("TR-057", 13.75) },
+                placed.Groups.SelectMany(group => group.Rows).Select(row => (row.VendorCode, row.Amount)));
+            Assert.Equal(new[] { 10d, 10d, 0d }, Collect(ui, new CollectScheduleApplication(domain)).Groups.Select(group => group.Stock));
+        }
+
+        [Fact]
+        public void PlaceOnSheetMainSchedule_MoveFirstSheetCommand_PlacesTheCollectedRows()
+        {
+            var (ui, document, domain) = Open();
+            MainScheduleInformationDTO collected = null;
+            var collect = new CollectScheduleApplication(domain);
+            collect.AttachOnPlace(schedule => collected = schedule);
+            Collect(ui, collect).PlaceOnSheetCommand.Execute(null);
+            var application = new PlaceOnSheetMainScheduleApplication(domain);
+            domain.GetSheets((sheets, e) => application.SetSheets(sheets));
+            application.Fill(collected);
+
+            ((PlaceOnSheetMainScheduleContent)application.Content).MoveFirstSheetCommand.Execute(null);
+            RunUntil(ui, () => Placed(document, "Data 2").Length == 5);
+
+            Assert.Equal(new[] { "KS-050", "ZD-100", "TR-057", "UP-010", "EL-001" }, Placed(document, "Data 2"));
+            Assert.Single(document.Elements.OfType<ViewSheet>(), sheet => sheet.Name == "VALVANIA_Ведущая спецификация 001");
+        }
+    }
+}

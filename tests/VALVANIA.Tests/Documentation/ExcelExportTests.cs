@@ -1,0 +1,61 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using VALVANIA.Documentation.BLL.Contracts.DTOs;
+using VALVANIA.Documentation.BLL.Contracts.Enums;
+using VALVANIA.Documentation.BLL.Services.Localization.Resx;
+using VALVANIA.Documentation.DI;
+using Xunit;
+
+namespace VALVANIA.Tests.Documentation
+{
+    public class ExcelExportTests
+    {
+        [Fact]
+        public async Task ExportSchedule_WritesCaptionsGroupRowsAndItemValuesIntoTheTemplate()
+        {
+            var module = ServiceModule.GetInstance();
+            var template = await module.DataService.GetExcelFileAsync();
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var schedule = new MainScheduleInformationDTO
+            {
+                Name = "Main",
+                Groups = new[]
+                {
+                    new GroupScheduleInformationDTO { Name = "Арматура", Rows = new[] { new RowScheduleInformationDTO { Number = "1", VendorCode = "V-15", Nomination = "Кран", Amount = 2, Unit = "шт.", UnitType = ScheduleUnitTypeEnum.Pieces, Mass = 0.5 } } },
+                    new GroupScheduleInformationDTO { Name = "Трубы", Rows = new[] { new RowScheduleInformationDTO { Number = "2", VendorCode = "P-20", Nomination = "Труба", Amount = 12.5, Unit = "м", UnitType = ScheduleUnitTypeEnum.Length, Mass = 2.25 } } },
+                }
+            };
+
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                Assert.True(await module.ExcelService.ExportSchedule(path, template, schedule));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            using var document = SpreadsheetDocument.Open(path, false);
+            var workbook = document.WorkbookPart.Workbook;
+            Assert.Single(workbook.Elements<Sheets>());
+            var sheet = workbook.Descendants<Sheet>().Single(item => item.Name == string.Format(Translation.ExcelSheetName, ScheduleTypeEnum.Main.GetDescription()));
+            var cells = ((WorksheetPart)document.WorkbookPart.GetPartById(sheet.Id)).Worksheet
+                .Descendants<Cell>().ToDictionary(cell => cell.CellReference.Value, cell => cell.CellValue.Text);
+            string[] Row(int row) => "ABCDEF".Select(column => cells[column.ToString() + row]).ToArray();
+
+            Assert.Equal(new[] { Translation.ExcelColumnNameNumber, Translation.ExcelColumnNameVendorCode, Translation.ExcelColumnNameNomination, Translation.ExcelColumnNameAmount, Translation.ExcelColumnNameUnits, Translation.ExcelColumnNameМass }, Row(2));
+            Assert.Equal("Арматура", cells["C3"]);
+            Assert.Equal(new[] { "1", "V-15", "Кран", "2", "шт.", "0.5" }, Row(4));
+            Assert.Equal("Трубы", cells["C5"]);
+            Assert.Equal(new[] { "2", "P-20", "Труба", "12.5", "м", "2.25" }, Row(6));
+        }
+    }
+}
