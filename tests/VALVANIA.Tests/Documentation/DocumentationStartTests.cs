@@ -43,19 +43,17 @@ namespace VALVANIA.Tests.Documentation
         }
 
         [Fact]
-        public void SelectLanguage_PublishesTheUpdateWithTextsInTheNewLanguage()
+        public void SelectLanguage_RelabelsThePanelThroughTheAggregator()
         {
-            Start(LanguageType.English_USA);
-            var labels = new System.Collections.Generic.List<(Language, string)>();
-            // The ribbon itself cannot be built under Mono (its buttons need WPF images), so the labels its
-            // OnUpdateLanguge handler reads are recorded instead.
-            ServiceModule.GetInstance().EventAggregator.OnUpdateLanguge += (sender, language) =>
-                labels.Add((language, VALVANIA.Documentation.BLL.Services.Localization.Resx.Translation.RevitRibbonPanelNameDocumentation));
+            var application = Start(LanguageType.English_USA);
+            var panel = application.CreateRibbonPanel("VALVANIA Test", "Documentation");
+            // The panel is found first; its buttons then need WPF images (BitmapFrame), which Mono lacks.
+            try { Initializer.CreateRibbonPanels(); } catch (Exception) { }
 
             Initializer.SelectLanguage("Russian");
+            Assert.Equal("Документация", panel.Title);
             Initializer.SelectLanguage("English");
-
-            Assert.Equal(new[] { (Language.Russian, "Документация"), (Language.English, "Documentation") }, labels);
+            Assert.Equal("Documentation", panel.Title);
         }
 
         [Fact]
