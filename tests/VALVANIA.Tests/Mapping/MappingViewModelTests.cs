@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Mapping.BLL.Mocks;
+using Autodesk.Revit.StandIn;
+using Autodesk.Revit.UI;
+using VALVANIA.Mapping.BLL.Contracts.DTOs;
 using VALVANIA.Mapping.BLL.Contracts.Interfaces;
 using VALVANIA.Mapping.BLL.Services.Data;
 using VALVANIA.Mapping.BLL.Services.Domain;
 using VALVANIA.Mapping.BLL.Services.EventAggregator;
+using VALVANIA.Mapping.BLL.Services.Revit;
 using VALVANIA.Mapping.DAL.UnitOfWork;
 using VALVANIA.Mapping.UI.Contracts.Interfaces.Controls;
 using VALVANIA.Mapping.UI.ViewModels.Application;
@@ -17,11 +20,28 @@ namespace VALVANIA.Tests.Mapping
 {
     /// <summary>
     /// Drives the mapping window's view models as its buttons do, over the shipped data files and
-    /// the in-memory project of the preview mode (one saved mapping: Manufacturer to
-    /// ADSK_Manufacturer on pipe accessories).
+    /// a stand-in project holding the catalogue's parameters and one saved mapping
+    /// (VALVANIA_Manufacturer to ADSK_Manufacturer on pipe accessories).
     /// </summary>
+    [Collection("Mapping")]
     public class MappingViewModelTests
     {
+        private const string Model = @"
+parameter name=VALVANIA_Manufacturer type=Text guid=01c139fd-3c9a-4511-b2f2-7fe3036d930a
+parameter name=VALVANIA_Article type=Text guid=be53c5c7-5705-4e20-9e82-d24559d3119d
+parameter name=VALVANIA_Diameter type=Text guid=5265fe39-2cff-4ce3-ab6d-94f97cc58efb
+parameter name=ADSK_Manufacturer type=Text guid=a6afa373-03b4-4ff4-a101-02d9eb40ca74
+parameter name=ADSK_Article type=Text guid=3db67ee0-2ae3-4ac6-9e5a-cf5b4a3a22c3
+bind parameter=VALVANIA_Manufacturer categories=OST_PipeAccessory,OST_MechanicalEquipment
+bind parameter=VALVANIA_Article categories=OST_PipeAccessory,OST_MechanicalEquipment
+bind parameter=VALVANIA_Diameter categories=OST_PipeAccessory
+bind parameter=ADSK_Manufacturer categories=OST_PipeAccessory,OST_MechanicalEquipment
+bind parameter=ADSK_Article categories=OST_PipeAccessory
+";
+        private static readonly Guid Manufacturer = new("01c139fd-3c9a-4511-b2f2-7fe3036d930a");
+        private static readonly Guid AdskManufacturer = new("a6afa373-03b4-4ff4-a101-02d9eb40ca74");
+        private const long PipeAccessory = -2008055, MechanicalEquipment = -2001140;
+
         private class Messages : IMessageServise
         {
             public bool Answer;
@@ -34,17 +54,31 @@ namespace VALVANIA.Tests.Mapping
 
         private readonly Messages _messages = new();
         private readonly EventAggregator _aggregator = new();
-        private readonly MockRevitService _revit;
+        private readonly UIApplication _uiApplication = new(new Autodesk.Revit.ApplicationServices.Application());
+        private readonly RevitService _revit;
         private readonly ConfigureMappingApplication _application;
         private readonly ConfigureMappingContent _main;
 
         public MappingViewModelTests()
         {
-            _revit = new MockRevitService(_aggregator);
+            _uiApplication.ActiveUIDocument = new UIDocument(ModelFile.Parse(Model));
+            _revit = new RevitService(_uiApplication);
+            Saved(new MappingSavedDTO { IsOn = true, VALVANIA = Manufacturer, Shared = AdskManufacturer, CategoryId = PipeAccessory });
             var data = new LocalDataService(new UnitOfWork(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())));
             _application = new ConfigureMappingApplication(new DomainService(data, _aggregator, null, null, _revit, _messages));
             Assert.True(_application.Fill());
             _main = Assert.IsType<ConfigureMappingContent>(_application.Content);
+        }
+
+        /// <summary>Saves the given mappings (if any) as Revit runs the raised event, then reads them back.</summary>
+        private List<MappingSavedDTO> Saved(params MappingSavedDTO[] mappings)
+        {
+            if (mappings.Any())
+            {
+                _revit.SaveMappings(mappings);
+            }
+            ExternalEvent.RunPending(_uiApplication);
+            return _revit.GetSavedMappings().OrderBy(mapping => mapping.CategoryId).ToList();
         }
 
         private IMappingControl Row(string name, string category) =>
@@ -64,13 +98,13 @@ namespace VALVANIA.Tests.Mapping
         [Fact]
         public void AddByCategory_CreatesRowsWithTheDefaultAdskParameter()
         {
-            var byCategory = AddByCategory("Mechanical Equipment", "VALVANIA_Manufacturer");
+            var byCategory = AddByCategory("MechanicalEquipment", "VALVANIA_Manufacturer");
 
-            var row = Row("VALVANIA_Manufacturer", "Mechanical Equipment");
+            var row = Row("VALVANIA_Manufacturer", "MechanicalEquipment");
             Assert.False(row.IsSaved);
             Assert.True(row.IsOn);
             Assert.Equal("ADSK_Manufacturer", row.SharedParameter.Name);
-            Assert.True(Row("VALVANIA_Manufacturer", "Pipe Accessories").IsSaved);
+            Assert.True(Row("VALVANIA_Manufacturer", "PipeAccessory").IsSaved);
             Assert.All(byCategory.ParameterCollection, item => Assert.False(item.IsChecked));
         }
 
@@ -84,15 +118,15 @@ namespace VALVANIA.Tests.Mapping
             byParameter.AddMappingsCommand.Execute(null);
 
             Assert.Same(_main, _application.Content);
-            Assert.Equal("ADSK_Manufacturer", Row("VALVANIA_Manufacturer", "Mechanical Equipment").SharedParameter.Name);
+            Assert.Equal("ADSK_Manufacturer", Row("VALVANIA_Manufacturer", "MechanicalEquipment").SharedParameter.Name);
             // The saved row of pipe accessories already uses ADSK_Manufacturer.
-            Assert.Null(_main.MappingCollection.Single(row => !row.IsSaved && row.Category.Name == "Pipe Accessories").SharedParameter);
+            Assert.Null(_main.MappingCollection.Single(row => !row.IsSaved && row.Category.Name == "PipeAccessory").SharedParameter);
         }
 
         [Fact]
         public void Sorting_OrdersTheRowsAndTogglesTheDirection()
         {
-            AddByCategory("Mechanical Equipment", "VALVANIA_Article", "VALVANIA_Manufacturer");
+            AddByCategory("MechanicalEquipment", "VALVANIA_Article", "VALVANIA_Manufacturer");
 
             _main.OrderBySubscriptionParameterCommand.Execute(null);
             Assert.Equal(new[] { "VALVANIA_Article", "VALVANIA_Manufacturer", "VALVANIA_Manufacturer" }, _main.MappingCollection.Select(row => row.VALVANIAParameter.Name));
@@ -100,7 +134,7 @@ namespace VALVANIA.Tests.Mapping
             Assert.Equal("VALVANIA_Article", _main.MappingCollection.Last().VALVANIAParameter.Name);
 
             _main.OrderByCategoryCommand.Execute(null);
-            Assert.Equal(new[] { "Mechanical Equipment", "Mechanical Equipment", "Pipe Accessories" }, _main.MappingCollection.Select(row => row.Category.Name));
+            Assert.Equal(new[] { "MechanicalEquipment", "MechanicalEquipment", "PipeAccessory" }, _main.MappingCollection.Select(row => row.Category.Name));
         }
 
         [Fact]
@@ -108,7 +142,7 @@ namespace VALVANIA.Tests.Mapping
         {
             var closed = 0;
             _aggregator.OnWindowClose += (sender, args) => closed++;
-            AddByCategory("Pipe Accessories", "VALVANIA_Manufacturer", "VALVANIA_Diameter");
+            AddByCategory("PipeAccessory", "VALVANIA_Manufacturer", "VALVANIA_Diameter");
 
             _main.ApplyPersonalSettingCommand.Execute(null);
             Assert.Single(_messages.Asked);
@@ -117,7 +151,7 @@ namespace VALVANIA.Tests.Mapping
             _messages.Answer = true;
             _main.ApplyPersonalSettingCommand.Execute(null);
             Assert.Equal(1, closed);
-            Assert.Single(_revit.GetSavedMappings());
+            Assert.Single(Saved());
         }
 
         [Fact]
@@ -125,17 +159,17 @@ namespace VALVANIA.Tests.Mapping
         {
             var closed = false;
             _aggregator.OnWindowClose += (sender, args) => closed = true;
-            AddByCategory("Mechanical Equipment", "VALVANIA_Manufacturer");
-            Row("VALVANIA_Manufacturer", "Pipe Accessories").IsOn = false;
+            AddByCategory("MechanicalEquipment", "VALVANIA_Manufacturer");
+            Row("VALVANIA_Manufacturer", "PipeAccessory").IsOn = false;
 
             _main.ApplyPersonalSettingCommand.Execute(null);
 
             Assert.Empty(_messages.Asked);
             Assert.True(closed);
-            var saved = _revit.GetSavedMappings().OrderBy(mapping => mapping.CategoryId).ToList();
-            Assert.Equal(new long[] { -2008055, -2001140 }, saved.Select(mapping => mapping.CategoryId));
+            var saved = Saved();
+            Assert.Equal(new[] { PipeAccessory, MechanicalEquipment }, saved.Select(mapping => mapping.CategoryId));
             Assert.Equal(new[] { false, true }, saved.Select(mapping => mapping.IsOn));
-            Assert.All(saved, mapping => Assert.Equal(new Guid("a6afa373-03b4-4ff4-a101-02d9eb40ca74"), mapping.Shared));
+            Assert.All(saved, mapping => Assert.Equal((Manufacturer, AdskManufacturer), (mapping.VALVANIA, mapping.Shared)));
         }
     }
 }
