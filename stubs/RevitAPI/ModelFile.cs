@@ -256,7 +256,7 @@ namespace Autodesk.Revit.StandIn
             {
                 var definition = (InternalDefinition)pair.Key;
                 var categories = ((ElementBinding)pair.Value).Categories;
-                foreach (var e in document.Elements.Where(e => !e.IsElementType && e.Category != null && categories.Contains(e.Category)))
+                foreach (var e in document.Elements.Where(e => !e.IsElementType && e.Category != null && categories.Items.Contains(e.Category)))
                     if (!e.Parameters.Any(p => p.Definition == definition))
                         e.AddParameter(new Parameter(definition, definition.Element.StorageType, (definition.Element as SharedParameterElement)?.GuidValue ?? Guid.Empty));
             }

@@ -238,9 +238,6 @@ namespace Autodesk.Revit.DB
             return parameter;
         }
 
-        /// <summary>Stand-in side: the parameters of the element.</summary>
-        public IReadOnlyList<Parameter> GetParameters() => Parameters;
-
         /// <summary>A copy of the element for another document (parameters of the project are matched there by name).</summary>
         internal Element CopyTo(Document destination)
         {
@@ -289,15 +286,12 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class CategorySet : IEnumerable
+    public class CategorySet
     {
         internal readonly List<Category> Items = new List<Category>();
 
         public void Insert(Category category) { if (!Items.Contains(category)) Items.Add(category); }
-        public bool Contains(Category category) => Items.Contains(category);
-        public int Size => Items.Count;
         public CategorySetIterator ForwardIterator() => new CategorySetIterator(Items);
-        public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
     /// <summary>Iterator over a list, as the Revit set iterators behave (MoveNext before the first Current).</summary>
@@ -318,15 +312,13 @@ namespace Autodesk.Revit.DB
         internal CategorySetIterator(IList items) : base(items) { }
     }
 
-    public class DocumentSet : IEnumerable
+    public class DocumentSet
     {
         private readonly List<Document> _documents;
 
         internal DocumentSet(List<Document> documents) { _documents = documents.ToList(); }
 
-        public int Size => _documents.Count;
         public DocumentSetIterator ForwardIterator() => new DocumentSetIterator(_documents);
-        public IEnumerator GetEnumerator() => _documents.GetEnumerator();
     }
 
     public class DocumentSetIterator : ListIterator
@@ -334,11 +326,7 @@ namespace Autodesk.Revit.DB
         internal DocumentSetIterator(IList items) : base(items) { }
     }
 
-    public class ElementSet : IEnumerable
-    {
-        internal readonly List<Element> Items = new List<Element>();
-        public IEnumerator GetEnumerator() => Items.GetEnumerator();
-    }
+    public class ElementSet { }
 
     public class Reference
     {

@@ -60,7 +60,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public SchemaBuilder(Guid guid) { _guid = guid; }
 
         public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel) => this;
-        public SchemaBuilder SetWriteAccessLevel(AccessLevel writeAccessLevel) => this;
 
         public SchemaBuilder SetSchemaName(string schemaName)
         {

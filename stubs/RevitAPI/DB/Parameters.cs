@@ -160,14 +160,9 @@ namespace Autodesk.Revit.DB
     public enum BuiltInParameter
     {
         INVALID = -1,
-        ALL_MODEL_INSTANCE_COMMENTS = -1010106,
-        ALL_MODEL_MARK = -1001203,
-        SHEET_NAME = -1007400,
-        SHEET_NUMBER = -1007401,
-        RBS_CTC_SERVICE_TYPE = -1140101,
     }
 
-    public enum ElementTypeGroup { CableTrayType, DuctType, PipeType, ConduitType, TitleBlock, AnnotationSymbol }
+    public enum ElementTypeGroup { CableTrayType, DuctType }
 
     /// <summary>The Revit categories the add-ins and the model files name, with Revit's ids.</summary>
     public enum BuiltInCategory
