@@ -18,7 +18,7 @@ namespace VALVANIA.Tests.Documentation
     /// <summary>
     /// The view models as the windows drive them, over DomainService and RevitService on a stand-in project.
     /// </summary>
-    [Collection("Documentation Revit")]
+    [Collection("Documentation")]
     public class DocumentationViewModelTests
     {
         private const string Model = @"

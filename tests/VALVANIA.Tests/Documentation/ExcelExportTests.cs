@@ -14,6 +14,7 @@ using Xunit;
 
 namespace VALVANIA.Tests.Documentation
 {
+    [Collection("Documentation")]
     public class ExcelExportTests
     {
         [Fact]
