@@ -7,6 +7,8 @@ using VALVANIA.Filters.BLL.Services.Localization;
 using VALVANIA.Filters.BLL.Services.Messages;
 using VALVANIA.Filters.BLL.Services.Revit;
 using VALVANIA.Filters.UI.Contracts.Views;
+using VALVANIA.Filters.UI.ViewModels;
+using VALVANIA.Filters.UI.Views;
 
 namespace VALVANIA.Filters.DI
 {
@@ -59,8 +61,7 @@ namespace VALVANIA.Filters.DI
         /// </summary>
         public IView FilterConfiguratorWindow()
         {
-            // Окно настройки фильтров (issue 14) создаётся здесь
-            throw new NotImplementedException();
+            return new FilterConfiguratorWindow(new FilterConfiguratorViewModel(RevitService, DomainService.GetConfigurations()));
         }
     }
 }
