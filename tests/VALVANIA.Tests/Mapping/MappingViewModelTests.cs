@@ -124,6 +124,19 @@ bind parameter=ADSK_Article categories=OST_PipeAccessory
         }
 
         [Fact]
+        public void OpeningARowsDropDown_KeepsItsOwnSharedParameter_AndDropsThoseOtherRowsOfTheCategoryUse()
+        {
+            AddByCategory("PipeAccessory", "VALVANIA_Article");
+            var row = Row("VALVANIA_Article", "PipeAccessory");
+
+            row.GetType().GetProperty("IsDropDownOpen").SetValue(row, true);
+
+            var choices = (IEnumerable<ParameterDTO>)row.GetType().GetProperty("SharedParameterCollection").GetValue(row);
+            Assert.Equal(new[] { "ADSK_Article" }, choices.Select(parameter => parameter.Name));
+            Assert.Equal("ADSK_Article", row.SharedParameter.Name);
+        }
+
+        [Fact]
         public void Sorting_OrdersTheRowsAndTogglesTheDirection()
         {
             AddByCategory("MechanicalEquipment", "VALVANIA_Article", "VALVANIA_Manufacturer");
