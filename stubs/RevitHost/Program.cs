@@ -95,7 +95,7 @@ namespace RevitHost
                         Run("Edit " + value, () => Edit(document, value));
                         break;
                 }
-                foreach (var line in ExternalEvent.RunPending(uiApplication)) Console.WriteLine("   " + line);
+                Idle(uiApplication);
             }
 
             // An outside loader drives the add-ins through their Initializer API on its own tab.
@@ -112,6 +112,20 @@ namespace RevitHost
             Console.WriteLine("== Messages shown (" + TaskDialog.Shown.Count + ")");
             if (dump) Console.WriteLine("== Document\n" + ModelFile.Print(document));
             return 0;
+        }
+
+        /// <summary>Revit idling: runs the raised external events until none was raised for half a second (add-ins raise
+        /// them from asynchronous code too), for at most ten seconds.</summary>
+        private static void Idle(UIApplication application)
+        {
+            var started = DateTime.Now;
+            for (var quiet = 0; quiet < 5 && DateTime.Now - started < TimeSpan.FromSeconds(10); quiet++)
+            {
+                var log = ExternalEvent.RunPending(application);
+                foreach (var line in log) Console.WriteLine("   " + line);
+                if (log.Count > 0) quiet = -1;
+                System.Threading.Thread.Sleep(100);
+            }
         }
 
         /// <summary>The manifests beside the products' build output of the checkout this program sits in.</summary>

@@ -44,19 +44,27 @@ namespace Autodesk.Revit.UI
 
         public ExternalEventRequest Raise()
         {
-            if (_pending.Contains(this)) return ExternalEventRequest.Pending;
-            _pending.Add(this);
-            return ExternalEventRequest.Accepted;
+            lock (_pending)
+            {
+                if (_pending.Contains(this)) return ExternalEventRequest.Pending;
+                _pending.Add(this);
+                return ExternalEventRequest.Accepted;
+            }
         }
 
         /// <summary>Host side: runs the raised handlers (and those they raise); returns one line per handler run.</summary>
         public static IList<string> RunPending(UIApplication application)
         {
             var log = new List<string>();
-            while (_pending.Count > 0)
+            while (true)
             {
-                var next = _pending[0];
-                _pending.RemoveAt(0);
+                ExternalEvent next;
+                lock (_pending)
+                {
+                    if (_pending.Count == 0) break;
+                    next = _pending[0];
+                    _pending.RemoveAt(0);
+                }
                 var name = next._handler.GetType().Name;
                 try
                 {
@@ -66,7 +74,7 @@ namespace Autodesk.Revit.UI
                 }
                 catch (Exception ex)
                 {
-                    log.Add("external event \"" + name + "\" failed: " + ex);
+                    log.Add("external event \"" + name + "\" failed: " + ex.GetType().FullName + ": " + ex.Message);
                 }
             }
             return log;
