@@ -67,7 +67,8 @@ namespace Autodesk.Revit.StandIn
                     var tokens = Tokenize(line);
                     var keyword = tokens[0];
                     var values = tokens.Skip(1).Where(t => !t.StartsWith("@") && t.Contains("="))
-                        .ToDictionary(t => t.Substring(0, t.IndexOf('=')), t => t.Substring(t.IndexOf('=') + 1));
+                        .GroupBy(t => t.Substring(0, t.IndexOf('=')))
+                        .ToDictionary(g => g.Key, g => g.Last().Substring(g.Key.Length + 1));
                     var parameters = tokens.Skip(1).Where(t => t.StartsWith("@")).ToList();
                     string Get(string key, string fallback = null) => values.TryGetValue(key, out var v) ? v : fallback;
                     Element created = null;
