@@ -162,7 +162,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
 
                 Dictionary<ElementId, IEnumerable<ElementId>> triggers = savedMappings
                     .Where(static savedMapping => savedMapping.IsOn)
-                    .GroupBy(static savedMapping => savedMapping.VALVANIA, static savedMapping => savedMapping.CategoryId)
+                    .GroupBy(static savedMapping => savedMapping.Shared, static savedMapping => savedMapping.CategoryId)
                     .Select(static grouping => new KeyValuePair<Guid, IEnumerable<long>>(grouping.Key, grouping.Distinct()))
                     .ToDictionary(
                         kvp => sharedParameters.First(parameter => parameter.Guid == kvp.Key).Id,

@@ -27,8 +27,8 @@ internal partial class MappingUpdater
 		public static Func<MappingSavedDTO, long> CategoryIdSelector;
 
 		/// <summary>
-		/// Used with MappedSelector to group target (shared) GUIDs under their source (VALVANIA)
-		/// GUID inside one category.
+		/// Used with MappedSelector to group target GUIDs under their source GUID inside one
+		/// category.
 		/// </summary>
 		public static Func<MappingSavedDTO, Guid> SharedSelector;
 
@@ -155,8 +155,8 @@ internal partial class MappingUpdater
 		}
 
 		/// <summary>
-		/// Reads the VALVANIA property. It is used as the source GUID in each source-to-targets
-		/// group, the parameter whose change triggers the updater.
+		/// Reads the VALVANIA property. It is used as the target GUID in each source-to-targets
+		/// group.
 		/// </summary>
 		private static Guid SelectMapped(ref int state, ref int exitKind, ref int leaveTarget, MappingSavedDTO mapping)
 		{
@@ -203,7 +203,7 @@ internal partial class MappingUpdater
 		private static KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> BuildCategoryPair(ref int state, ref int exitKind, ref int leaveTarget, IGrouping<long, MappingSavedDTO> group)
 		{
 			KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>> result = new KeyValuePair<long, Dictionary<Guid, IEnumerable<Guid>>>(group.Key, group
-				.GroupBy(MappedSelector ?? (MappedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetMapped)), SharedSelector ?? (SharedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetShared)))
+				.GroupBy(SharedSelector ?? (SharedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetShared)), MappedSelector ?? (MappedSelector = new Func<MappingSavedDTO, Guid>(Instance.GetMapped)))
 				.Select(GuidGroupToPair ?? (GuidGroupToPair = new Func<IGrouping<Guid, Guid>, KeyValuePair<Guid, IEnumerable<Guid>>>(Instance.ToGuidPair)))
 				.ToDictionary(GuidPairKey ?? (GuidPairKey = new Func<KeyValuePair<Guid, IEnumerable<Guid>>, Guid>(Instance.GetGuidKey)), GuidPairValue ?? (GuidPairValue = new Func<KeyValuePair<Guid, IEnumerable<Guid>>, IEnumerable<Guid>>(Instance.GetGuidValue))));
 			exitKind = 0;

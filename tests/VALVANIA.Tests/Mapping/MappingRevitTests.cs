@@ -114,14 +114,14 @@ element class=Element category=OST_MechanicalEquipment name=Pump @VALVANIA_Manuf
             using (var transaction = new Transaction(document, "Edit"))
             {
                 transaction.Start();
-                valve.get_Parameter(Manufacturer).Set("NewCo");
-                pump.get_Parameter(Manufacturer).Set("NewCo");
+                valve.get_Parameter(AdskManufacturer).Set("NewCo");
+                pump.get_Parameter(AdskManufacturer).Set("NewCo");
                 transaction.Commit();
             }
 
-            Assert.Equal("NewCo", valve.get_Parameter(AdskManufacturer).AsString());
             Assert.Equal("NewCo", valve.get_Parameter(Manufacturer).AsString());
-            Assert.True(string.IsNullOrEmpty(pump.get_Parameter(AdskManufacturer).AsString()));
+            Assert.Equal("NewCo", valve.get_Parameter(AdskManufacturer).AsString());
+            Assert.Equal("Acme", pump.get_Parameter(Manufacturer).AsString());
         }
     }
 }
