@@ -1,7 +1,7 @@
 namespace VALVANIA.Mapping.BLL.Contracts.DTOs
 {
     /// <summary>
-    /// Names a design-tool element category; Id is its element id value.
+    /// Names a design-tool element category; Id is its integer identifier.
     /// </summary>
     public class CategoryDTO
     {
