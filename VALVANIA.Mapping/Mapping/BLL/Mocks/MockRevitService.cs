@@ -13,17 +13,14 @@ namespace Mapping.BLL.Mocks
     /// </summary>
     public class MockRevitService : IRevitService
     {
-        private readonly IEventAggregator _eventAggregator;
         private readonly List<CategoryDTO> _categories;
         private readonly List<ParameterDTO> _parameters;
         private List<MappingSavedDTO> _savedMappings;
 
         public MockRevitService(IEventAggregator eventAggregator)
         {
-            _eventAggregator = eventAggregator;
-
-            var pipeAccessory = new CategoryDTO { Id = -2008055, Name = "Pipe Accessories", BuiltInCategoryName = "OST_PipeAccessory" };
-            var mechanicalEquipment = new CategoryDTO { Id = -2001140, Name = "Mechanical Equipment", BuiltInCategoryName = "OST_MechanicalEquipment" };
+            var pipeAccessory = new CategoryDTO { Id = -2008055, Name = "Pipe Accessories" };
+            var mechanicalEquipment = new CategoryDTO { Id = -2001140, Name = "Mechanical Equipment" };
             _categories = [pipeAccessory, mechanicalEquipment];
 
             _parameters =
@@ -63,7 +60,6 @@ namespace Mapping.BLL.Mocks
         public void SaveMappings(IEnumerable<MappingSavedDTO> savedMappings, TransactionEventDTO transactionEventDTO = null)
         {
             _savedMappings = savedMappings.ToList();
-            transactionEventDTO?.OnComplete?.Invoke(this, _savedMappings);
         }
     }
 }
