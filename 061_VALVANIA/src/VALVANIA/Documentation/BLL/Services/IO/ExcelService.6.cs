@@ -141,5 +141,118 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
             cell.DataType = cellValues;
         }
+
+#if false // Kept out of the build (see README): another version of the export; Resources, GetCellStyles and the DTO members Style and WorkshopName exist nowhere
+        /// <summary>
+        /// Counts item rows across all groups; caption rows are not included. A group whose Rows is
+        /// null throws here.
+        /// </summary>
+        private int GetRowsCount(ICollection<GroupScheduleInformationDTO> groups)
+        {
+            int result = 0;
+            foreach (GroupScheduleInformationDTO itrGroup in groups)
+            {
+                result += itrGroup.Rows!.Count;
+            }
+
+            return result;
+        }
+
+        public void Test(MemoryStream memoryStream, MainScheduleInformationDTO mainScheduleInformationDTO) =>
+            CreateSchedule(memoryStream, mainScheduleInformationDTO);
+
+        private void CreateSchedule(MemoryStream memoryStream,
+            MainScheduleInformationDTO mainScheduleInformationDTO)
+        {
+            string worksheetName = Resources.GetText("WorksheetNameForScheduling");
+
+            using var excel = SpreadsheetDocument.Create(memoryStream, SpreadsheetDocumentType.Workbook);
+            var workbookPart = excel.AddWorkbookPart();
+            workbookPart.Workbook = new Workbook();
+            var workbook = workbookPart.Workbook;
+            workbook.Sheets = new Sheets();
+
+            var worksheet = GetWorksheetPart(worksheetName, workbookPart, out _);
+
+            // Header cells use the main style, while caption rows use the last style of the data
+            // set; when that is null the caption cells keep the default style.
+            var (mainStyle, dataStyle) = GetCellStyles(memoryStream, mainScheduleInformationDTO.Style);
+
+            var sheetData = worksheet.GetFirstChild<SheetData>()!;
+            var position = 0;
+
+            // With no item rows at all, nothing is written and an empty sheet is saved; groups
+            // that exist but are all empty also produce no header.
+            position = GetRowsCount(mainScheduleInformationDTO.Groups!);
+            if (position > 0)
+            {
+                InsertCellWithValue(sheetData, new CellData(1u, 1), Resources.GetText("ScheduleName"),
+                    CellValues.String, mainStyle.Number);
+                InsertCellWithValue(sheetData, new CellData(1u, 2),
+                    Resources.GetText("WorkshopName"), CellValues.String, mainStyle.VendorCode);
+                InsertCellWithValue(sheetData, new CellData(1u, 3),
+                    Resources.GetText("NominationName"),
+                    CellValues.String, mainStyle.Nomination);
+                InsertCellWithValue(sheetData, new CellData(1u, 4), Resources.GetText("AmountName"),
+                    CellValues.String, mainStyle.Amount);
+                InsertCellWithValue(sheetData, new CellData(1u, 5), Resources.GetText("UnitName"),
+                    CellValues.String, mainStyle.Unit);
+                InsertCellWithValue(sheetData, new CellData(1u, 6),
+                    Resources.GetText("MassName"), CellValues.String,
+                    mainStyle.Mass);
+
+                // Row 1 holds the header, so data starts at row 2.
+                var indexOfRow = 1 + 1;
+
+                foreach (var group in mainScheduleInformationDTO.Groups!)
+                {
+                    // Each group gets a caption row with its name in the nomination column,
+                    // written before its items.
+                    var dateStyle = dataStyle.LastStyle;
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 1), "",
+                        CellValues.String, dateStyle?.Number);
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 2), "",
+                        CellValues.String, dateStyle?.VendorCode);
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 3),
+                        group.Name!, CellValues.String, dateStyle?.Nomination);
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 4), "",
+                        CellValues.String, dateStyle?.Amount);
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 5), "(◕‿◕)",
+                        CellValues.String, dateStyle?.Unit);
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 6), "",
+                        CellValues.String, dateStyle?.Mass);
+
+                    indexOfRow += 1;
+
+                    foreach (var row in group.Rows!)
+                    {
+                        // The number column holds the sheet row index, so the first item of the
+                        // first group shows 3 (header in row 1, caption in row 2), and each later
+                        // caption row also shifts the numbering.
+                        InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 1),
+                            indexOfRow, CellValues.Number, mainStyle.Number);
+                        InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 2), mainScheduleInformationDTO.WorkshopName!,
+                            CellValues.String, mainStyle.VendorCode);
+                        InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 3), group.Name!,
+                            CellValues.String, mainStyle.Nomination);
+                        // Amount and mass are boxed so the object overload stores them as numbers
+                        // when they are decimal, double or int.
+                        InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 4), (object)row.Amount,
+                            CellValues.Number, mainStyle.Amount);
+                        InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 5), row.Unit!,
+                            CellValues.String, mainStyle.Unit);
+                        InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 6), (object)row.Mass,
+                            CellValues.Number, mainStyle.Mass);
+
+                        indexOfRow += 1;
+                    }
+                }
+            }
+
+            // The workbook is saved before the using block disposes the document, which flushes
+            // the package into the stream.
+            workbook.Save();
+        }
+#endif
     }
 }
