@@ -222,15 +222,15 @@ public class ServiceModule
         return new PlaceOnSheetMainScheduleWindow(ownerHandle, MockPlaceOnSheetMainScheduleApplication(ownerHandle), EventAggregator);
     }
 
-    /// <summary>
-    /// Temporary files are cleared before the database folder; each await finishes before the next
-    /// starts, and an exception from either ends the method without returning false.
-    /// </summary>
     public async Task<bool> CloseApplication()
     {
         return await IOService.ClearTemp();
     }
 
+    /// <summary>
+    /// Temporary files are cleared before the database folder; each await finishes before the next
+    /// starts, and an exception from either ends the method without returning false.
+    /// </summary>
     public async Task<bool> RunUpdateAsync()
     {
         if (this.IOService != null)
