@@ -27,19 +27,25 @@ namespace VALVANIA.Documentation.UI.Views.Converters.MultiConverters
                     case ScheduleUnitTypeEnum.Packaging:
                     {
                         // Adds the reserve and rounds up to a whole count, e.g. 10 pieces at 15%
-                        // gives 11.5, shown as 12. Calculation noise is dropped before rounding.
-                        double deTotal = deQuantity + deQuantity * deStockPercent * 0.01;
-                        double deCeiling = Math.Ceiling(Math.Round(deTotal, 9));
+                        // gives 11.5, shown as 12.
+                        double deTotal = Math.Round(deQuantity + deQuantity * deStockPercent * 0.01, 9);
+                        double deCeiling = Math.Ceiling(deTotal);
                         result = deCeiling.ToString();
                         break;
                     }
                     case ScheduleUnitTypeEnum.Length:
                     case ScheduleUnitTypeEnum.Mass:
                     {
-                        // Rounds up to hundredths; calculation noise (1.1 m at 10% gives
-                        // 1.2100000000000002) is dropped first, so it is not rounded up to 1.22.
-                        double deTotal = deQuantity + deQuantity * deStockPercent * 0.01;
-                        double deRounded = Math.Ceiling(Math.Round(deTotal * 100, 9)) / 100;
+                        // Calculation noise (1.1 m at 10% gives 1.2100000000000002) is dropped
+                        // first in both cases, so an exact total is not rounded up.
+                        double deTotal = Math.Round(deQuantity + deQuantity * deStockPercent * 0.01, 9);
+                        double deRounded = Math.Round(deTotal, 2);
+                        // Round can go down; then 0.01 is added to the unrounded total, and the f2
+                        // format rounds that for display.
+                        if (deRounded < deTotal)
+                        {
+                            deRounded = deTotal + 0.01;
+                        }
                         result = string.Format("{0:f2}", deRounded);
                         break;
                     }
