@@ -72,7 +72,7 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
         /// Спецификация для экспорта и размещения: отмеченные группы, строки отмеченных уровней,
         /// количество с резервом группы.
         /// </summary>
-        public MainScheduleInformationDTO GetSchedule()
+        private MainScheduleInformationDTO GetSchedule()
         {
             var levels = Levels.Where(level => level.IsChecked).Select(level => level.Item).ToList();
             return new MainScheduleInformationDTO
