@@ -9,7 +9,7 @@ namespace Documentation.BLL.Mocks
     /// <summary>
     /// In-memory stand-in for the project, used to run the windows without Revit: a main schedule
     /// with two groups, one placeable schedule and two title blocks. Stock values are kept in
-    /// memory; placing reports the first sheet id 1.
+    /// memory; the preset counts as loaded and placing changes nothing.
     /// </summary>
     public class MockRevitService : IRevitService
     {
@@ -24,8 +24,7 @@ namespace Documentation.BLL.Mocks
 
         public bool IsProjectPresetLoaded(ProjectPresetDTO projectPresetDTO) => true;
 
-        public void LoadProjectPreset(ProjectPresetDTO projectPresetDTO, TransactionEventDTO transactionEventDTO = null)
-            => transactionEventDTO?.OnComplete?.Invoke(this, projectPresetDTO);
+        public void LoadProjectPreset(ProjectPresetDTO projectPresetDTO, TransactionEventDTO transactionEventDTO = null) { }
 
         public void GetDataFromMainSchedule(string tempDocumentFile, string scheduleName, TransactionEventDTO<MainScheduleInformationDTO> transactionEventDTO = null)
         {
@@ -51,8 +50,6 @@ namespace Documentation.BLL.Mocks
             {
                 _stocks[kpsName] = value;
             }
-
-            transactionEventDTO?.OnComplete?.Invoke(this, stocksToSave);
         }
 
         public IEnumerable<SheetDTO> GetSheets() => new List<SheetDTO>
@@ -69,10 +66,8 @@ namespace Documentation.BLL.Mocks
             new ScheduleDTO { Id = 201, Name = "VALVANIA_Спецификация" },
         };
 
-        public void PlaceOnSheetSchedule(ScheduleDTO schedule, string annotationFamilyName, SheetDTO firstSheet, SheetDTO nextSheet, TransactionEventDTO<int> transactionEventDTO = null)
-            => transactionEventDTO?.OnComplete?.Invoke(this, 1);
+        public void PlaceOnSheetSchedule(ScheduleDTO schedule, string annotationFamilyName, SheetDTO firstSheet, SheetDTO nextSheet, TransactionEventDTO<int> transactionEventDTO = null) { }
 
-        public void ChangeActiveView(int viewId, TransactionEventDTO transactionEventDTO = null)
-            => transactionEventDTO?.OnComplete?.Invoke(this, viewId);
+        public void ChangeActiveView(int viewId, TransactionEventDTO transactionEventDTO = null) { }
     }
 }
