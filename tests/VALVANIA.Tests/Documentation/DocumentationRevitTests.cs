@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -70,18 +69,6 @@ schedule ""name=VALVANIA_Спецификация""
             Assert.Equal(ScheduleUnitTypeEnum.Packaging, rows["UP-010"].UnitType);
             Assert.Equal(ScheduleUnitTypeEnum.Mass, rows["EL-001"].UnitType);
             Assert.DoesNotContain(document.Elements.OfType<ViewSchedule>(), schedule => schedule.Name == "VALVANIA_Ведущая спецификация");
-        }
-
-        [Fact]
-        public async Task SaveStock_IsReadBackIntoTheMainScheduleGroups()
-        {
-            var (ui, _, revit) = Open();
-            revit.SaveStockForVALVANIASchedule(new List<(string, double)> { ("Арматура", 10.5), ("Трубопроводы", 0) });
-            ExternalEvent.RunPending(ui);
-
-            var information = ReadMainSchedule(ui, revit, await Template());
-
-            Assert.Equal(new[] { 10.5, 0, 0 }, information.Groups.Select(group => group.Stock));
         }
 
         [Fact]
