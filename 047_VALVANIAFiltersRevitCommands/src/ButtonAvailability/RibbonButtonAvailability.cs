@@ -15,18 +15,18 @@ namespace VALVANIA.Filters.Revit.Commands.ButtonAvailability {
         isAvailable = false;
       }
       else {
-        //Недоступна в браузере проекта, на спецификации, листе, чертежном виде и легенде: фильтры на них не применяются
-        bool isUnsupportedView = applicationData.ActiveUIDocument.ActiveView is ViewSchedule
+        //Недоступна в браузере проекта, на спецификации, листе, чертежном виде и легенде:
+        bool isSupportedView = applicationData.ActiveUIDocument.ActiveView is ViewSchedule
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.DrawingSheet
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.DraftingView
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.Legend
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.ProjectBrowser;
 
-        if (isUnsupportedView) {
-          isAvailable = false;
+        if (!isSupportedView) {
+          isAvailable = true;
         }
         else {
-          isAvailable = true;
+          isAvailable = false;
         }
       }
 
