@@ -22,9 +22,7 @@ internal class ColorManagerService
     public void SchemaCreate()
     {
         // The schema identity is fixed by this GUID; setting and reading the colour look the
-        // schema up by the same value, so this must run before either. A schema already
-        // registered in the session is not built again.
-        if (Schema.Lookup(new Guid(schemaGuid)) != null) return;
+        // schema up by the same value, so this must run before either.
         SchemaBuilder schemaBuilder = CreateSchemaBuilder(new Guid(schemaGuid));
 
         // Each channel is stored as int, and reading casts it back to byte, so values outside 0 to
@@ -35,7 +33,8 @@ internal class ColorManagerService
 
         schemaBuilder.SetSchemaName("ValvaniaFiltersColorSettings");
 
-        // Finish registers the schema for the session.
+        // Finish registers the schema; building a second schema with the same GUID in one session
+        // may be rejected, so this should run once.
         schemaBuilder.Finish();
     }
 

@@ -17,8 +17,6 @@ internal class VisibilityManagerService
     /// </summary>
     public void SchemaCreate()
     {
-        // A schema already registered in the session is not built again.
-        if (Schema.Lookup(new Guid(schemaGuid)) != null) return;
         var schemaBuilder = CreateSchemaBuilder(new Guid(schemaGuid));
         // The field name must match the "Visible" string used in SetVisible and GetVisible.
         schemaBuilder.AddSimpleField("Visible", typeof(bool));
