@@ -17,8 +17,7 @@ namespace VALVANIA.Filters.BLL.Services.Messages
         /// <param name="ex">Исключение</param>
         public void ThrowException(object sender, Exception ex)
         {
-            string message = ex.InnerException is null ? ex.Message : $"{ex.Message}\n\n{ex.InnerException.Message}";
-            TaskDialog.Show(Strings.MessageTitle, $"{sender}\n\n{message}");
+            TaskDialog.Show(Strings.MessageTitle, $"{sender}\n\n{ex.Message}");
         }
     }
 }
