@@ -10,17 +10,11 @@ namespace VALVANIA.Filters.BLL.Services.Localization
     public class LocalizationService
     {
         /// <summary>
-        /// Текущий язык
-        /// </summary>
-        public Language Language { get; private set; } = Language.en_US;
-
-        /// <summary>
         /// Установить локализацию строк плагина
         /// </summary>
         /// <param name="language">Язык</param>
         public void SetLanguage(Language language)
         {
-            Language = language;
             Strings.Culture = CultureInfo.GetCultureInfo(language == Language.ru_RU ? "ru-RU" : "en");
         }
     }
