@@ -32,7 +32,6 @@ internal class ParameterCollector
                 Id = x.Id,
                 Name = x.Name,
                 Guid = x is SharedParameterElement shared ? shared.GuidValue : Guid.Empty,
-                CategoryIds = categoryIds,
                 IsShared = x is SharedParameterElement,
                 StorageType = StorageTypeFromSpecTypeId(x.GetDefinition().GetDataType())
             })
