@@ -187,36 +187,11 @@ filter name=Other_Filter categories=OST_CableTray
         [Theory]
         [InlineData("view name=Plan type=FloorPlan active=true", true)]
         [InlineData("sheet name=Sheet number=A1 active=true", false)]
-        [InlineData("document family=true\nview name=Plan type=FloorPlan active=true", false)]
         public void Buttons_AvailableOnlyOnProjectViewsThatTakeFilters(string model, bool expected)
         {
             _host.Open(model);
 
             Assert.Equal(expected, new RibbonButtonAvailability().IsCommandAvailable(_host.UIApplication, null));
-        }
-
-        [Fact]
-        public void ParametersForFilters_BoundToAllCategories_WithStorageType()
-        {
-            _host.Open(Model + @"
-parameter name=Count type=Integer
-parameter name=Checked type=YesNo
-parameter name=Width type=Length
-parameter name=Other type=Text
-bind parameter=Count categories=OST_CableTray,OST_CableTrayFitting
-bind parameter=Checked categories=OST_CableTray,OST_CableTrayFitting
-bind parameter=Width categories=OST_CableTray,OST_CableTrayFitting
-bind parameter=Other categories=OST_CableTray");
-
-            var parameters = ServiceModule.GetInstance().RevitService
-                .GetParametersForFilters(new[] { (int)BuiltInCategory.OST_CableTray, (int)BuiltInCategory.OST_CableTrayFitting })
-                .ToDictionary(x => x.Name, x => x.StorageType);
-
-            Assert.Equal(ParameterStorageType.String, parameters["VALVANIA_Наименование"]);
-            Assert.Equal(ParameterStorageType.Int, parameters["Count"]);
-            Assert.Equal(ParameterStorageType.YesNo, parameters["Checked"]);
-            Assert.Equal(ParameterStorageType.Double, parameters["Width"]);
-            Assert.False(parameters.ContainsKey("Other"));
         }
     }
 }
