@@ -9,15 +9,13 @@ namespace Autodesk.Revit.Attributes
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public class TransactionAttribute : Attribute
     {
-        public TransactionAttribute(TransactionMode mode) { Mode = mode; }
-        public TransactionMode Mode { get; }
+        public TransactionAttribute(TransactionMode mode) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public class RegenerationAttribute : Attribute
     {
-        public RegenerationAttribute(RegenerationOption option) { Option = option; }
-        public RegenerationOption Option { get; }
+        public RegenerationAttribute(RegenerationOption option) { }
     }
 }
 
@@ -44,7 +42,7 @@ namespace Autodesk.Revit.ApplicationServices
 {
     using Autodesk.Revit.DB;
 
-    public enum LanguageType { Unknown = -1, English_USA = 0, Russian = 13 }
+    public enum LanguageType { English_USA = 0, Russian = 13 }
 
     /// <summary>Session-wide settings; the host sets the language.</summary>
     public class ControlledApplication
@@ -67,8 +65,8 @@ namespace Autodesk.Revit.ApplicationServices
             return document;
         }
 
-        /// <summary>Host side: registers a document as open in the session.</summary>
-        public void AddDocument(Document document)
+        /// <summary>Registers a document as open in the session (the active document).</summary>
+        internal void AddDocument(Document document)
         {
             document.Application = this;
             if (!OpenDocuments.Contains(document)) OpenDocuments.Add(document);

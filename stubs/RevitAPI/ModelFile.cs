@@ -3,31 +3,26 @@
 //
 // FORMAT: one item per line; blank lines and lines starting with '#' are ignored. A line is a keyword followed by
 // tokens separated by spaces; a token holding spaces is written in double quotes, wholly or after '=' (name="A B").
-// Elements get ids from 100000 in file order unless a token id=<number> is given. References name another element
-// by its name. Numbers use '.' as decimal separator; lengths, points and boxes are in feet (Revit's internal unit).
+// Elements get ids from 100000 in file order. References name another element by its name. Numbers use '.' as
+// decimal separator; lengths and sizes are in feet (Revit's internal unit).
 //   document title=<text> [path=<text>] [family=true]      title/path of the document (default: the file's name/path)
 //   parameter name=<text> type=<T> [guid=<guid>]           project parameter, or shared parameter when guid is given.
-//                                                          T: String|Text|Integer|YesNo|Double|Length|Number|ElementId
+//                                                          T: String|Text|Integer|YesNo|Length
 //   bind parameter=<name> categories=<OST_x>,<OST_y>       instance binding: every element of these categories
 //                                                          gets the parameter (empty unless the element sets it)
 //   fillpattern name=<text> [solid=true]
-//   view name=<text> type=<ViewType> [template=true] [viewtemplate=<view name>] [active=true]
-//   schedule name=<text> [active=true]                     a schedule; the following "row" lines are its body
+//   view name=<text> type=<ViewType> [viewtemplate=<view name>] [active=true]
+//   schedule name=<text>                                   a schedule; the following "row" lines are its body
 //   row <cell> <cell> ...                                  one body row of the last schedule
-//   family name=<text> category=<OST_x>                    (optional: a symbol line creates its family)
 //   symbol name=<text> family=<text> category=<OST_x> [size=<w>,<h>] [@<param>:<T>=<default>]...
-//                                                          family type; size gives its instances' box (title block
-//                                                          sheet size); @ tokens are the parameters of its instances
+//                                                          family type (and its family); size gives its instances'
+//                                                          box (title block sheet size); @ tokens are the parameters
+//                                                          of its instances
 //   sheet name=<text> number=<text> [titleblock=<symbol name>] [active=true]
-//   instance symbol=<symbol name> [name=<text>] [view=<owner view name>] [at=<x>,<y>,<z>] [box=<x1>,<y1>,<z1>,<x2>,<y2>,<z2>]
-//            [mep=true] [@<param>=<value>]...              family instance (mep=true: it has a MEP model with connectors)
-//   element class=<Element|CableTray|Duct> category=<OST_x> name=<text> [box=...] [@<param>=<value>]...
+//   instance symbol=<symbol name> [name=<text>] [mep=true] [@<param>=<value>]...
+//                                                          family instance (mep=true: it has a MEP model with connectors)
+//   element class=<Element|CableTray|Duct> [category=<OST_x>] name=<text> [@<param>=<value>]...
 //   filter name=<text> categories=<OST_x>,...               an existing view filter without rules
-//   project [@<param>=<value>]...                          values of Project Information parameters
-//   entity schema=<guid> [schemaname=<text>] [element=<name>] <field>:<Int|Bool|String|Strings>=<value>...
-//                                                          extensible-storage entity on the named element (default:
-//                                                          Project Information); Strings is an array field, items
-//                                                          separated by '|'. The schema is registered if unknown.
 // A parameter value token is @<name>=<value> (or "@<name with spaces>=<value>"); the parameter must be declared by a
 // parameter line, a binding or the symbol, or carry its type: @<name>:<T>=<value>. YesNo values are 0/1.
 using System.Globalization;
@@ -96,11 +91,7 @@ namespace Autodesk.Revit.StandIn
                             created = new FillPatternElement { IsSolid = Get("solid") == "true" };
                             break;
                         case "view":
-                            var view = new View
-                            {
-                                ViewType = (ViewType)Enum.Parse(typeof(ViewType), Get("type", "FloorPlan")),
-                                IsTemplate = Get("template") == "true",
-                            };
+                            var view = new View { ViewType = (ViewType)Enum.Parse(typeof(ViewType), Get("type", "FloorPlan")) };
                             if (Get("viewtemplate") is string template) view.ViewTemplateId = Find<View>(document, template).Id;
                             created = view;
                             break;
@@ -109,9 +100,6 @@ namespace Autodesk.Revit.StandIn
                             break;
                         case "row":
                             (schedule ?? throw new FormatException("a row line must follow a schedule line")).Body.Add(tokens.Skip(1).ToArray());
-                            break;
-                        case "family":
-                            created = new Family { Category = Category.Of(ParseCategory(Get("category"))) };
                             break;
                         case "symbol":
                             var category = Category.Of(ParseCategory(Get("category")));
@@ -132,10 +120,7 @@ namespace Autodesk.Revit.StandIn
                             created = sheet;
                             break;
                         case "instance":
-                            var instanceSymbol = Find<FamilySymbol>(document, Get("symbol"));
-                            var owner = Get("view") is string ownerName ? Find<View>(document, ownerName).Id : null;
-                            var at = Get("at") is string point ? Numbers(point) : new[] { 0d, 0, 0 };
-                            var instance = instanceSymbol.CreateInstance(owner, new XYZ(at[0], at[1], at[2]));
+                            var instance = Find<FamilySymbol>(document, Get("symbol")).CreateInstance(null, XYZ.Zero);
                             if (Get("mep") == "true") instance.MEPModel = new MEPModel();
                             created = instance;
                             break;
@@ -154,48 +139,12 @@ namespace Autodesk.Revit.StandIn
                             filter.SetCategories(Get("categories", "").Split(',').Select(c => new ElementId(ParseCategory(c))).ToList());
                             created = filter;
                             break;
-                        case "project":
-                            created = document.ProjectInformation;
-                            break;
-                        case "entity":
-                            var host = Get("element") is string hostName ? Find<Element>(document, hostName) : document.ProjectInformation;
-                            var fields = tokens.Skip(1).Where(t => t.Contains(":") && t.IndexOf(':') < t.IndexOf('=')).ToList();
-                            var builder = new DB.ExtensibleStorage.SchemaBuilder(Guid.Parse(Get("schema"))).SetSchemaName(Get("schemaname", "Schema"));
-                            foreach (var f in fields)
-                            {
-                                var fieldName = f.Substring(0, f.IndexOf(':'));
-                                var fieldType = f.Substring(f.IndexOf(':') + 1, f.IndexOf('=') - f.IndexOf(':') - 1);
-                                if (fieldType == "Strings") builder.AddArrayField(fieldName, typeof(string));
-                                else builder.AddSimpleField(fieldName, fieldType == "Int" ? typeof(int) : fieldType == "Bool" ? typeof(bool) : typeof(string));
-                            }
-                            var schema = builder.Finish();
-                            var entity = new DB.ExtensibleStorage.Entity(schema);
-                            foreach (var f in fields)
-                            {
-                                var field = schema.GetField(f.Substring(0, f.IndexOf(':')));
-                                var fieldValue = f.Substring(f.IndexOf('=') + 1);
-                                if (field.IsArray) entity.Set<IList<string>>(field, fieldValue.Split('|').Where(x => x != "").ToList());
-                                else if (field.ValueType == typeof(int)) entity.Set(field, int.Parse(fieldValue, CultureInfo.InvariantCulture));
-                                else if (field.ValueType == typeof(bool)) entity.Set(field, bool.Parse(fieldValue));
-                                else entity.Set(field, fieldValue);
-                            }
-                            host.SetEntity(entity);
-                            break;
                         default:
                             throw new FormatException("unknown keyword " + keyword);
                     }
                     if (created == null) continue;
                     if (Get("name") is string name) created.Name = name;
-                    if (Get("box") is string box)
-                    {
-                        var b = Numbers(box);
-                        created.BoundingBox = new BoundingBoxXYZ { Min = new XYZ(b[0], b[1], b[2]), Max = new XYZ(b[3], b[4], b[5]) };
-                    }
-                    if (created != document.ProjectInformation)
-                    {
-                        if (Get("id") is string id) created.Id = new ElementId(long.Parse(id));
-                        document.AddElement(created);
-                    }
+                    document.AddElement(created);
                     if (created is ViewSheet newSheet)
                     {
                         newSheet.SheetNumber = Get("number", "A" + newSheet.Id);
@@ -296,7 +245,6 @@ namespace Autodesk.Revit.StandIn
             {
                 case StorageType.Integer: return int.Parse(value, CultureInfo.InvariantCulture);
                 case StorageType.Double: return double.Parse(value, CultureInfo.InvariantCulture);
-                case StorageType.ElementId: return new ElementId(long.Parse(value, CultureInfo.InvariantCulture));
                 default: return value;
             }
         }
@@ -309,10 +257,7 @@ namespace Autodesk.Revit.StandIn
                 case "Text": return (StorageType.String, SpecTypeId.String.Text);
                 case "Integer": return (StorageType.Integer, SpecTypeId.Int.Integer);
                 case "YesNo": return (StorageType.Integer, SpecTypeId.Boolean.YesNo);
-                case "Double":
-                case "Number": return (StorageType.Double, SpecTypeId.Number);
                 case "Length": return (StorageType.Double, SpecTypeId.Length);
-                case "ElementId": return (StorageType.ElementId, SpecTypeId.Reference.Material);
                 default: throw new FormatException("unknown parameter type " + type);
             }
         }

@@ -3,13 +3,13 @@
 // command-line actions in order (activate a view, select or pick an element, press a button, edit a parameter), calls
 // the Initializer API as an outside loader would, calls OnShutdown and prints what changed in the document.
 //
-// Usage: mono RevitHost.exe [--model FILE] [--lang en|ru] [--addin FILE.addin]... [--dump] [--trace] ACTION...
+// Usage: mono RevitHost.exe [--model FILE] [--lang en|ru] --addin FILE.addin... [--dump] ACTION...
 //   ACTION: --view NAME            activate the view (raises ViewActivated)
 //           --select NAME          make the element the current selection (NAME: element name or id)
 //           --pick NAME            answer the next PickObject prompts with the element
 //           --press BUTTON         press a ribbon button (its name, text or command class name)
 //           --edit NAME:PARAM=VALUE  set a parameter in a transaction, as a user would (updaters fire)
-// Defaults: the sample model beside the program; the manifests VALVANIA.*/bin/Debug/net48/*.addin of the checkout.
+// Default model: the sample model beside the program.
 using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
@@ -24,7 +24,6 @@ namespace RevitHost
     {
         private static readonly List<string> _addinFolders = new List<string>();
         private static readonly List<Assembly> _addinAssemblies = new List<Assembly>();
-        private static bool _trace;
 
         private static int Main(string[] args)
         {
@@ -42,12 +41,10 @@ namespace RevitHost
                     case "--lang": language = args[++i].StartsWith("ru", StringComparison.OrdinalIgnoreCase) ? LanguageType.Russian : LanguageType.English_USA; break;
                     case "--addin": manifests.Add(Path.GetFullPath(args[++i])); break;
                     case "--dump": dump = true; break;
-                    case "--trace": _trace = true; break;
                     case "--view": case "--select": case "--pick": case "--press": case "--edit": actions.Add((args[i], args[++i])); break;
                     default: Console.Error.WriteLine("Unknown argument " + args[i]); return 2;
                 }
             }
-            if (manifests.Count == 0) manifests.AddRange(FindManifests(exeFolder));
             AppDomain.CurrentDomain.AssemblyResolve += ResolveFromAddinFolders;
 
             // Revit: the session, the open project and the UI.
@@ -109,7 +106,6 @@ namespace RevitHost
 
             Console.WriteLine("== Changes in the document (" + document.History.Count + ")");
             foreach (var line in document.History) Console.WriteLine("   " + line);
-            Console.WriteLine("== Messages shown (" + TaskDialog.Shown.Count + ")");
             if (dump) Console.WriteLine("== Document\n" + ModelFile.Print(document));
             return 0;
         }
@@ -126,17 +122,6 @@ namespace RevitHost
                 if (log.Count > 0) quiet = -1;
                 System.Threading.Thread.Sleep(100);
             }
-        }
-
-        /// <summary>The manifests beside the products' build output of the checkout this program sits in.</summary>
-        private static IEnumerable<string> FindManifests(string start)
-        {
-            var folder = new DirectoryInfo(start);
-            while (folder != null && !File.Exists(Path.Combine(folder.FullName, "VALVANIA.sln"))) folder = folder.Parent;
-            if (folder == null) return Enumerable.Empty<string>();
-            return folder.GetDirectories("VALVANIA.*")
-                .Select(d => Path.Combine(d.FullName, "bin", "Debug", "net48", d.Name + ".addin"))
-                .Where(File.Exists);
         }
 
         private static IEnumerable<(string, IExternalApplication, Assembly)> LoadAddins(string manifest)
@@ -251,7 +236,6 @@ namespace RevitHost
                 {
                     case StorageType.Integer: parameter.Set(int.Parse(value)); break;
                     case StorageType.Double: parameter.Set(double.Parse(value, System.Globalization.CultureInfo.InvariantCulture)); break;
-                    case StorageType.ElementId: parameter.Set(new ElementId(long.Parse(value))); break;
                     default: parameter.Set(value); break;
                 }
                 transaction.Commit();
@@ -315,7 +299,6 @@ namespace RevitHost
             {
                 for (var e = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex; e != null; e = e.InnerException)
                     Console.WriteLine("   ! " + e.GetType().FullName + ": " + e.Message);
-                if (_trace) Console.WriteLine(ex);
             }
         }
     }

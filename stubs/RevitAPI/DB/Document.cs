@@ -31,7 +31,7 @@ namespace Autodesk.Revit.DB
         internal Transaction OpenTransaction;
         internal bool Loading;
 
-        public Document()
+        internal Document()
         {
             Create = new Creation.Document(this);
             Loading = true;
@@ -46,8 +46,7 @@ namespace Autodesk.Revit.DB
         public ProjectInfo ProjectInformation { get; }
         public BindingMap ParameterBindings { get; } = new BindingMap();
         public Creation.Document Create { get; }
-        public ApplicationServices.Application Application { get; internal set; }
-        internal Units ProjectUnits { get; } = new Units();
+        internal ApplicationServices.Application Application { get; set; }
 
         /// <summary>All elements, in creation order (stand-in side, for the host and the collectors).</summary>
         public IEnumerable<Element> Elements => _elements.Values.ToList();
@@ -76,7 +75,7 @@ namespace Autodesk.Revit.DB
 
         public void Regenerate() { }
 
-        public Units GetUnits() => ProjectUnits;
+        public Units GetUnits() => new Units();
 
         public bool IsDefaultElementTypeIdValid(ElementTypeGroup defaultTypeId, ElementId typeId) => GetElement(typeId) is ElementType;
 
@@ -110,15 +109,14 @@ namespace Autodesk.Revit.DB
         #region Stand-in machinery (element store, change log)
 
         internal readonly HashSet<ElementId> AddedIds = new HashSet<ElementId>();
-        internal readonly HashSet<ElementId> DeletedIds = new HashSet<ElementId>();
         internal readonly List<(ElementId Element, ElementId Parameter)> ChangedParameters = new List<(ElementId, ElementId)>();
         internal readonly List<string> ChangeLog = new List<string>();
 
         /// <summary>Host side: what the committed transactions changed, one line per change.</summary>
         public IList<string> History { get; } = new List<string>();
 
-        /// <summary>Adds an element (loader, host, and the stand-in's own creation methods).</summary>
-        public T AddElement<T>(T element) where T : Element
+        /// <summary>Adds an element (loader and the stand-in's own creation methods).</summary>
+        internal T AddElement<T>(T element) where T : Element
         {
             if (element.Id == null || element.Id.Value <= 0 || _elements.ContainsKey(element.Id.Value))
                 element.Id = new ElementId(_nextId++);
@@ -136,7 +134,6 @@ namespace Autodesk.Revit.DB
             Changing("deleted " + element.Describe(), () => { _elements[element.Id.Value] = element; element.IsValidObject = true; });
             _elements.Remove(element.Id.Value);
             element.IsValidObject = false;
-            DeletedIds.Add(element.Id);
         }
 
         /// <summary>Checks that a transaction is open and records how to undo a change.</summary>
@@ -148,9 +145,6 @@ namespace Autodesk.Revit.DB
             OpenTransaction.Undo.Add(undo);
             ChangeLog.Add(description);
         }
-
-        internal ElementId FindParameterId(string name) =>
-            Elements.OfType<ParameterElement>().FirstOrDefault(x => x.Name == name)?.Id;
 
         #endregion
     }
@@ -190,10 +184,10 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Stand-in side: the view that owns the element (annotations, title blocks on a sheet).</summary>
-        public ElementId OwnerViewId { get; set; }
+        internal ElementId OwnerViewId { get; set; }
 
-        /// <summary>Stand-in side: the element's box in model (or sheet) coordinates.</summary>
-        public BoundingBoxXYZ BoundingBox { get; set; }
+        /// <summary>Stand-in side: the element's box in sheet coordinates.</summary>
+        internal BoundingBoxXYZ BoundingBox { get; set; }
 
         internal virtual bool IsElementType => false;
 
@@ -231,7 +225,7 @@ namespace Autodesk.Revit.DB
         public IList<Guid> GetEntitySchemaGuids() => Entities.Keys.ToList();
 
         /// <summary>Stand-in side: adds a parameter to the element.</summary>
-        public Parameter AddParameter(Parameter parameter)
+        internal Parameter AddParameter(Parameter parameter)
         {
             parameter.Owner = this;
             Parameters.Add(parameter);
@@ -265,13 +259,11 @@ namespace Autodesk.Revit.DB
         private Category(BuiltInCategory builtInCategory)
         {
             Id = new ElementId(builtInCategory);
-            BuiltInCategory = builtInCategory;
             Name = builtInCategory.ToString().Substring(4);
         }
 
         public ElementId Id { get; }
         public string Name { get; }
-        internal BuiltInCategory BuiltInCategory { get; }
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) =>
             Enum.IsDefined(typeof(BuiltInCategory), categoryId) ? Of(categoryId) : null;
@@ -290,7 +282,7 @@ namespace Autodesk.Revit.DB
     {
         internal readonly List<Category> Items = new List<Category>();
 
-        public void Insert(Category category) { if (!Items.Contains(category)) Items.Add(category); }
+        internal void Insert(Category category) { if (!Items.Contains(category)) Items.Add(category); }
         public CategorySetIterator ForwardIterator() => new CategorySetIterator(Items);
     }
 
@@ -303,7 +295,6 @@ namespace Autodesk.Revit.DB
         internal ListIterator(IList items) { _items = items; }
 
         public bool MoveNext() => ++_index < _items.Count;
-        public void Reset() => _index = -1;
         public object Current => _index >= 0 && _index < _items.Count ? _items[_index] : null;
     }
 
@@ -334,14 +325,13 @@ namespace Autodesk.Revit.DB
         public ElementId ElementId { get; }
     }
 
-    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Error }
-
     /// <summary>Collects the document's changes; RollBack undoes them, Commit runs the triggered updaters.</summary>
     public class Transaction : IDisposable
     {
         private readonly Document _document;
         private readonly string _name;
         private FailureHandlingOptions _options = new FailureHandlingOptions();
+        private bool _started;
         internal readonly List<Action> Undo = new List<Action>();
 
         public Transaction(Document document, string name)
@@ -350,38 +340,36 @@ namespace Autodesk.Revit.DB
             _name = name;
         }
 
-        public TransactionStatus Status { get; private set; } = TransactionStatus.Uninitialized;
-
-        public TransactionStatus Start()
+        public void Start()
         {
             if (_document.OpenTransaction != null)
                 throw new Exceptions.InvalidOperationException("A transaction is already open in the document.");
             _document.OpenTransaction = this;
             _document.AddedIds.Clear();
-            _document.DeletedIds.Clear();
             _document.ChangedParameters.Clear();
             _document.ChangeLog.Clear();
-            return Status = TransactionStatus.Started;
+            _started = true;
         }
 
-        public TransactionStatus Commit()
+        public void Commit()
         {
-            if (Status != TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has not been started.");
+            if (!_started) throw new Exceptions.InvalidOperationException("The transaction has not been started.");
             UpdaterRegistry.RunUpdaters(_document);
             var preprocessor = _options.Preprocessor;
             if (preprocessor != null && preprocessor.PreprocessFailures(new FailuresAccessor(_document)) == FailureProcessingResult.ProceedWithRollBack)
-                return RollBack();
+            {
+                RollBack();
+                return;
+            }
             foreach (var line in _document.ChangeLog) _document.History.Add("[" + _name + "] " + line);
             Close();
-            return Status = TransactionStatus.Committed;
         }
 
-        public TransactionStatus RollBack()
+        public void RollBack()
         {
-            if (Status != TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has not been started.");
+            if (!_started) throw new Exceptions.InvalidOperationException("The transaction has not been started.");
             for (var i = Undo.Count - 1; i >= 0; i--) Undo[i]();
             Close();
-            return Status = TransactionStatus.RolledBack;
         }
 
         public FailureHandlingOptions GetFailureHandlingOptions() => _options;
@@ -390,11 +378,12 @@ namespace Autodesk.Revit.DB
 
         public void Dispose()
         {
-            if (Status == TransactionStatus.Started) RollBack();
+            if (_started) RollBack();
         }
 
         private void Close()
         {
+            _started = false;
             Undo.Clear();
             _document.OpenTransaction = null;
             _document.ChangeLog.Clear();
@@ -417,9 +406,9 @@ namespace Autodesk.Revit.DB
         FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor);
     }
 
-    public enum FailureProcessingResult { Continue, ProceedWithCommit, WaitForUserInput, ProceedWithRollBack }
+    public enum FailureProcessingResult { Continue, ProceedWithRollBack }
 
-    public enum FailureSeverity { None, Warning, Error, DocumentCorruption }
+    public enum FailureSeverity { None, Warning, Error }
 
     /// <summary>The stand-in raises no failures: the list of messages is always empty.</summary>
     public class FailuresAccessor

@@ -2,7 +2,7 @@
 // Schemas are session-wide (as in Revit); entities are stored per element and copied on Get/Set.
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
-    public enum AccessLevel { Public, Application, Vendor }
+    public enum AccessLevel { Public, Vendor }
 
     public class Schema
     {
@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
 
         public Guid GUID { get; }
-        public string SchemaName { get; }
+        internal string SchemaName { get; }
 
         public static Schema Lookup(Guid guid) => _schemas.TryGetValue(guid, out var schema) ? schema : null;
 
@@ -33,22 +33,14 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
     public class Field
     {
-        internal Field(string name, Type valueType, bool isArray)
-        {
-            FieldName = name;
-            ValueType = valueType;
-            IsArray = isArray;
-        }
+        internal Field(string name) { FieldName = name; }
 
-        public string FieldName { get; }
-        public Type ValueType { get; }
-        internal bool IsArray { get; }
+        internal string FieldName { get; }
     }
 
     public class FieldBuilder
     {
-        internal FieldBuilder(Field field) { Field = field; }
-        internal Field Field { get; }
+        internal FieldBuilder() { }
     }
 
     public class SchemaBuilder
@@ -67,9 +59,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return this;
         }
 
-        public FieldBuilder AddSimpleField(string fieldName, Type fieldType) => Add(new Field(fieldName, fieldType, false));
+        public FieldBuilder AddSimpleField(string fieldName, Type fieldType) => Add(new Field(fieldName));
 
-        public FieldBuilder AddArrayField(string fieldName, Type fieldType) => Add(new Field(fieldName, fieldType, true));
+        public FieldBuilder AddArrayField(string fieldName, Type fieldType) => Add(new Field(fieldName));
 
         public Schema Finish()
         {
@@ -81,7 +73,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         private FieldBuilder Add(Field field)
         {
             _fields.Add(field);
-            return new FieldBuilder(field);
+            return new FieldBuilder();
         }
     }
 
@@ -90,7 +82,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
         /// <summary>An invalid entity (what GetEntity returns for an element without one).</summary>
-        public Entity() { }
+        internal Entity() { }
 
         public Entity(Schema schema) { Schema = schema; }
 

@@ -93,20 +93,12 @@ namespace Autodesk.Revit.DB
         internal override bool Passes(Element element) => element.Category != null && _categories.Contains(element.Category.Id);
     }
 
+    /// <summary>Named by a method that nothing calls; the stand-in's Outline holds no box, so the filter is not evaluated.</summary>
     public class BoundingBoxIntersectsFilter : ElementFilter
     {
-        private readonly Outline _outline;
+        public BoundingBoxIntersectsFilter(Outline outline) { }
 
-        public BoundingBoxIntersectsFilter(Outline outline) { _outline = outline; }
-
-        internal override bool Passes(Element element)
-        {
-            var box = element.BoundingBox;
-            return box != null
-                && box.Min.X <= _outline.MaximumPoint.X && box.Max.X >= _outline.MinimumPoint.X
-                && box.Min.Y <= _outline.MaximumPoint.Y && box.Max.Y >= _outline.MinimumPoint.Y
-                && box.Min.Z <= _outline.MaximumPoint.Z && box.Max.Z >= _outline.MinimumPoint.Z;
-        }
+        internal override bool Passes(Element element) => throw new NotSupportedException("The stand-in does not evaluate bounding-box filters.");
     }
 
     /// <summary>A rule on one parameter (found on the element by its definition id).</summary>
@@ -182,7 +174,7 @@ namespace Autodesk.Revit.DB
         public override string ToString() => "[" + GetRuleParameter() + "] " + (_contains ? "contains" : "=") + " \"" + RuleString + "\"";
     }
 
-    public class HasValueFilterRule : FilterRule
+    internal class HasValueFilterRule : FilterRule
     {
         public HasValueFilterRule(ElementId parameterId) : base(parameterId) { }
 
@@ -191,7 +183,7 @@ namespace Autodesk.Revit.DB
         public override string ToString() => "[" + GetRuleParameter() + "] has a value";
     }
 
-    public class HasNoValueFilterRule : FilterRule
+    internal class HasNoValueFilterRule : FilterRule
     {
         public HasNoValueFilterRule(ElementId parameterId) : base(parameterId) { }
 
@@ -220,10 +212,8 @@ namespace Autodesk.Revit.DB
                 .ToList();
     }
 
-    public class FilterElement : Element { }
-
     /// <summary>A view filter: categories plus an element filter of parameter rules.</summary>
-    public class ParameterFilterElement : FilterElement
+    public class ParameterFilterElement : Element
     {
         private ElementFilter _filter;
         private List<ElementId> _categories = new List<ElementId>();
@@ -275,12 +265,13 @@ namespace Autodesk.Revit.DB
 
     public class OverrideGraphicSettings
     {
-        public ElementId SurfaceForegroundPatternId { get; private set; } = ElementId.InvalidElementId;
+        private ElementId _surfaceForegroundPatternId = ElementId.InvalidElementId;
+
         public Color SurfaceForegroundPatternColor { get; private set; }
 
         public OverrideGraphicSettings SetSurfaceForegroundPatternId(ElementId fillPatternId)
         {
-            SurfaceForegroundPatternId = fillPatternId;
+            _surfaceForegroundPatternId = fillPatternId;
             return this;
         }
 
@@ -290,13 +281,13 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
-        public override string ToString() => "surface pattern " + SurfaceForegroundPatternId + " colour " + SurfaceForegroundPatternColor;
+        public override string ToString() => "surface pattern " + _surfaceForegroundPatternId + " colour " + SurfaceForegroundPatternColor;
     }
 
     public class FillPatternElement : Element
     {
         /// <summary>Stand-in side: the pattern is solid fill.</summary>
-        public bool IsSolid { get; set; }
+        internal bool IsSolid { get; set; }
 
         public FillPattern GetFillPattern() => new FillPattern(IsSolid);
     }

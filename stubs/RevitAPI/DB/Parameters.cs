@@ -2,14 +2,14 @@
 // only the members the VALVANIA add-ins call, with plain in-memory behaviour.
 namespace Autodesk.Revit.DB
 {
-    public enum StorageType { None, Integer, Double, String, ElementId }
+    public enum StorageType { Integer = 1, Double, String, ElementId }
 
     /// <summary>A parameter value on an element; setting it needs an open transaction and is seen by the updaters.</summary>
     public class Parameter
     {
         private object _value;
 
-        public Parameter(InternalDefinition definition, StorageType storageType, Guid guid = default, bool isReadOnly = false)
+        internal Parameter(InternalDefinition definition, StorageType storageType, Guid guid = default, bool isReadOnly = false)
         {
             Definition = definition;
             StorageType = storageType;
@@ -22,7 +22,7 @@ namespace Autodesk.Revit.DB
         public bool IsReadOnly { get; }
         public bool IsShared => GUID != Guid.Empty;
         public Guid GUID { get; }
-        public bool HasValue => _value != null;
+        internal bool HasValue => _value != null;
         internal Element Owner { get; set; }
 
         public bool Set(int value) => Store(StorageType.Integer, value);
@@ -39,7 +39,7 @@ namespace Autodesk.Revit.DB
         public override string ToString() => _value is double d ? d.ToString(System.Globalization.CultureInfo.InvariantCulture) : _value?.ToString() ?? "";
 
         /// <summary>Stand-in side: sets the value without a transaction (model loading).</summary>
-        public void Initialize(object value) => _value = value;
+        internal void Initialize(object value) => _value = value;
 
         internal object Value() => _value;
 
@@ -79,25 +79,23 @@ namespace Autodesk.Revit.DB
     {
         private readonly string _name;
         private readonly ForgeTypeId _dataType;
-        private readonly long _fixedId;
         internal ParameterElement Element;
 
-        public InternalDefinition(string name, ForgeTypeId dataType, long fixedId = -1)
+        internal InternalDefinition(string name, ForgeTypeId dataType)
         {
             _name = name;
             _dataType = dataType;
-            _fixedId = fixedId;
         }
 
         public override string Name => _name;
-        public ElementId Id => Element?.Id ?? new ElementId(_fixedId);
+        public ElementId Id => Element?.Id ?? ElementId.InvalidElementId;
         public override ForgeTypeId GetDataType() => _dataType;
     }
 
     /// <summary>A project parameter.</summary>
     public class ParameterElement : Element
     {
-        public ParameterElement(InternalDefinition definition, StorageType storageType)
+        internal ParameterElement(InternalDefinition definition, StorageType storageType)
         {
             Definition = definition;
             StorageType = storageType;
@@ -113,7 +111,7 @@ namespace Autodesk.Revit.DB
 
     public class SharedParameterElement : ParameterElement
     {
-        public SharedParameterElement(InternalDefinition definition, StorageType storageType, Guid guid) : base(definition, storageType)
+        internal SharedParameterElement(InternalDefinition definition, StorageType storageType, Guid guid) : base(definition, storageType)
         {
             GuidValue = guid;
         }
@@ -121,9 +119,7 @@ namespace Autodesk.Revit.DB
         public Guid GuidValue { get; }
     }
 
-    public abstract class Binding { }
-
-    public abstract class ElementBinding : Binding
+    public abstract class ElementBinding
     {
         public CategorySet Categories { get; } = new CategorySet();
     }
@@ -132,13 +128,11 @@ namespace Autodesk.Revit.DB
 
     public class BindingMap
     {
-        internal readonly List<KeyValuePair<Definition, Binding>> Items = new List<KeyValuePair<Definition, Binding>>();
+        internal readonly List<KeyValuePair<Definition, ElementBinding>> Items = new List<KeyValuePair<Definition, ElementBinding>>();
 
-        public bool Insert(Definition key, Binding item)
+        internal void Insert(Definition key, ElementBinding item)
         {
-            if (Items.Any(x => x.Key == key)) return false;
-            Items.Add(new KeyValuePair<Definition, Binding>(key, item));
-            return true;
+            if (!Items.Any(x => x.Key == key)) Items.Add(new KeyValuePair<Definition, ElementBinding>(key, item));
         }
 
         public DefinitionBindingMapIterator ForwardIterator() => new DefinitionBindingMapIterator(Items);
@@ -146,10 +140,10 @@ namespace Autodesk.Revit.DB
 
     public class DefinitionBindingMapIterator
     {
-        private readonly List<KeyValuePair<Definition, Binding>> _items;
+        private readonly List<KeyValuePair<Definition, ElementBinding>> _items;
         private int _index = -1;
 
-        internal DefinitionBindingMapIterator(List<KeyValuePair<Definition, Binding>> items) { _items = items.ToList(); }
+        internal DefinitionBindingMapIterator(List<KeyValuePair<Definition, ElementBinding>> items) { _items = items.ToList(); }
 
         public bool MoveNext() => ++_index < _items.Count;
         public void Reset() => _index = -1;
@@ -157,77 +151,36 @@ namespace Autodesk.Revit.DB
         public object Current => _index >= 0 && _index < _items.Count ? _items[_index].Value : null;
     }
 
-    public enum BuiltInParameter
-    {
-        INVALID = -1,
-    }
+    public enum BuiltInParameter { }
 
-    public enum ElementTypeGroup { CableTrayType, DuctType }
+    public enum ElementTypeGroup { }
 
     /// <summary>The Revit categories the add-ins and the model files name, with Revit's ids.</summary>
     public enum BuiltInCategory
     {
-        INVALID = -1,
-        OST_Walls = -2000011,
-        OST_Windows = -2000014,
-        OST_Doors = -2000023,
-        OST_Floors = -2000032,
-        OST_Roofs = -2000035,
-        OST_Ceilings = -2000038,
-        OST_Furniture = -2000080,
-        OST_Columns = -2000100,
-        OST_Stairs = -2000120,
         OST_GenericAnnotation = -2000150,
-        OST_GenericModel = -2000151,
-        OST_Rooms = -2000160,
-        OST_Grids = -2000220,
-        OST_Levels = -2000240,
         OST_Views = -2000279,
         OST_TitleBlocks = -2000280,
         OST_Schedules = -2000573,
-        OST_Casework = -2001000,
-        OST_ElectricalEquipment = -2001040,
-        OST_ElectricalFixtures = -2001060,
-        OST_LightingFixtures = -2001120,
         OST_MechanicalEquipment = -2001140,
-        OST_PlumbingFixtures = -2001160,
-        OST_StructuralFraming = -2001320,
-        OST_StructuralColumns = -2001330,
-        OST_SpecialityEquipment = -2001350,
         OST_Sheets = -2003100,
         OST_ProjectInformation = -2003101,
         OST_DuctCurves = -2008000,
         OST_DuctFitting = -2008010,
-        OST_DuctTerminal = -2008013,
-        OST_DuctAccessory = -2008016,
-        OST_FlexDuctCurves = -2008020,
-        OST_Wire = -2008039,
-        OST_PipeCurves = -2008044,
-        OST_PipeFitting = -2008049,
-        OST_FlexPipeCurves = -2008050,
         OST_PipeAccessory = -2008055,
-        OST_SecurityDevices = -2008079,
-        OST_CommunicationDevices = -2008081,
-        OST_DataDevices = -2008083,
-        OST_FireAlarmDevices = -2008085,
-        OST_LightingDevices = -2008087,
-        OST_Sprinklers = -2008099,
         OST_CableTrayFitting = -2008126,
-        OST_ConduitFitting = -2008128,
         OST_CableTray = -2008130,
-        OST_Conduit = -2008132,
     }
 
     public class ForgeTypeId : IEquatable<ForgeTypeId>
     {
-        public ForgeTypeId(string typeId) { TypeId = typeId ?? ""; }
+        internal ForgeTypeId(string typeId) { TypeId = typeId; }
 
-        public string TypeId { get; }
+        private string TypeId { get; }
 
         public bool Equals(ForgeTypeId other) => !(other is null) && other.TypeId == TypeId;
         public override bool Equals(object obj) => Equals(obj as ForgeTypeId);
         public override int GetHashCode() => TypeId.GetHashCode();
-        public override string ToString() => TypeId;
 
         public static bool operator ==(ForgeTypeId a, ForgeTypeId b) => a is null ? b is null : a.Equals(b);
         public static bool operator !=(ForgeTypeId a, ForgeTypeId b) => !(a == b);
@@ -236,8 +189,7 @@ namespace Autodesk.Revit.DB
     public static class SpecTypeId
     {
         public static ForgeTypeId Custom => new ForgeTypeId("autodesk.spec:custom-1.0.0");
-        public static ForgeTypeId Length => new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
-        public static ForgeTypeId Number => new ForgeTypeId("autodesk.spec.aec:number-2.0.0");
+        internal static ForgeTypeId Length => new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
 
         public static class Boolean
         {
@@ -269,13 +221,10 @@ namespace Autodesk.Revit.DB
     internal static class UnitTypeId
     {
         public static ForgeTypeId General => new ForgeTypeId("autodesk.unit.unit:general-1.0.1");
-        public static ForgeTypeId Feet => new ForgeTypeId("autodesk.unit.unit:feet-1.0.1");
         public static ForgeTypeId Millimeters => new ForgeTypeId("autodesk.unit.unit:millimeters-1.0.1");
-        public static ForgeTypeId Meters => new ForgeTypeId("autodesk.unit.unit:meters-1.0.1");
 
         /// <summary>How many of the unit make one internal unit (foot).</summary>
-        public static double PerFoot(ForgeTypeId unit) =>
-            unit == Millimeters ? 304.8 : unit == Meters ? 0.3048 : 1d;
+        public static double PerFoot(ForgeTypeId unit) => unit == Millimeters ? 304.8 : 1d;
     }
 
     public static class UnitUtils
@@ -294,7 +243,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly ForgeTypeId _unitTypeId;
 
-        public FormatOptions(ForgeTypeId unitTypeId) { _unitTypeId = unitTypeId; }
+        internal FormatOptions(ForgeTypeId unitTypeId) { _unitTypeId = unitTypeId; }
 
         public ForgeTypeId GetUnitTypeId() => _unitTypeId;
     }

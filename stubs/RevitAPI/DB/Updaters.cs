@@ -4,32 +4,21 @@ namespace Autodesk.Revit.DB
 {
     public class AddInId
     {
-        public AddInId(Guid val) { Guid = val; }
-        public Guid Guid { get; }
+        public AddInId(Guid val) { }
     }
 
     public class UpdaterId : IEquatable<UpdaterId>
     {
-        public UpdaterId(AddInId addInId, Guid guid)
-        {
-            AddInId = addInId;
-            Guid = guid;
-        }
+        private readonly Guid _guid;
 
-        public AddInId AddInId { get; }
-        public Guid Guid { get; }
+        public UpdaterId(AddInId addInId, Guid guid) { _guid = guid; }
 
-        public bool Equals(UpdaterId other) => !(other is null) && other.Guid == Guid;
+        public bool Equals(UpdaterId other) => !(other is null) && other._guid == _guid;
         public override bool Equals(object obj) => Equals(obj as UpdaterId);
-        public override int GetHashCode() => Guid.GetHashCode();
+        public override int GetHashCode() => _guid.GetHashCode();
     }
 
-    public enum ChangePriority
-    {
-        GridsLevelsReferencePlanes, Masses, FloorsRoofsStructuralWalls, Structure, InteriorWalls, DoorsOpeningsWindows,
-        MEPFixtures, RoomsSpacesZones, MEPCalculations, FreeStandingComponents, Connections, Rebar,
-        MEPAccessoriesFittingsSegmentsWires, MEPSystems, Views, DetailComponents, Annotations,
-    }
+    public enum ChangePriority { }
 
     /// <summary>A change of one parameter (by its definition id).</summary>
     public class ChangeType

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.UI
     {
         protected RibbonItemData(string name) { Name = name; }
 
-        public string Name { get; }
+        internal string Name { get; }
         public string ToolTip { get; set; }
     }
 
@@ -20,12 +20,9 @@ namespace Autodesk.Revit.UI
         private object _largeImage;
         private object _image;
 
-        public string Text { get; set; }
+        internal string Text { get; }
         public ImageSource LargeImage { get => (ImageSource)_largeImage; set => _largeImage = value; }
         public ImageSource Image { get => (ImageSource)_image; set => _image = value; }
-
-        internal object LargeImageObject => _largeImage;
-        internal object ImageObject => _image;
     }
 
     public class PushButtonData : ButtonData
@@ -36,8 +33,8 @@ namespace Autodesk.Revit.UI
             ClassName = className;
         }
 
-        public string AssemblyName { get; set; }
-        public string ClassName { get; set; }
+        internal string AssemblyName { get; }
+        internal string ClassName { get; }
         public string AvailabilityClassName { get; set; }
     }
 
@@ -62,19 +59,7 @@ namespace Autodesk.Revit.UI
 
     public class RibbonButton : RibbonItem
     {
-        internal RibbonButton(ButtonData data) : base(data)
-        {
-            ItemText = data.Text;
-            _image = data.ImageObject;
-            _largeImage = data.LargeImageObject;
-        }
-
-        // Held as object, as in ButtonData.
-        private object _image;
-        private object _largeImage;
-
-        public ImageSource Image { get => (ImageSource)_image; set => _image = value; }
-        public ImageSource LargeImage { get => (ImageSource)_largeImage; set => _largeImage = value; }
+        internal RibbonButton(ButtonData data) : base(data) { ItemText = data.Text; }
     }
 
     public class PushButton : RibbonButton
@@ -126,9 +111,6 @@ namespace Autodesk.Revit.UI
             Items.Add(item);
             return item;
         }
-
-        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2) =>
-            new List<RibbonItem> { AddItem(item1), AddItem(item2) };
 
         public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2, RibbonItemData item3) =>
             new List<RibbonItem> { AddItem(item1), AddItem(item2), AddItem(item3) };

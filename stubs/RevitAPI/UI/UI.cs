@@ -30,8 +30,6 @@ namespace Autodesk.Revit.UI
         string GetName();
     }
 
-    public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }
-
     /// <summary>Raise queues the handler; the host runs the queue when "idle" (RunPending), as Revit does.</summary>
     public class ExternalEvent
     {
@@ -42,13 +40,11 @@ namespace Autodesk.Revit.UI
 
         public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
 
-        public ExternalEventRequest Raise()
+        public void Raise()
         {
             lock (_pending)
             {
-                if (_pending.Contains(this)) return ExternalEventRequest.Pending;
-                _pending.Add(this);
-                return ExternalEventRequest.Accepted;
+                if (!_pending.Contains(this)) _pending.Add(this);
             }
         }
 
@@ -196,7 +192,7 @@ namespace Autodesk.Revit.UI.Events
 
     public class ViewActivatedEventArgs : EventArgs
     {
-        public ViewActivatedEventArgs(View previousActiveView, View currentActiveView)
+        internal ViewActivatedEventArgs(View previousActiveView, View currentActiveView)
         {
             PreviousActiveView = previousActiveView;
             CurrentActiveView = currentActiveView;
@@ -211,7 +207,7 @@ namespace Autodesk.Revit.UI.Selection
 {
     using Autodesk.Revit.DB;
 
-    public enum ObjectType { Nothing, Element, PointOnElement, Edge, Face, LinkedElement, Subelement }
+    public enum ObjectType { Element = 1 }
 
     public interface ISelectionFilter
     {
@@ -241,19 +237,16 @@ namespace Autodesk.Revit.UI.Selection
 
 namespace Autodesk.Revit.UI
 {
-    public enum TaskDialogResult { None = 0, Ok = 1, Cancel = 2, Retry = 4, Yes = 6, No = 7, Close = 8 }
-
     /// <summary>Prints the message to the console (the host's "dialog") and records it.</summary>
     public class TaskDialog
     {
         /// <summary>Stand-in side: the messages shown, as title and text.</summary>
         public static List<(string Title, string Text)> Shown { get; } = new List<(string, string)>();
 
-        public static TaskDialogResult Show(string title, string mainInstruction)
+        public static void Show(string title, string mainInstruction)
         {
             Shown.Add((title, mainInstruction));
             Console.WriteLine("[TaskDialog] " + title + ": " + mainInstruction);
-            return TaskDialogResult.Close;
         }
     }
 }
