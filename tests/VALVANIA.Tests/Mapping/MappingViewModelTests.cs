@@ -131,5 +131,15 @@ namespace VALVANIA.Tests.Mapping
             Assert.Equal(new[] { false, true }, saved.Select(mapping => mapping.IsOn));
             Assert.All(saved, mapping => Assert.Equal((Manufacturer, AdskManufacturer), (mapping.VALVANIA, mapping.Shared)));
         }
+
+        [Fact]
+        public void Reset_ReloadsTheSavedRowsAndDropsTheUnsavedOnes()
+        {
+            AddByCategory("MechanicalEquipment", "VALVANIA_Manufacturer");
+
+            _main.ResetCompanySettingCommand.Execute(null);
+
+            Assert.True(Assert.Single(_main.MappingCollection).IsSaved);
+        }
     }
 }
