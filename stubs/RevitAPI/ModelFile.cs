@@ -111,13 +111,12 @@ namespace Autodesk.Revit.StandIn
                                 var wh = Numbers(size);
                                 symbol.InstanceBox = new BoundingBoxXYZ { Min = XYZ.Zero, Max = new XYZ(wh[0], wh[1], 0) };
                             }
-                            foreach (var p in parameters) symbol.InstanceParameters.Add(MakeParameter(document, null, p));
+                            foreach (var p in parameters) symbol.InstanceParameters.Add(MakeParameter(document, p));
                             parameters.Clear();
                             created = symbol;
                             break;
                         case "sheet":
-                            var sheet = new ViewSheet();
-                            created = sheet;
+                            created = new ViewSheet();
                             break;
                         case "instance":
                             var instance = Find<FamilySymbol>(document, Get("symbol")).CreateInstance(null, XYZ.Zero);
@@ -157,7 +156,7 @@ namespace Autodesk.Revit.StandIn
                         var name0 = ParameterName(p);
                         var existing = created.LookupParameter(name0);
                         if (existing != null) existing.Initialize(ParseValue(existing.StorageType, p.Substring(p.IndexOf('=') + 1)));
-                        else created.AddParameter(MakeParameter(document, created, p));
+                        else created.AddParameter(MakeParameter(document, p));
                     }
                 }
                 AddBoundParameters(document);
@@ -212,7 +211,7 @@ namespace Autodesk.Revit.StandIn
             }
         }
 
-        private static Parameter MakeParameter(Document document, Element element, string token)
+        private static Parameter MakeParameter(Document document, string token)
         {
             var name = ParameterName(token);
             var value = token.Substring(token.IndexOf('=') + 1);
