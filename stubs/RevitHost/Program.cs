@@ -264,8 +264,8 @@ namespace RevitHost
                 else if (step == "panels" && (method.Name.Contains("Panel") || method.Name == "Asing"))
                     arguments = parameters.Length == 0 ? new object[0] : parameters.Length == 1 && parameters[0] == typeof(UIControlledApplication) ? new object[] { application } : null;
                 else if (step == "language" && method.Name.Contains("Language") && parameters.Length == 1 && parameters[0] == typeof(string))
-                    arguments = new object[] { LanguageName(assembly, types, language) };
-                else if (step == "shutdown" && (method.Name == "OnShutdown" || method.Name == "Shutdown" || method.Name == "Initialize" && parameters.Length == 0))
+                    arguments = new object[] { LanguageName(types, language) };
+                else if (step == "shutdown" && (method.Name == "OnShutdown" || method.Name == "Initialize" && parameters.Length == 0))
                     arguments = parameters.Length == 0 ? new object[0] : parameters.Length == 1 && parameters[0] == typeof(UIControlledApplication) ? new object[] { application } : null;
                 if (arguments == null) continue;
                 Run(initializer.FullName + "." + method.Name + "(" + string.Join(", ", arguments.Select(a => a is string ? "\"" + a + "\"" : a?.GetType().Name)) + ")",
@@ -274,12 +274,10 @@ namespace RevitHost
         }
 
         /// <summary>The name of the product's Language member for the chosen language (Russian or English).</summary>
-        private static string LanguageName(Assembly assembly, Type[] types, LanguageType language)
+        private static string LanguageName(Type[] types, LanguageType language)
         {
-            var names = types.FirstOrDefault(t => t.IsEnum && t.Name == "Language")?.GetEnumNames() ?? new[] { "Russian", "English" };
-            return language == LanguageType.Russian
-                ? names.FirstOrDefault(n => n.StartsWith("ru", StringComparison.OrdinalIgnoreCase)) ?? "Russian"
-                : names.FirstOrDefault(n => n.StartsWith("en", StringComparison.OrdinalIgnoreCase)) ?? "English";
+            var names = types.First(t => t.IsEnum && t.Name == "Language").GetEnumNames();
+            return names.First(n => n.StartsWith(language == LanguageType.Russian ? "ru" : "en", StringComparison.OrdinalIgnoreCase));
         }
 
         private static T Find<T>(Document document, string name) where T : Element =>
