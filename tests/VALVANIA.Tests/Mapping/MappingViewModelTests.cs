@@ -133,6 +133,17 @@ namespace VALVANIA.Tests.Mapping
         }
 
         [Fact]
+        public void DeletingASavedRow_LeavesItOutOfTheAppliedMappings()
+        {
+            AddByCategory("MechanicalEquipment", "VALVANIA_Manufacturer");
+
+            _main.DeleteMappingsCommand.Execute(Row("VALVANIA_Manufacturer", "PipeAccessory"));
+            _main.ApplyPersonalSettingCommand.Execute(null);
+
+            Assert.Equal(MechanicalEquipment, Assert.Single(_project.Save()).CategoryId);
+        }
+
+        [Fact]
         public void Reset_ReloadsTheSavedRowsAndDropsTheUnsavedOnes()
         {
             AddByCategory("MechanicalEquipment", "VALVANIA_Manufacturer");

@@ -36,6 +36,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             OrderBySubscriptionParameterCommand = new RelayCommand(OrderBySubscriptionParameter);
             OrderBySharedParameterCommand = new RelayCommand(OrderBySharedParameter);
             OrderByCategoryCommand = new RelayCommand(OrderByCategory);
+            DeleteMappingsCommand = new RelayCommand<IMappingControl>(DeleteMappings);
         }
 
         public ICommand AddMapingCommand { get; set; }
@@ -55,6 +56,8 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         public ICommand OrderByCategoryCommand { get; set; }
 
         public ICommand AddedByCompanyCheck { get; set; }
+
+        public ICommand DeleteMappingsCommand { get; set; }
 
         private IEnumerable<MappingDefaultDTO> _defaultMappings { get; set; }
 
