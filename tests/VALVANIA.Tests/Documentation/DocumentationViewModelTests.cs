@@ -25,17 +25,16 @@ namespace VALVANIA.Tests.Documentation
 document title=Project
 symbol name=""Первый лист"" family=""ВАЛ_Основная надпись"" category=OST_TitleBlocks size=0.689,0.974
 symbol name=""Последующие листы"" family=""ВАЛ_Основная надпись"" category=OST_TitleBlocks size=0.689,0.974
+sheet name=Старый number=VALVANIA007
 schedule ""name=VALVANIA_Спецификация""
-row """" ""Кран шаровой""
-row """" ""Задвижка""
 ";
 
         /// <summary>
         /// The project with the annotation family loaded by the preset check, as the commands start.
         /// </summary>
-        private static (UIApplication ui, Document document, IDomainService domain) Open()
+        private static (UIApplication ui, Document document, IDomainService domain) Open(string model = Model)
         {
-            var document = ModelFile.Parse(Model);
+            var document = ModelFile.Parse(model);
             var ui = new UIApplication(new Autodesk.Revit.ApplicationServices.Application()) { ActiveUIDocument = new UIDocument(document) };
             var module = ServiceModule.GetInstance();
             var domain = new DomainService(module.IOService, module.ExcelService, module.DataService, module.EventAggregator, module.LocalizationService, new RevitService(ui), module.MessageService(ui.MainWindowHandle));
@@ -73,19 +72,23 @@ row """" ""Задвижка""
             .ToArray();
 
         [Fact]
-        public void PlaceOnSheetSchedule_ResolveCommand_PlacesThePickedScheduleOnNewSheets()
+        public void PlaceOnSheetSchedule_ResolveCommand_FillsTheFirstSheetContinuesOnNextSheetsAndOpensTheFirst()
         {
-            var (ui, document, domain) = Open();
+            var rows = Enumerable.Range(1, 60).Select(i => $"Строка {i}").ToArray();
+            var (ui, document, domain) = Open(Model + string.Join("\n", rows.Select(row => $"row \"\" \"{row}\"")));
             var application = new PlaceOnSheetScheduleApplication(domain);
             domain.GetPlaceOnSheetData((schedules, e) => application.Fill(schedules));
             domain.GetSheets((sheets, e) => application.SetSheets(sheets));
-            var content = (PlaceOnSheetScheduleContent)application.Content;
 
-            content.ResolveCommand.Execute(null);
-            RunUntil(ui, () => Placed(document, "Data 2").Length == 2);
+            ((PlaceOnSheetScheduleContent)application.Content).ResolveCommand.Execute(null);
+            RunUntil(ui, () => Placed(document, "Data 2").Length == rows.Length);
 
-            Assert.Equal(new[] { "VALVANIA_Спецификация 001" }, document.Elements.OfType<ViewSheet>().Select(sheet => sheet.Name));
-            Assert.Equal(new[] { "Кран шаровой", "Задвижка" }, Placed(document, "Data 2"));
+            var created = document.Elements.OfType<ViewSheet>().Where(sheet => sheet.Name.StartsWith("VALVANIA_Спецификация")).ToList();
+            Assert.Equal(new[] { "VALVANIA_Спецификация 001", "VALVANIA_Спецификация 002", "VALVANIA_Спецификация 003" }, created.Select(sheet => sheet.Name));
+            Assert.Equal(new[] { "VALVANIA008", "VALVANIA009", "VALVANIA010" }, created.Select(sheet => sheet.SheetNumber));
+            Assert.Equal(3, document.Elements.OfType<FamilyInstance>().Count(instance => instance.LookupParameter("Header")?.AsInteger() == 1));
+            Assert.Equal(rows, Placed(document, "Data 2"));
+            Assert.Same(created[0], ui.ActiveUIDocument.ActiveView);
         }
 
         [Fact]
