@@ -1,17 +1,12 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.StandIn;
 using Autodesk.Revit.UI;
-using AutoMapper;
 using VALVANIA.Documentation.BLL.Contracts.DTOs;
 using VALVANIA.Documentation.BLL.Contracts.Enums;
-using VALVANIA.Documentation.BLL.Services.Data;
-using VALVANIA.Documentation.BLL.Services.IO;
 using VALVANIA.Documentation.BLL.Services.Revit;
-using VALVANIA.Documentation.DAL.UnitOfWork;
+using VALVANIA.Documentation.DI;
 using Xunit;
 
 namespace VALVANIA.Tests.Documentation
@@ -25,9 +20,8 @@ namespace VALVANIA.Tests.Documentation
             var document = ModelFile.Parse("document title=Project");
             var ui = new UIApplication(new Autodesk.Revit.ApplicationServices.Application()) { ActiveUIDocument = new UIDocument(document) };
             // The shipped template project, written out as the add-in does before reading it.
-            var mapper = new MapperConfiguration(config => config.AddProfile<MappingProfile>()).CreateMapper();
-            var data = new LocalDataService(new UnitOfWork(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())), mapper);
-            var template = await new IOService(null, null, null).SaveFile(await data.GetProjectFileAsync());
+            var module = ServiceModule.GetInstance();
+            var template = await module.IOService.SaveFile(await module.DataService.GetProjectFileAsync());
             MainScheduleInformationDTO information = null;
 
             new RevitService(ui).GetDataFromMainSchedule(template, "VALVANIA_Ведущая спецификация", new TransactionEventDTO<MainScheduleInformationDTO>

@@ -1,19 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.StandIn;
 using Autodesk.Revit.UI;
-using AutoMapper;
 using VALVANIA.Documentation.BLL.Contracts.Enums;
-using VALVANIA.Documentation.BLL.Services.Data;
 using VALVANIA.Documentation.BLL.Services.Domain;
 using VALVANIA.Documentation.BLL.Services.EventAggregators;
 using VALVANIA.Documentation.BLL.Services.IO;
 using VALVANIA.Documentation.BLL.Services.Revit;
-using VALVANIA.Documentation.DAL.UnitOfWork;
 using VALVANIA.Documentation.DI;
 using VALVANIA.Documentation.Revit.Application;
 using Xunit;
@@ -76,9 +72,7 @@ namespace VALVANIA.Tests.Documentation
             var ui = new UIApplication(new RevitApplication()) { ActiveUIDocument = new UIDocument(document) };
             var aggregator = new EventAggregator();
             aggregator.OnExceptionThrowned += (sender, ex) => throw new Exception("reported", ex);
-            var mapper = new MapperConfiguration(config => config.AddProfile<MappingProfile>()).CreateMapper();
-            var data = new LocalDataService(new UnitOfWork(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())), mapper);
-            var domain = new DomainService(new IOService(aggregator, null, null), null, data, aggregator, null, new RevitService(ui), null);
+            var domain = new DomainService(new IOService(aggregator, null, null), null, ServiceModule.GetInstance().DataService, aggregator, null, new RevitService(ui), null);
             var runs = 0;
 
             await domain.CheckAndLoadProjectPreset(() => runs++);
