@@ -84,7 +84,6 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
                     .Select(group => new GroupScheduleInformationDTO
                     {
                         Name = group.Item.Name,
-                        Stock = group.Stock,
                         Rows = group.Item.Rows
                             .Where(row => levels.Contains(row.Level ?? string.Empty))
                             .Select(row => new RowScheduleInformationDTO
@@ -95,12 +94,7 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
                                 Amount = AddStock(row.Amount, group.Stock, row.UnitType),
                                 Unit = row.Unit,
                                 UnitType = row.UnitType,
-                                Mass = row.Mass,
-                                GroupName = row.GroupName,
-                                Mark = row.Mark,
-                                Manufacturer = row.Manufacturer,
-                                Note = row.Note,
-                                Level = row.Level
+                                Mass = row.Mass
                             })
                             .ToList()
                     })
