@@ -39,7 +39,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             {
                 // Any failure in loading, editing or writing is wrapped and published through the
                 // event aggregator, and the caller only sees false.
-                var exception = new Exception(string.Format(Translation.ErrorExportSxhedule, information?.Name, saveFilePath), ex);
+                var exception = new Exception(string.Format(Translation.ErrorExportSxhedule, information.Name, saveFilePath), ex);
                 _eventAggregator.ThrowException(this, exception);
                 return false;
             }
