@@ -123,7 +123,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly double _epsilon;
 
-        public FilterDoubleRule(ElementId parameterId, double ruleValue, double epsilon) : base(parameterId)
+        internal FilterDoubleRule(ElementId parameterId, double ruleValue, double epsilon) : base(parameterId)
         {
             RuleValue = ruleValue;
             _epsilon = epsilon;
@@ -139,7 +139,7 @@ namespace Autodesk.Revit.DB
 
     public class FilterIntegerRule : FilterRule
     {
-        public FilterIntegerRule(ElementId parameterId, int ruleValue) : base(parameterId) { RuleValue = ruleValue; }
+        internal FilterIntegerRule(ElementId parameterId, int ruleValue) : base(parameterId) { RuleValue = ruleValue; }
 
         public int RuleValue { get; }
 
