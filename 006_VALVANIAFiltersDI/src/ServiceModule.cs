@@ -61,7 +61,7 @@ namespace VALVANIA.Filters.DI
         /// </summary>
         public IView FilterConfiguratorWindow()
         {
-            return new FilterConfiguratorWindow(new FilterConfiguratorViewModel(RevitService, DomainService.GetConfigurations()));
+            return new FilterConfiguratorWindow(new FilterConfiguratorViewModel(RevitService, DomainService.GetConfigurations(), MessageService));
         }
     }
 }

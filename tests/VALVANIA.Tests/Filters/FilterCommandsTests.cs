@@ -22,12 +22,13 @@ namespace VALVANIA.Tests.Filters
         private const string Model = @"
 parameter name=VALVANIA_idTraceCableTray type=Text
 parameter name=VALVANIA_Наименование type=Text guid=cbfaba97-b713-494f-85da-64dc99f86cf3
-bind parameter=VALVANIA_idTraceCableTray categories=OST_CableTray,OST_CableTrayFitting
+bind parameter=VALVANIA_idTraceCableTray categories=OST_CableTray,OST_CableTrayFitting,OST_DuctCurves
 bind parameter=VALVANIA_Наименование categories=OST_CableTray,OST_CableTrayFitting
 fillpattern name=Solid solid=true
 view name=Plan type=FloorPlan active=true
 view name=Section type=Section
 element class=CableTray name=Tray @VALVANIA_idTraceCableTray=" + RunId + @"
+element class=Duct name=VALVANIA_Duct @VALVANIA_idTraceCableTray=" + RunId + @"
 filter name=Other_Filter categories=OST_CableTray
 ";
 
@@ -85,7 +86,7 @@ filter name=Other_Filter categories=OST_CableTray
             Assert.Equal(8, rules.Count);
             Assert.All(rules, x => Assert.Equal(nameParameterId, x.GetRuleParameter()));
             Assert.Contains(rules, x => x.RuleString == "Not found");
-            Assert.Equal(new[] { (long)BuiltInCategory.OST_CableTray, (long)BuiltInCategory.OST_CableTrayFitting },
+            Assert.Equal(new[] { (long)BuiltInCategory.OST_CableTray, (long)BuiltInCategory.OST_CableTrayFitting, (long)BuiltInCategory.OST_DuctCurves },
                 filter.GetCategories().Select(x => x.Value).OrderBy(x => x));
 
             var view = document.ActiveView;
@@ -98,12 +99,13 @@ filter name=Other_Filter categories=OST_CableTray
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void AddUniqueRunFilter_FromSelectionOrPick_CreatesRunIdFilterOnView(bool selected)
+        [InlineData("Tray", true)]
+        [InlineData("Tray", false)]
+        [InlineData("VALVANIA_Duct", false)]
+        public void AddUniqueRunFilter_FromSelectionOrPick_CreatesRunIdFilterOnView(string picked, bool selected)
         {
             var document = _host.Open(Model);
-            var tray = Find<Element>(document, "Tray");
+            var tray = Find<Element>(document, picked);
             var selection = _host.UIApplication.ActiveUIDocument.Selection;
             if (selected)
                 selection.SetElementIds(new[] { tray.Id });
@@ -116,6 +118,7 @@ filter name=Other_Filter categories=OST_CableTray
             var rule = (FilterStringRule)((ElementParameterFilter)((LogicalAndFilter)runFilter.GetElementFilter()).GetFilters().Single()).GetRules().Single();
             Assert.Equal(RunId, rule.RuleString);
             Assert.Equal(Find<ParameterElement>(document, "VALVANIA_idTraceCableTray").Id, rule.GetRuleParameter());
+            Assert.Contains(tray.Category.Id, runFilter.GetCategories());
             Assert.True(document.ActiveView.GetIsFilterEnabled(runFilter.Id));
         }
 

@@ -24,10 +24,12 @@ parameter name=VALVANIA_idTraceCableTray type=Text
 parameter name=Mark type=Text
 parameter name=Width type=Length
 parameter name=Checked type=YesNo
+parameter name=Count type=Integer
 bind parameter=VALVANIA_idTraceCableTray categories=OST_CableTray,OST_CableTrayFitting
 bind parameter=Mark categories=OST_CableTray
 bind parameter=Width categories=OST_CableTray
 bind parameter=Checked categories=OST_CableTray
+bind parameter=Count categories=OST_CableTray
 view name=Plan type=FloorPlan active=true
 ";
 
@@ -38,7 +40,7 @@ view name=Plan type=FloorPlan active=true
         private static FilterConfiguratorViewModel OpenWindow()
         {
             var module = ServiceModule.GetInstance();
-            return new FilterConfiguratorViewModel(module.RevitService, module.DomainService.GetConfigurations());
+            return new FilterConfiguratorViewModel(module.RevitService, module.DomainService.GetConfigurations(), module.MessageService);
         }
 
         private static FilterViewModel AddRow(FilterConfiguratorViewModel window, string parameter)
@@ -108,6 +110,20 @@ view name=Plan type=FloorPlan active=true
             Assert.Contains(filter.Id, document.ActiveView.GetFilters());
             // The rows are read back after applying, so applying again edits the same filter.
             Assert.Equal(filter.Id.Value, window.Filters.Single().FilterId);
+        }
+
+        [Fact]
+        public void EmptyIntegerValue_Applied_IsReportedAndCreatesNoFilter()
+        {
+            var document = _host.Open(Model);
+            var window = OpenWindow();
+            AddRow(window, "Count");
+            var shown = TaskDialog.Shown.Count;
+
+            Press(window.ApplyCommand);
+
+            Assert.Null(Filter(document));
+            Assert.Single(TaskDialog.Shown.Skip(shown));
         }
 
         [Fact]

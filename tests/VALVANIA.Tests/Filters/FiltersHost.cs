@@ -26,7 +26,7 @@ namespace VALVANIA.Tests.Filters
             var controlled = new UIControlledApplication(UIApplication, new ControlledApplication { Language = LanguageType.Russian });
             StartupResult = new RevitApplication().OnStartup(controlled);
             Initializer.AddConfigurationQuestion(() => (true, "Plugin", Prefix,
-                new[] { (int)BuiltInCategory.OST_CableTray }, new[] { (int)BuiltInCategory.OST_CableTrayFitting }));
+                new[] { (int)BuiltInCategory.OST_CableTray }, new[] { (int)BuiltInCategory.OST_CableTrayFitting, (int)BuiltInCategory.OST_DuctCurves }));
             Initializer.AddConfigurationQuestion(() => (false, "Absent", "OFF", new[] { (int)BuiltInCategory.OST_DuctCurves }, new int[0]));
         }
 

@@ -39,7 +39,7 @@ namespace VALVANIA.Tests.Filters
 
             Assert.Equal(("Plugin", FiltersHost.Prefix), (configuration.PluginName, configuration.PluginPrefix));
             Assert.Equal(new[] { (int)BuiltInCategory.OST_CableTray }, configuration.Categories);
-            Assert.Equal(new[] { (int)BuiltInCategory.OST_CableTrayFitting }, configuration.AdditionalCategories);
+            Assert.Equal(new[] { (int)BuiltInCategory.OST_CableTrayFitting, (int)BuiltInCategory.OST_DuctCurves }, configuration.AdditionalCategories);
         }
 
         [Fact]

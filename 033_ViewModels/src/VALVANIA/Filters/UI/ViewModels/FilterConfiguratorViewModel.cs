@@ -23,6 +23,8 @@ namespace VALVANIA.Filters.UI.ViewModels
 
         private readonly ICollection<ConfigurationDTO> _configurations;
 
+        private readonly IMessageService _messageService;
+
         private int _lastFilterId;
 
         public ObservableCollection<ConfigurationViewModel> Plugins { get; }
@@ -43,10 +45,11 @@ namespace VALVANIA.Filters.UI.ViewModels
 
         public ICommand ApplyCommand { get; }
 
-        public FilterConfiguratorViewModel(IRevitService revitService, ICollection<ConfigurationDTO> configurations)
+        public FilterConfiguratorViewModel(IRevitService revitService, ICollection<ConfigurationDTO> configurations, IMessageService messageService)
         {
             _revitService = revitService;
             _configurations = configurations;
+            _messageService = messageService;
             // A row needs a plugin with at least one parameter (FilterViewModel calls First on
             // both), so plugins without filterable parameters are not offered.
             Plugins = new ObservableCollection<ConfigurationViewModel>(configurations
@@ -107,7 +110,14 @@ namespace VALVANIA.Filters.UI.ViewModels
         private Task Apply()
         {
             // Rows are read back after the filters are written, so new rows get their FilterId.
-            _revitService.CreateFiltersEvent(Filters.Select(CreateFilterRule).ToList(), LoadFilters);
+            try
+            {
+                _revitService.CreateFiltersEvent(Filters.Select(CreateFilterRule).ToList(), LoadFilters);
+            }
+            catch (System.FormatException ex)
+            {
+                _messageService.ThrowException(this, ex);
+            }
             return Task.CompletedTask;
         }
 
@@ -142,7 +152,7 @@ namespace VALVANIA.Filters.UI.ViewModels
                     break;
                 case ParameterStorageType.DOUBLE:
                     // Same culture as SetSettings uses to show the value.
-                    filterRule.ParameterValue = double.Parse(filter.DoubleValue, CultureInfo.InvariantCulture);
+                    filterRule.ParameterValue = double.Parse(filter.DoubleValue.Replace(',', '.'), CultureInfo.InvariantCulture);
                     valueText = filter.DoubleValue;
                     break;
                 case ParameterStorageType.BOOL:

@@ -44,7 +44,7 @@ namespace VALVANIA.Filters.BLL.Services.Domain
             if (id is null) return;
 
             string runId = _revitService.GetUniqueRunIdFromElement(id.Value);
-            _revitService.CreateUniqueRunFilterTransaction(id.Value, runId, configurations.SelectMany(x => x.Categories).Distinct().ToList());
+            _revitService.CreateUniqueRunFilterTransaction(id.Value, runId, configurations.SelectMany(x => x.Categories.Union(x.AdditionalCategories)).Distinct().ToList());
         });
 
         /// <summary>
