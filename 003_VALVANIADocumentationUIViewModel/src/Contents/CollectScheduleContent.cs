@@ -103,20 +103,26 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
         }
 
         /// <summary>
-        /// Количество с резервом, как в таблице окна: штуки и упаковки округляются вверх до целого,
-        /// длина и масса - вверх до сотых (погрешность вычислений отбрасывается до округления).
+        /// Количество с резервом по правилу таблицы окна (StockMultiConverter): штуки и упаковки
+        /// округляются вверх до целого, длина и масса - до сотых, а если округление ушло вниз,
+        /// к сумме добавляется 0.01 и она округляется до сотых, как окно показывает ее (f2).
         /// </summary>
         private static double AddStock(double amount, double stock, ScheduleUnitTypeEnum unitType)
         {
-            double total = amount + amount * stock * 0.01;
+            double total = Math.Round(amount + amount * stock * 0.01, 9);
             switch (unitType)
             {
                 case ScheduleUnitTypeEnum.Pieces:
                 case ScheduleUnitTypeEnum.Packaging:
-                    return Math.Ceiling(Math.Round(total, 9));
+                    return Math.Ceiling(total);
                 case ScheduleUnitTypeEnum.Length:
                 case ScheduleUnitTypeEnum.Mass:
-                    return Math.Ceiling(Math.Round(total * 100, 9)) / 100;
+                    double rounded = Math.Round(total, 2);
+                    if (rounded < total)
+                    {
+                        rounded = (double)Math.Round((decimal)(total + 0.01), 2, MidpointRounding.AwayFromZero);
+                    }
+                    return rounded;
                 default:
                     return amount;
             }

@@ -101,15 +101,16 @@ schedule ""name=VALVANIA_Спецификация""
             var content = Collect(ui, application);
 
             content.Groups.Single(group => group.Item.Name == "Арматура").Stock = 10;
-            content.Groups.Single(group => group.Item.Name == "Трубопроводы").Stock = 10;
+            content.Groups.Single(group => group.Item.Name == "Трубопроводы").Stock = 9;
             content.Levels.Single(level => level.Item == "Уровень 2").IsChecked = false;
             content.PlaceOnSheetCommand.Execute(null);
             ExternalEvent.RunPending(ui);
 
-            // 4 and 2 pieces + 10% round up to whole pieces, 12.5 m + 10% keeps its hundredths; level 2 rows are left out
-            Assert.Equal(new[] { ("KS-050", 5d), ("ZD-100", 3d), ("TR-057", 13.75) },
+            // 4 and 2 pieces + 10% round up to whole pieces; 12.5 m + 9% (13.625) is 13.64, as the window's
+            // StockMultiConverter shows it; level 2 rows are left out
+            Assert.Equal(new[] { ("KS-050", 5d), ("ZD-100", 3d), ("TR-057", 13.64) },
                 placed.Groups.SelectMany(group => group.Rows).Select(row => (row.VendorCode, row.Amount)));
-            Assert.Equal(new[] { 10d, 10d, 0d }, Collect(ui, new CollectScheduleApplication(domain)).Groups.Select(group => group.Stock));
+            Assert.Equal(new[] { 10d, 9d, 0d }, Collect(ui, new CollectScheduleApplication(domain)).Groups.Select(group => group.Stock));
         }
 
         [Fact]

@@ -48,8 +48,8 @@ namespace VALVANIA.Tests.Documentation
             var workbook = document.WorkbookPart.Workbook;
             Assert.Single(workbook.Elements<Sheets>());
             var sheet = workbook.Descendants<Sheet>().Single(item => item.Name == string.Format(Translation.ExcelSheetName, ScheduleTypeEnum.Main.GetDescription()));
-            var cells = ((WorksheetPart)document.WorkbookPart.GetPartById(sheet.Id)).Worksheet
-                .Descendants<Cell>().ToDictionary(cell => cell.CellReference.Value, cell => cell.CellValue.Text);
+            var written = ((WorksheetPart)document.WorkbookPart.GetPartById(sheet.Id)).Worksheet.Descendants<Cell>().ToList();
+            var cells = written.ToDictionary(cell => cell.CellReference.Value, cell => cell.CellValue.Text);
             string[] Row(int row) => "ABCDEF".Select(column => cells[column.ToString() + row]).ToArray();
 
             Assert.Equal(new[] { Translation.ExcelColumnNameNumber, Translation.ExcelColumnNameVendorCode, Translation.ExcelColumnNameNomination, Translation.ExcelColumnNameAmount, Translation.ExcelColumnNameUnits, Translation.ExcelColumnNameМass }, Row(2));
@@ -57,6 +57,12 @@ namespace VALVANIA.Tests.Documentation
             Assert.Equal(new[] { "1", "V-15", "Кран", "2", "шт.", "0.5" }, Row(4));
             Assert.Equal("Трубы", cells["C5"]);
             Assert.Equal(new[] { "2", "P-20", "Труба", "12.5", "м", "2.25" }, Row(6));
+
+            // The group row's unit cell keeps its marker in a hidden font: white, size 1, on the unfilled cell
+            var styles = document.WorkbookPart.WorkbookStylesPart.Stylesheet;
+            var format = styles.CellFormats.Elements<CellFormat>().ElementAt((int)written.Single(cell => cell.CellReference == "E3").StyleIndex.Value);
+            var font = styles.Fonts.Elements<Font>().ElementAt((int)format.FontId.Value);
+            Assert.Equal(("FFFFFFFF", 1d, 0u), (font.Color.Rgb.Value, font.FontSize.Val.Value, format.FillId.Value));
         }
     }
 }

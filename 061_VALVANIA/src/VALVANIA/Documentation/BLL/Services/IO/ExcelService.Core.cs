@@ -37,9 +37,10 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             => document.WorkbookPart.Workbook.Descendants<Sheet>();
 
         /// <summary>
-        /// Стили заголовка и строк: отдельные стили не создаются, ячейки сохраняют стили шаблона.
+        /// Стили строк групп и заголовка - форматы ячеек шаблона Excel_Template.xlsx: 0 - обычный,
+        /// 1 - скрытый шрифт (белый, размер 1), им единицы строки группы не видны.
         /// </summary>
-        private (CellStyleData, CellStyleData)? GetDefaultStyleHeaderExcel() => null;
+        private (CellStyleData, CellStyleData)? GetDefaultStyleHeaderExcel() => (new CellStyleData { Unit = 1 }, new CellStyleData());
 
         #endregion
     }
