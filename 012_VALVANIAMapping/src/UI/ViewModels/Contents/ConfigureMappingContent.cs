@@ -36,6 +36,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             OrderBySubscriptionParameterCommand = new RelayCommand(OrderBySubscriptionParameter);
             OrderBySharedParameterCommand = new RelayCommand(OrderBySharedParameter);
             OrderByCategoryCommand = new RelayCommand(OrderByCategory);
+            OrderByCustomCommand = new RelayCommand(OrderByCustom);
             DeleteMappingsCommand = new RelayCommand<IMappingControl>(DeleteMappings);
         }
 
@@ -54,6 +55,8 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         public ICommand OrderBySharedParameterCommand { get; set; }
 
         public ICommand OrderByCategoryCommand { get; set; }
+
+        public ICommand OrderByCustomCommand { get; set; }
 
         public ICommand AddedByCompanyCheck { get; set; }
 
@@ -199,8 +202,6 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
 
                     newMapping.SharedParameterCollection = new ObservableCollection<ParameterDTO>(sharedParameters);
                 };
-                // The first run happens before the row is added, so its own shared parameter is
-                // not yet excluded.
                 newMapping.UpdateValues(newMapping);
                 // The suggested default is kept only if it survived the category and duplicate
                 // filter; otherwise the row starts with no shared parameter. Example: if another
