@@ -7,13 +7,17 @@
 // decimal separator; lengths and sizes are in feet (Revit's internal unit).
 //   document title=<text> [path=<text>] [family=true]      title/path of the document (default: the file's name/path)
 //   parameter name=<text> type=<T> [guid=<guid>]           project parameter, or shared parameter when guid is given.
-//                                                          T: String|Text|Integer|YesNo|Length
+//                                                          T: String|Text|Integer|YesNo|Length|Number
 //   bind parameter=<name> categories=<OST_x>,<OST_y>       instance binding: every element of these categories
 //                                                          gets the parameter (empty unless the element sets it)
 //   fillpattern name=<text> [solid=true]
 //   view name=<text> type=<ViewType> [viewtemplate=<view name>] [active=true]
-//   schedule name=<text>                                   a schedule; the following "row" lines are its body
+//   schedule name=<text> [categories=<OST_x>,...]          a schedule; the following "row" lines are its body, or
+//                                                          the following "field" lines its columns (then RefreshData
+//                                                          lists the elements of these categories)
 //   row <cell> <cell> ...                                  one body row of the last schedule
+//   field heading=<text> [parameter=<name>]                one column of the last schedule: the parameter's value, or
+//                                                          without parameter the count of the elements
 //   symbol name=<text> family=<text> category=<OST_x> [size=<w>,<h>] [@<param>:<T>=<default>]...
 //                                                          family type (and its family); size gives its instances'
 //                                                          box (title block sheet size); @ tokens are the parameters
@@ -97,6 +101,10 @@ namespace Autodesk.Revit.StandIn
                             break;
                         case "schedule":
                             created = schedule = new ViewSchedule();
+                            if (Get("categories") is string listed) schedule.Categories.AddRange(listed.Split(',').Select(c => Category.Of(ParseCategory(c))));
+                            break;
+                        case "field":
+                            (schedule ?? throw new FormatException("a field line must follow a schedule line")).Fields.Add((Get("heading", ""), Get("parameter")));
                             break;
                         case "row":
                             (schedule ?? throw new FormatException("a row line must follow a schedule line")).Body.Add(tokens.Skip(1).ToArray());
@@ -257,6 +265,7 @@ namespace Autodesk.Revit.StandIn
                 case "Integer": return (StorageType.Integer, SpecTypeId.Int.Integer);
                 case "YesNo": return (StorageType.Integer, SpecTypeId.Boolean.YesNo);
                 case "Length": return (StorageType.Double, SpecTypeId.Length);
+                case "Number": return (StorageType.Double, SpecTypeId.Number);
                 default: throw new FormatException("unknown parameter type " + type);
             }
         }

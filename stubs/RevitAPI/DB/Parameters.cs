@@ -159,6 +159,7 @@ namespace Autodesk.Revit.DB
     public enum BuiltInCategory
     {
         OST_GenericAnnotation = -2000150,
+        OST_GenericModel = -2000151,
         OST_Views = -2000279,
         OST_TitleBlocks = -2000280,
         OST_Schedules = -2000573,
@@ -167,6 +168,7 @@ namespace Autodesk.Revit.DB
         OST_ProjectInformation = -2003101,
         OST_DuctCurves = -2008000,
         OST_DuctFitting = -2008010,
+        OST_PipeCurves = -2008044,
         OST_PipeAccessory = -2008055,
         OST_CableTrayFitting = -2008126,
         OST_CableTray = -2008130,
@@ -190,6 +192,7 @@ namespace Autodesk.Revit.DB
     {
         public static ForgeTypeId Custom => new ForgeTypeId("autodesk.spec:custom-1.0.0");
         internal static ForgeTypeId Length => new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
+        internal static ForgeTypeId Number => new ForgeTypeId("autodesk.spec:spec.number-2.0.0");
 
         public static class Boolean
         {

@@ -26,6 +26,11 @@ document title=Project
 symbol name=""Первый лист"" family=""ВАЛ_Основная надпись"" category=OST_TitleBlocks size=0.689,0.974
 symbol name=""Последующие листы"" family=""ВАЛ_Основная надпись"" category=OST_TitleBlocks size=0.689,0.974
 sheet name=Старый number=VALVANIA007
+element category=OST_PipeAccessory @ADSK_Article:String=KS-050 @ADSK_Quantity:Number=4 @ADSK_Unit:String=шт. @ADSK_Group:String=Арматура ""@Level:String=Уровень 1""
+element category=OST_PipeAccessory @ADSK_Article:String=ZD-100 @ADSK_Quantity:Number=2 @ADSK_Unit:String=шт. @ADSK_Group:String=Арматура ""@Level:String=Уровень 1""
+element category=OST_PipeCurves @ADSK_Article:String=TR-057 @ADSK_Quantity:Number=12.5 @ADSK_Unit:String=м @ADSK_Group:String=Трубопроводы ""@Level:String=Уровень 1""
+element category=OST_GenericModel @ADSK_Article:String=UP-010 @ADSK_Quantity:Number=3 @ADSK_Unit:String=уп. @ADSK_Group:String=Трубопроводы ""@Level:String=Уровень 2""
+element category=OST_GenericModel @ADSK_Article:String=EL-001 @ADSK_Quantity:Number=1.5 @ADSK_Unit:String=кг. @ADSK_Group:String=Материалы ""@Level:String=Уровень 2""
 schedule ""name=VALVANIA_Спецификация""
 ";
 
