@@ -204,7 +204,7 @@ namespace VALVANIA.Documentation.Revit.Application
             using var imageStream = assembly.GetManifestResourceStream(path);
             if (imageStream is not null)
             {
-                return BitmapFrame.Create(imageStream);
+                return BitmapFrame.Create(imageStream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
             }
             // A missing icon throws here, so panel creation stops at that button and any later
             // buttons are never added.

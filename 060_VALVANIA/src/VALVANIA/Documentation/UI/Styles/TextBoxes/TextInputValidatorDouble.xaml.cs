@@ -307,7 +307,13 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         private static bool getDateStartHexNumber(ref int d, ref int e, ref int f, ref char g, ref string h, ref bool i, ref bool j, ref int k, ref bool l, ref bool m, string n, TextInputValidatorDouble o, ref string p, ref int q, int r)
         {
             // The first pasted character is checked with the real selection length r, because only
-            // this character replaces the selected text. An empty string n would throw here.
+            // this character replaces the selected text. An empty string n is accepted as it is.
+            if (n.Length == 0)
+            {
+                j = true;
+                d = 43;
+                return default(bool);
+            }
             char s = n[0];
             g = s;
             string t = g.ToString();
@@ -514,9 +520,9 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         private static void SourcePathExecuteKey(ref int d, ref int e, ref int f, ref TextBox g, ref bool h, object i, TextCompositionEventArgs j, TextInputValidatorDouble k)
         {
             // In WPF, setting Handled to true stops the text box from inserting the typed text.
-            // Here Handled takes the result of IsCharAllowed for the current text, the typed text
-            // and the selection.
-            j.Handled = k.IsCharAllowed(g.Text, j.Text, g.SelectionStart, g.SelectionLength);
+            // Here Handled takes the inverse of IsCharAllowed for the current text, the typed text
+            // and the selection, so only rejected text is blocked.
+            j.Handled = !k.IsCharAllowed(g.Text, j.Text, g.SelectionStart, g.SelectionLength);
             e = 4;
         }
 

@@ -61,6 +61,7 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         /// </summary>
         private bool IsTextAllowed(string target, string input, int replaceIndex, int replaceLength)
         {
+            if (input.Length == 0) return false;
             var c = input[0];
             var strAssembly = c.ToString();
             if (IsCharAllowed(target, strAssembly, replaceIndex, replaceLength)) return true;
