@@ -372,6 +372,8 @@ namespace Autodesk.Revit.DB
             Close();
         }
 
+        public bool HasStarted() => _started;
+
         public FailureHandlingOptions GetFailureHandlingOptions() => _options;
 
         public void SetFailureHandlingOptions(FailureHandlingOptions options) => _options = options;

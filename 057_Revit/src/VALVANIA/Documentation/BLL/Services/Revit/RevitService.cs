@@ -176,8 +176,14 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 					if (this._localServices.LoadElementsService.IsScheduleLoaded(this.Document, scheduleName) == false)
 					{
 						Document tempDocument = this.UIApplication.Application.OpenDocumentFile(tempDocumentFile);
-						this._localServices.LoadElementsService.LoadSchedule(this.Document, tempDocument, scheduleName);
-						tempDocument?.Close(false);
+						try
+						{
+							this._localServices.LoadElementsService.LoadSchedule(this.Document, tempDocument, scheduleName);
+						}
+						finally
+						{
+							tempDocument?.Close(false);
+						}
 						this.Document.Regenerate();
 					}
 

@@ -45,7 +45,10 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
                 }
                 catch (Exception ex)
                 {
-                    transaction.RollBack();
+                    // A transaction that never started, or that rolled back itself, has nothing
+                    // left to undo.
+                    if (transaction.HasStarted())
+                        transaction.RollBack();
 
                     ExceptionEvent?.Invoke(this, ex);
                 }

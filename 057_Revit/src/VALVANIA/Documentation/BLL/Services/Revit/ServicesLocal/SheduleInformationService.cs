@@ -25,6 +25,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
             var numberRows = sectionData.NumberOfRows;
             var numberColumns = sectionData.NumberOfColumns;
             ICollection<IEnumerable<string>> result = new List<IEnumerable<string>>();
+            var itemNumber = 0;
             for (var i = 0; i < numberRows; i++)
             {
                 var listRow = new List<string>();
@@ -54,9 +55,9 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
                 }
                 else
                 {
-                    // The number counts every row already added, headings included. After one
-                    // heading and two items, the next item gets "4".
-                    listRow[0] = (result.Count + 1).ToString();
+                    // The number counts items only, headings left out. After one heading and two
+                    // items, the next item gets "3".
+                    listRow[0] = (++itemNumber).ToString();
                     result.Add(listRow);
                 }
             }

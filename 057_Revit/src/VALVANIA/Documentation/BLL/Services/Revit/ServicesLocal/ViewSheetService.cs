@@ -181,6 +181,12 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
                 .OfType<FamilyInstance>()
                 .FirstOrDefault();
 
+            // A sheet without a title block has no area to measure; the callers report the null.
+            if (collection == null)
+            {
+                return null;
+            }
+
             var box = collection.get_BoundingBox(sheet);
 
             // Revit's sheet Y axis points up, so the start point is the top-left corner: left
