@@ -118,7 +118,7 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             // The null check runs before any service is touched, so a null name stops startup with
             // no side effects.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             IMessageServise message = _di.MessageService(control.MainWindowHandle);
             Language language = GetRevitLanguage(control.ControlledApplication.Language);

@@ -92,8 +92,7 @@ namespace VALVANIA.Documentation.Revit.Application
 
 		public static Result OnStartup(string tabName, UIControlledApplication uiControlledApplication)
 		{
-			// The argument name reported is the field's, not the parameter's.
-			_tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+			_tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 			var messageBus = _di.MessageService(uiControlledApplication.MainWindowHandle);
 			Language language = GetRevitLanguage(uiControlledApplication.ControlledApplication.Language);
 			_di.LocalizationService.SetLanguage(language);

@@ -205,9 +205,8 @@ namespace VALVANIA.Documentation.Revit.Application
 
         private static Result InitializeServices(ref int state, ref int blockState, ref int handlerState, Exception exception, ref IMessageServise messageService, ref Language language, ref Result result, string tabName, UIControlledApplication controlledApplication)
         {
-            // A null tab name throws before any service is created. The exception names _tabName
-            // as the parameter.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            // A null tab name throws before any service is created.
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
             // The message service is bound to the host's main window handle.
             IMessageServise service = _di.MessageService(controlledApplication.MainWindowHandle);
             messageService = service;

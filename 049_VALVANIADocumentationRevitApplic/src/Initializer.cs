@@ -49,7 +49,7 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             // A null tab name is rejected before any service is touched. An empty string is
             // accepted.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             IMessageServise messageServise = _di.MessageService(application.MainWindowHandle);
 

@@ -39,7 +39,7 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             // A null tab name is rejected. OnStartup must run before CreateRibbonPanels, or the
             // panels have no tab name to target.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName)); ;
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName)); ;
             IMessageServise messageServise = _di.MessageService(uiapp.MainWindowHandle);
             Language language = GetRevitLanguage(uiapp.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(language);

@@ -33,7 +33,7 @@ namespace VALVANIA.Documentation.Revit.Application
         /// </summary>
         public static Result InitializeApplication(UIControlledApplication e, string tabName)
         {
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             _di.MessageService(e.MainWindowHandle);
 

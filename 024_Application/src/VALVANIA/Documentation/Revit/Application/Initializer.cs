@@ -29,7 +29,7 @@ public static class Initializer
     public static Result Initialize(this string _mainTabName, UIControlledApplication application)
     {
         // A null tab name throws here, before any call to the host.
-        _tabName = _mainTabName ?? throw new ArgumentNullException(nameof(_tabName));
+        _tabName = _mainTabName ?? throw new ArgumentNullException(nameof(_mainTabName));
 
         IMessageServise _messageService = _di.MessageService(application.MainWindowHandle);
         Language language = GetRevitLanguage(application.ControlledApplication.Language);

@@ -154,7 +154,7 @@ public static class Initializer
 
     public static Result OnStartup(string tabName, UIControlledApplication application)
     {
-        _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+        _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
         var messageSrv = _di.MessageService(application.MainWindowHandle);
 
