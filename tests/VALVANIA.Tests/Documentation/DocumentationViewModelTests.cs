@@ -136,5 +136,25 @@ schedule ""name=VALVANIA_Спецификация""
             Assert.Equal(new[] { "KS-050", "ZD-100", "TR-057", "UP-010", "EL-001" }, Placed(document, "Data 2"));
             Assert.Single(document.Elements.OfType<ViewSheet>(), sheet => sheet.Name == "VALVANIA_Ведущая спецификация 001");
         }
+
+        [Fact]
+        public void PlaceOnSheetMainSchedule_SetSheets_ShowsTheChosenAndRestoredSheets()
+        {
+            var content = new PlaceOnSheetMainScheduleContent(null, null);
+            SheetDTO shownFirst = null, shownNext = null;
+            content.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(content.FirstSheet)) shownFirst = content.FirstSheet;
+                if (e.PropertyName == nameof(content.NextSheet)) shownNext = content.NextSheet;
+            };
+
+            // The first call chooses the sheets by name, the second restores them from new objects.
+            for (var call = 0; call < 2; call++)
+            {
+                var sheets = new[] { new SheetDTO { Name = "Надпись : Первый лист" }, new SheetDTO { Name = "Надпись : Последующие листы" } };
+                content.SetSheets(sheets);
+                Assert.Equal((sheets[0], sheets[1]), (shownFirst, shownNext));
+            }
+        }
     }
 }
