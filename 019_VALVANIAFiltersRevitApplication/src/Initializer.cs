@@ -34,13 +34,13 @@ namespace VALVANIA.Filters.Revit.Application
                 _di.LocalizationService.SetLanguage(revitLanguage);
 
                 application.ViewActivated += new EventHandler<ViewActivatedEventArgs>(OnApplication_ViewActivated);
-                result = Result.Succeeded;
 
                 _ribbonCreatorService = new RibbonCreatorService(application);
                 // Language changes reach the ribbon only through this subscription, which is made
                 // once per startup.
                 OnUpdateLanguage += new EventHandler<Language>(_ribbonCreatorService.EventAggregator_OnUpdateLanguage);
                 application.CreateRibbonTab(_tabName);
+                result = Result.Succeeded;
             }
             catch (Exception)
             {

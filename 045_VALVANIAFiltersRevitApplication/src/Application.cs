@@ -86,23 +86,22 @@ namespace VALVANIA.Filters.Revit.Application
         [SuppressMessage("Style", "IDE0018:Встроенное объявление переменных", Justification = "Для нормального восприятия синтаксиса")]
         public static Result OnStartup(UIControlledApplication application, string tabName)
         {
-            // Stays at its default value unless the try reaches the assignment below; any
-            // exception before that point leaves the default to be returned.
-            Result result = default;
+            // Stays Failed unless the try reaches the assignment at its end; any exception
+            // before that point leaves Failed to be returned.
+            Result result = Result.Failed;
             try
             {
                 // A null tab name throws here and is swallowed by the catch below, so OnStartup
-                // then returns the default Result and no tab, handler or ribbon service is set up.
+                // then returns Failed and no tab, handler or ribbon service is set up.
                 _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
                 BLL.Contracts.Enums.Language language = GetRevitLanguage(application.ControlledApplication.Language);
                 _di.LocalizationService.SetLanguage(language);
                 application.ViewActivated += OnApplication_ViewActivated;
-                result = Result.Succeeded;
-                // If this or CreateRibbonTab throws, the catch hides it while result is already
-                // Succeeded, so startup reports success with the ribbon only partly built.
+                // If this or CreateRibbonTab throws, the catch hides it and startup reports Failed.
                 _ribbonCreatorService = new RibbonCreatorService(application);
                 OnUpdateLanguage += _ribbonCreatorService.EventAggregator_OnUpdateLanguage;
                 application.CreateRibbonTab(_tabName);
+                result = Result.Succeeded;
             }
             catch (Exception)
             {

@@ -27,13 +27,13 @@ namespace VALVANIA.Filters.Revit.Application
 
         public static Result OnStartup(UIControlledApplication application, string tabName)
         {
-            Result result;
+            Result result = Result.Failed;
             // A null tab name stops startup before any language or ribbon setup happens.
             _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
             var language = GetRevitLanguage(application.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(language);
-            // Any failure here, including an existing tab name, is swallowed, so startup still
-            // reports success without a ribbon service.
+            // Any failure here, including an existing tab name, is swallowed, and startup then
+            // reports Failed.
             try
             {
                 _ribbonCreatorService = new RibbonCreatorService(application);
@@ -41,6 +41,7 @@ namespace VALVANIA.Filters.Revit.Application
                 // switches even if tab creation fails.
                 OnUpdateLanguage += _ribbonCreatorService.EventAggregator_OnUpdateLanguage;
                 application.CreateRibbonTab(_tabName);
+                result = Result.Succeeded;
             }
             catch (Exception)
             {
@@ -49,7 +50,6 @@ namespace VALVANIA.Filters.Revit.Application
             // The view handler is attached after the try block, so the active application is
             // recorded even when ribbon setup failed.
             application.ViewActivated += OnApplication_ViewActivated;
-            result = Result.Succeeded;
 
             return result;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Autodesk.Revit.ApplicationServices;
 using VALVANIA.Filters.BLL.Contracts.Enums;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -28,6 +29,16 @@ namespace VALVANIA.Tests.Filters
             _host.Open("view name=Plan type=FloorPlan active=true");
 
             Assert.NotNull(ServiceModule.GetInstance().DomainService);
+        }
+
+        [Fact]
+        public void Startup_ThatFails_ReportsFailed()
+        {
+            var controlled = new UIControlledApplication(_host.UIApplication, new ControlledApplication { Language = LanguageType.Russian });
+
+            Assert.Equal(Result.Failed, Initializer.OnStartup(controlled, null));
+            // The tab exists already, so creating it throws.
+            Assert.Equal(Result.Failed, Initializer.OnStartup(controlled, "VALVANIA Test Filters"));
         }
 
         [Fact]
