@@ -72,8 +72,10 @@ internal class ColorManagerService
     /// <returns>Stored color.</returns>
     public Color GetColor(ParameterFilterElement filter)
     {
+        // A filter that never had a colour set has no valid entity; it reads as black.
+        if (!CheckStorageExists(filter, new Guid(schemaGuid)))
+            return new Color(0, 0, 0);
         Schema schema = Schema.Lookup(new Guid(schemaGuid));
-        // Reading a filter that never had a colour set gives an entity with no values.
         Entity entity = filter.GetEntity(schema);
         Field f = schema.GetField("Red");
         Field f2 = schema.GetField("Green");
@@ -91,9 +93,9 @@ internal class ColorManagerService
     private SchemaBuilder CreateSchemaBuilder(Guid guid)
     {
         SchemaBuilder builder = new SchemaBuilder(guid);
-        // Only read access is restricted to the vendor; write access is left at the builder's
-        // default.
-        builder.SetReadAccessLevel(AccessLevel.Vendor);
+        // Read access is public (a vendor level would need a vendor id); write access is left at
+        // the builder's default.
+        builder.SetReadAccessLevel(AccessLevel.Public);
         return builder;
     }
 

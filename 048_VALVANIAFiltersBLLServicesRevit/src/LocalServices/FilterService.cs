@@ -358,15 +358,15 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
                     ElementFilter rulesFilter = null;
                     if(orFilter)
                     {
-                        // Multi-rule OR or AND wrappers need at least two child filters. A single
-                        // rule would fail here.
+                        // Multi-rule OR or AND wrappers need at least two child filters, so a
+                        // single AND rule is set as its own parameter filter.
                         var rules = filterRules.Select(x => new ElementParameterFilter(x, false)).Cast<ElementFilter>().ToList();
                         rulesFilter = new LogicalOrFilter(rules);
                     }
                     else
                     {
                         var rules = filterRules.Select(x => new ElementParameterFilter(x, false)).Cast<ElementFilter>().ToList();
-                        rulesFilter = new LogicalAndFilter(rules);
+                        rulesFilter = rules.Count == 1 ? rules[0] : new LogicalAndFilter(rules);
                     }
                     result.SetElementFilter(rulesFilter);
                     // Colour and visibility are saved in the filter's own storage so that they

@@ -37,11 +37,12 @@ internal class VisibilityManagerService
 
     public bool GetVisible(ParameterFilterElement filter)
     {
+        // A filter that was never written has no valid entity for this schema; it reads as
+        // visible.
+        if (!CheckStorageExists(filter, new Guid(schemaGuid))) return true;
         var schema = Schema.Lookup(new Guid(schemaGuid));
         var entity = filter.GetEntity(schema);
         var field = schema.GetField("Visible");
-        // Reads the stored flag; a filter that was never written has no valid entity for this
-        // schema.
         return entity.Get<bool>(field);
     }
 

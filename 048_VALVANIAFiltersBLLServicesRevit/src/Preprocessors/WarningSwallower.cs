@@ -56,8 +56,8 @@ public class WarningSwallower : IFailuresPreprocessor
             }
         }
 
-        // Even after warnings are deleted and errors resolved, the result requests a rollback, so
-        // changes made under this preprocessor are not kept when messages were present.
-        return FailureProcessingResult.ProceedWithRollBack;
+        // Warnings are deleted and errors resolved, so the transaction goes on and its changes are
+        // kept.
+        return FailureProcessingResult.Continue;
     }
 }

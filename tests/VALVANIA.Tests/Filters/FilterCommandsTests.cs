@@ -115,7 +115,8 @@ filter name=Other_Filter categories=OST_CableTray
             Press<AddUniqueRunFilterCommand>();
 
             var runFilter = Find<ParameterFilterElement>(document, RunId);
-            var rule = (FilterStringRule)((ElementParameterFilter)((LogicalAndFilter)runFilter.GetElementFilter()).GetFilters().Single()).GetRules().Single();
+            // One rule is set as the parameter filter itself (a logical AND needs two children).
+            var rule = (FilterStringRule)((ElementParameterFilter)runFilter.GetElementFilter()).GetRules().Single();
             Assert.Equal(RunId, rule.RuleString);
             Assert.Equal(Find<ParameterElement>(document, "VALVANIA_idTraceCableTray").Id, rule.GetRuleParameter());
             Assert.Contains(tray.Category.Id, runFilter.GetCategories());
@@ -164,6 +165,20 @@ filter name=Other_Filter categories=OST_CableTray
             Assert.True(section.GetIsFilterEnabled(notFound.Id));
             var colour = section.GetFilterOverrides(configured.Id).SurfaceForegroundPatternColor;
             Assert.Equal((10, 20, 30), (colour.Red, colour.Green, colour.Blue));
+        }
+
+        [Fact]
+        public void CopyFilters_FilterWithoutStoredColourOrVisibility_IsCopiedEnabledInBlack()
+        {
+            var document = _host.Open(Model + "filter name=PFX_Manual categories=OST_CableTray\n");
+
+            Press<CopyFilterCommand>();
+
+            var manual = Find<ParameterFilterElement>(document, "PFX_Manual");
+            Assert.Contains(manual.Id, document.ActiveView.GetFilters());
+            Assert.True(document.ActiveView.GetIsFilterEnabled(manual.Id));
+            var colour = document.ActiveView.GetFilterOverrides(manual.Id).SurfaceForegroundPatternColor;
+            Assert.Equal((0, 0, 0), (colour.Red, colour.Green, colour.Blue));
         }
 
         [Theory]
