@@ -163,11 +163,10 @@ public class RevitService : RevitBase, IRevitService
         // of it passes the checks, in which case null is returned.
         if (selectionIds.Count != 0)
         {
-            // The category check runs before IsValidObject, so an element without a category would
-            // throw here.
+            // An element without a category is skipped.
             List<Element> valideSelection = selectionIds
                 .Select(x => UIDocument.Document.GetElement(x))
-                .Where(x => categories.Contains((int)x.Category.Id.InvariantValue()))
+                .Where(x => x.Category is not null && categories.Contains((int)x.Category.Id.InvariantValue()))
                 .Where(x => x.IsValidObject)
                 .Where(ValidateSelection)
                 .ToList();

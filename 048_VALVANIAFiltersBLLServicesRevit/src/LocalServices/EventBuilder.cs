@@ -83,8 +83,9 @@ internal class EventBuilder
     /// </summary>
     public void Raise()
     {
-        // After each run the service is disposed, so every Raise needs a new SetFunction. This
-        // subscribes again on each call.
+        // After each run the service is disposed, so every Raise needs a new SetFunction. The
+        // earlier subscription is dropped first, so only one stays attached.
+        _eventHandlerService.EventCompleted -= ServiceEventHandler_OnDispose;
         _eventHandlerService.EventCompleted += ServiceEventHandler_OnDispose;
         // Raise only queues the event; the function runs later in the host's context, not before
         // this returns.

@@ -78,9 +78,10 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 				}
 				catch (Exception ex)
 				{
-					// Any exception, including one thrown during Commit or by
-					// EventBeforeCompleted, rolls back and is reported instead of rethrown.
-					transaction.RollBack();
+					// Any exception, including one thrown during Start, Commit or by
+					// EventBeforeCompleted, rolls back a started transaction and is reported
+					// instead of rethrown.
+					if (transaction.HasStarted()) transaction.RollBack();
 					EventException?.Invoke(this, ex);
 				}
 			}
