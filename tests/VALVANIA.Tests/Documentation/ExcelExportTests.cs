@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using VALVANIA.Documentation.BLL.Contracts.DTOs;
@@ -58,11 +59,36 @@ namespace VALVANIA.Tests.Documentation
             Assert.Equal("Трубы", cells["C5"]);
             Assert.Equal(new[] { "2", "P-20", "Труба", "12.5", "м", "2.25" }, Row(6));
 
-            // The group row's unit cell keeps its marker in a hidden font: white, size 1, on the unfilled cell
+            // The group row's unit cell is empty, in the template's hidden font: white, size 1, on the unfilled cell
+            Assert.Equal("", cells["E3"]);
             var styles = document.WorkbookPart.WorkbookStylesPart.Stylesheet;
             var format = styles.CellFormats.Elements<CellFormat>().ElementAt((int)written.Single(cell => cell.CellReference == "E3").StyleIndex.Value);
             var font = styles.Fonts.Elements<Font>().ElementAt((int)format.FontId.Value);
             Assert.Equal(("FFFFFFFF", 1d, 0u), (font.Color.Rgb.Value, font.FontSize.Val.Value, format.FillId.Value));
+        }
+
+        [Fact]
+        public async Task ExportSchedule_StartsFromTheTemplatesCopySheetNamedAfterTheSchedule()
+        {
+            var module = ServiceModule.GetInstance();
+            var name = string.Format(Translation.ExcelSheetName, ScheduleTypeEnum.Main.GetDescription());
+            var template = new MemoryStream();
+            using (var created = SpreadsheetDocument.Create(template, SpreadsheetDocumentType.Workbook))
+            {
+                var workbookPart = created.AddWorkbookPart();
+                var worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
+                worksheetPart.Worksheet = new Worksheet(new SheetData(new Row(new Cell { CellReference = "A1", DataType = CellValues.String, CellValue = new CellValue("Шапка") }) { RowIndex = 1 }));
+                workbookPart.Workbook = new Workbook(new Sheets(new Sheet { Id = workbookPart.GetIdOfPart(worksheetPart), SheetId = 1, Name = name + " (копия)" }));
+            }
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var schedule = new MainScheduleInformationDTO { Name = "Main", Groups = new GroupScheduleInformationDTO[0] };
+
+            Assert.True(await module.ExcelService.ExportSchedule(path, new FileDTO { Bytes = template.ToArray() }, schedule));
+
+            using var document = SpreadsheetDocument.Open(path, false);
+            var sheet = document.WorkbookPart.Workbook.Descendants<Sheet>().Single(item => item.Name == name);
+            var cell = ((WorksheetPart)document.WorkbookPart.GetPartById(sheet.Id)).Worksheet.Descendants<Cell>().Single(item => item.CellReference == "A1");
+            Assert.Equal("Шапка", cell.CellValue.Text);
         }
     }
 }

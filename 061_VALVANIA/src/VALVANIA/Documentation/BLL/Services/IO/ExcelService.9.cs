@@ -61,10 +61,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                 string sheetName = string.Format(Translation.ExcelSheetName, information.ScheduleType.GetDescription());
 
-                // The lookup matches the raw ExcelSheetName resource plus the copy suffix, not the
-                // formatted sheetName, so a template sheet is found only when its name equals that
-                // exact string.
-                Sheet copySheet = Sheets(document).FirstOrDefault(item => item.Name == Translation.ExcelSheetName + " (копия)");
+                // The template sheet is the one named as the formatted sheetName plus the copy suffix.
+                Sheet copySheet = Sheets(document).FirstOrDefault(item => item.Name == sheetName + " (копия)");
 
                 WorksheetPart worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
 
@@ -130,7 +128,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                     InsertCellWithValue(sheetData, new CellData(startLine, 2), "", CellValues.String, headerExcelGenerateStyle?.VendorCode);
                     InsertCellWithValue(sheetData, new CellData(startLine, 3), group.Name, CellValues.String, headerExcelGenerateStyle?.Nomination);
                     InsertCellWithValue(sheetData, new CellData(startLine, 4), "", CellValues.String, headerExcelGenerateStyle?.Amount);
-                    InsertCellWithValue(sheetData, new CellData(startLine, 5), "(◕‿◕)", CellValues.String, headerExcelGenerateStyle?.Unit);
+                    InsertCellWithValue(sheetData, new CellData(startLine, 5), "", CellValues.String, headerExcelGenerateStyle?.Unit);
                     InsertCellWithValue(sheetData, new CellData(startLine, 6), "", CellValues.String, headerExcelGenerateStyle?.Mass);
                     startLine++;
 
