@@ -103,10 +103,9 @@ namespace VALVANIA.Mapping.UI.Views.Views
         /// <inheritdoc/>
         public void ShowAndHide()
         {
-            // The window is created and shown, then closed at once. A closed Window cannot be
-            // shown again.
+            // The window is created and shown, then hidden at once, so it can be shown again.
             Show();
-            Close();
+            Hide();
         }
     }
 }
