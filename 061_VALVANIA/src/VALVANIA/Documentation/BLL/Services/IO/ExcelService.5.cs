@@ -125,9 +125,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         }
 
         /// <summary>
-        /// Writes the heading row of one group. Only the name column and the fixed unit text hold
-        /// content; the other columns get empty strings so every column of the row exists and can
-        /// take a style.
+        /// Writes the heading row of one group. Only the name column holds content; the other
+        /// columns get empty strings so every column of the row exists and can take a style.
         /// </summary>
         private static void WriteGroupHeaderCells(ref int state, ref int active, ref int reserved, Exception exception, ref SpreadsheetDocument document, ref WorkbookPart workbookPart, ref Workbook workbook, ref Sheet sheet, ref string sheetId, ref bool sheetIdMissing, ref WorksheetPart worksheetPart, ref Worksheet worksheet, ref SheetData sheetData, ref (CellStyleData HeaderData, CellStyleData ScheduleData)? styles, ref CellStyleData headerStyle, ref CellStyleData scheduleStyle, ref uint? styleIndex, ref int rowIndex, ref int counter, ref ICollection<string> headers, ref IEnumerator<GroupScheduleInformationDTO> groups, ref GroupScheduleInformationDTO scheduleGroup, ref CellStyleData groupStyle, ref bool hasGroup, ref IEnumerator<RowScheduleInformationDTO> rows, ref RowScheduleInformationDTO row, ref CellStyleData rowStyle, ref bool hasRow, ref SheetData targetSheetData, ref CellData targetCell, ref object targetValue, ref ScheduleUnitTypeEnum unitType, ref uint? targetStyleIndex, MemoryStream stream, ExcelService service, MainScheduleInformationDTO information)
         {
@@ -194,8 +193,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             ExcelService unitService = service;
             SheetData unitSheetData = sheetData;
             CellData unitCell = new CellData(rowIndex, 5);
-            // This literal text goes into the unit column of every group heading.
-            string unitText = "(◕‿◕)";
+            string unitText = "";
             CellValues unitType2 = CellValues.String;
             uint? unitStyle;
             if (groupStyle == null)

@@ -217,7 +217,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                         group.Name!, CellValues.String, dateStyle?.Nomination);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 4), "",
                         CellValues.String, dateStyle?.Amount);
-                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 5), "(◕‿◕)",
+                    InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 5), "",
                         CellValues.String, dateStyle?.Unit);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 6), "",
                         CellValues.String, dateStyle?.Mass);
@@ -226,11 +226,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                     foreach (var row in group.Rows!)
                     {
-                        // The number column holds the sheet row index, so the first item of the
-                        // first group shows 3 (header in row 1, caption in row 2), and each later
-                        // caption row also shifts the numbering.
                         InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 1),
-                            indexOfRow, CellValues.Number, mainStyle.Number);
+                            row.Number!, CellValues.Number, mainStyle.Number);
                         InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 2), mainScheduleInformationDTO.WorkshopName!,
                             CellValues.String, mainStyle.VendorCode);
                         InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 3), group.Name!,

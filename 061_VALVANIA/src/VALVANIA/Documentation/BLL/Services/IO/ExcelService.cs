@@ -144,12 +144,11 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 1), "", DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.Number);
             service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 2), "", DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.VendorCode);
             // Only column 3 carries group data: the group name in the Nomination style. The other
-            // columns get fixed text so the header spans all six item columns.
+            // columns get empty text so the header spans all six item columns.
             service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 3), group.Name, DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.Nomination);
             service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 4), "", DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.Amount);
-            // Column 5 gets this literal text exactly as written, in the Unit style.
-            service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 5), "(◕‿◕)", DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.Unit);
-            // Columns 1, 2, 4 and 6 are written as empty strings, not skipped, so every column of
+            service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 5), "", DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.Unit);
+            // Columns 1, 2, 4, 5 and 6 are written as empty strings, not skipped, so every column of
             // the header row holds a String cell that can carry its style.
             service.InsertCellWithValue(sheetData, new VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData(rowIndex, 6), "", DocumentFormat.OpenXml.Spreadsheet.CellValues.String, groupStyle?.Mass);
 
