@@ -36,16 +36,17 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             ref CellStyleData headerStyle, ref CellStyleData bodyStyle, WorkbookPart workbookPart)
         {
             // Reuses the stylesheet already on the part when there is one, so the new entries are
-            // added after any styles already present rather than replacing them.
-            stylesheet = stylesPart.Stylesheet ?? new Stylesheet();
+            // added after any styles already present rather than replacing them; a new one is set
+            // on the part.
+            stylesheet = stylesPart.Stylesheet ??= new Stylesheet();
 
             // Each collection is taken from the stylesheet when present, so the indices computed
-            // below count from the existing entries.
-            fonts = stylesheet.Fonts ?? new Fonts();
-            fills = stylesheet.Fills ?? new Fills();
-            numberingFormats = stylesheet.NumberingFormats ?? new NumberingFormats();
-            borders = stylesheet.Borders ?? new Borders();
-            cellFormats = stylesheet.CellFormats ?? new CellFormats();
+            // below count from the existing entries; a missing one is created on the stylesheet.
+            fonts = stylesheet.Fonts ??= new Fonts();
+            fills = stylesheet.Fills ??= new Fills();
+            numberingFormats = stylesheet.NumberingFormats ??= new NumberingFormats();
+            borders = stylesheet.Borders ??= new Borders();
+            cellFormats = stylesheet.CellFormats ??= new CellFormats();
 
             boldFont = new Font
             {
