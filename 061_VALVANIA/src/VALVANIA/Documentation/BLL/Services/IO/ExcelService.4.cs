@@ -33,7 +33,8 @@ public class ExcelService : IExcelService
         // here and only yields false. The message goes to debug output alone.
         try
         {
-            using MemoryStream memoryStream = new(excelFile.File);
+            using MemoryStream memoryStream = new();
+            memoryStream.Write(excelFile.File, 0, excelFile.File.Length);
             using SpreadsheetDocument spreadsheetDocument = SpreadsheetDocument.Open(memoryStream, true);
             // Only the first sheet listed in the workbook is filled. Other sheets in the template
             // are left as they are.
@@ -81,7 +82,7 @@ public class ExcelService : IExcelService
             {
                 GroupScheduleInformationDTO? current = schedule.Current;
                 // Every row of every group uses the start style set. The cell format indexes 45 to
-                // 49 pick the grey-filled, bordered formats.
+                // 48 pick the grey-filled, bordered formats.
                 CellStyleData cellStyles = startCellStyles;
                 bool isFirstWasBlack = false;
                 IEnumerator<RowScheduleInformationDTO>? schedules = schedule.Current.ToList().GetEnumerator();
@@ -178,6 +179,9 @@ public class ExcelService : IExcelService
             }
 
             schedule.Dispose();
+            // The document is closed first, so the stream holds the whole filled package.
+            spreadsheetDocument.Dispose();
+            File.WriteAllBytes(saveFilePath, memoryStream.ToArray());
             return true;
         }
         catch (Exception ex)
@@ -623,7 +627,7 @@ public class ExcelService : IExcelService
             {
                 FormatId = 0u,
                 NumberFormatId = 1u,
-                FontId = Convert.ToUInt32(i - 6u),
+                FontId = Convert.ToUInt32(i - 7u),
                 ApplyFont = true
             };
             cellFormats.Append(fontCellFormat);
@@ -835,7 +839,7 @@ public class ExcelService : IExcelService
             VendorCode = 46u,
             Nomination = 47u,
             Amount = 48u,
-            UnitType = 49u,
+            UnitType = 48u,
             LastStyle = new CellStyleData
             {
                 Number = 39u,
