@@ -14,6 +14,7 @@ using VALVANIA.Documentation.BLL.Contracts.Enums;
 using VALVANIA.Documentation.BLL.Contracts.Extensions;
 using VALVANIA.Documentation.BLL.Contracts.Interfaces;
 using VALVANIA.Documentation.BLL.Services.IO.Excels.Datas;
+using VALVANIA.Documentation.DAL.IO.Files;
 
 namespace VALVANIA.Documentation.BLL.Services.IO
 {
@@ -48,6 +49,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         {
             using (var stream = new MemoryStream())
             {
+                stream.Write(DataBaseStorage.Excel_Template_, 0, DataBaseStorage.Excel_Template_.Length);
                 SpreadsheetDocument spreadsheetDocument = SpreadsheetDocument.Open(stream, true) ?? throw new ArgumentNullException("spreadsheetDocument");
 
                 // Get the first WorkbookPart (xl/workbook.xml)
@@ -168,7 +170,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 if (cellValue is not null)
                 {
                     // New cell to reference in the sequence of the row element - the cell with have the same cell reference
-                    var cellToInsert = new Cell(new CellFormula(), new DocumentFormat.OpenXml.Spreadsheet.CellValue())
+                    var cellToInsert = new Cell(new DocumentFormat.OpenXml.Spreadsheet.CellValue())
                     {
                         // Cell position number and index number of the column
                         CellReference = $"{column}{cellData.Row}",
@@ -197,6 +199,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             catch (Exception exception)
             {
                 Console.WriteLine($"InsertCellWithValue exception: {exception.Message}");
+                throw;
             }
         }
 
@@ -244,7 +247,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         private string ReplaceHexadecimalSymbols(string? text)
         {
             text ??= "";
-            var r = "[\x00-\x08\x0B\x0C\x0E-\x1F\x26]";
+            var r = "[\x00-\x08\x0B\x0C\x0E-\x1F]";
 
             var resultString = Regex.Replace(text, r, "", RegexOptions.Compiled);
             return resultString;
