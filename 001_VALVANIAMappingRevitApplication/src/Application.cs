@@ -18,7 +18,7 @@ namespace VALVANIA.Mapping.Revit.Application
         #region Private Fields
 
         private readonly ServiceModule _di;
-        private readonly bool _firstTime;
+        private bool _firstTime = true;
 
         #endregion
 
@@ -31,8 +31,8 @@ namespace VALVANIA.Mapping.Revit.Application
 
         private void OnApplication_ViewActivated(object sender, ViewActivatedEventArgs args)
         {
-            // _firstTime is never assigned, so it stays false and this early return never runs.
-            if (_firstTime)
+            // Only the first activation with a UIApplication passes it on; the flag is then cleared.
+            if (!_firstTime)
             {
                 return;
             }
@@ -41,6 +41,7 @@ namespace VALVANIA.Mapping.Revit.Application
             if (uiApplication != null)
             {
                 _di.RevitService(uiApplication);
+                _firstTime = false;
             }
         }
 

@@ -17,8 +17,8 @@ namespace VALVANIA.Mapping.Revit.Application
     [Regeneration(RegenerationOption.Manual)]
     public class Application : IExternalApplication
     {
-        private readonly bool _firstTime;
-        private readonly ServiceModule _di;
+        private bool _firstTime = true;
+        private readonly ServiceModule _di = ServiceModule.GetInstance();
 
         public Result OnStartup(UIControlledApplication application)
         {
@@ -86,9 +86,10 @@ namespace VALVANIA.Mapping.Revit.Application
 
         private void OnApplication_ViewActivated(object sender, ViewActivatedEventArgs e)
         {
-            if (!_firstTime && sender is UIApplication uiApp)
+            if (_firstTime && sender is UIApplication uiApp)
             {
                 _di.RevitService(uiApp);
+                _firstTime = false;
             }
         }
     }

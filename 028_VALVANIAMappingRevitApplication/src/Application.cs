@@ -17,8 +17,8 @@ namespace VALVANIA.Mapping.Revit.Application
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
     public class Application : IExternalApplication
     {
-        readonly ServiceModule _di;
-        readonly bool _firstTime;
+        readonly ServiceModule _di = ServiceModule.GetInstance();
+        bool _firstTime = true;
         /// <summary>
         /// Language is set before the ribbon is built so ribbon labels and the error text use the
         /// host's language.
@@ -78,10 +78,11 @@ namespace VALVANIA.Mapping.Revit.Application
         private void OnApplication_ViewActivated(object sender, ViewActivatedEventArgs e)
         {
             // The host is passed to the services only while _firstTime is true and the sender is a
-            // UIApplication.
+            // UIApplication; the flag is then cleared.
             if (_firstTime && sender is UIApplication uiApplication)
             {
                 _di.RevitService(uiApplication);
+                _firstTime = false;
             }
         }
     }

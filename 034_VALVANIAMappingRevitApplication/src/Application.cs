@@ -14,8 +14,8 @@ namespace VALVANIA.Mapping.Revit.Application
     [Autodesk.Revit.Attributes.Regeneration(RegenerationOption.Manual)]
     public class Application : IExternalApplication
     {
-        private readonly ServiceModule _di;
-        private readonly bool _firstTime;
+        private readonly ServiceModule _di = ServiceModule.GetInstance();
+        private bool _firstTime = true;
 
         public Autodesk.Revit.UI.Result OnStartup(UIControlledApplication application)
         {
@@ -69,6 +69,7 @@ namespace VALVANIA.Mapping.Revit.Application
             if (_firstTime && sender is UIApplication uiApplication)
             {
                 _di.RevitService(uiApplication);
+                _firstTime = false;
             }
         }
 

@@ -22,9 +22,9 @@ namespace VALVANIA.Mapping.Revit.Application
     {
         #region Fields
 
-        private readonly ServiceModule _di;
+        private readonly ServiceModule _di = ServiceModule.GetInstance();
 
-        private readonly bool _firstTime;
+        private bool _firstTime = true;
 
         #endregion Fields
 
@@ -50,10 +50,10 @@ namespace VALVANIA.Mapping.Revit.Application
             try
             {
                 RibbonCreatorService ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
-                // Panels are inserted under tabName before the tab is created. Any exception from
+                // The tab is created first, then the panels are inserted under it. Any exception from
                 // either call returns Failed and is reported through the event bus, not rethrown.
-                ribbonCreatorService.InsertRibbons(tabName);
                 application.CreateRibbonTab(tabName);
+                ribbonCreatorService.InsertRibbons(tabName);
 
                 // Subscribed only after the ribbon succeeds, so a failed startup never refreshes
                 // services on view activation.
@@ -110,10 +110,11 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             if (sender is UIApplication app)
             {
-                // Services are refreshed on every view activation while _firstTime is false.
-                if (!_firstTime)
+                // Services receive the application on the first view activation only.
+                if (_firstTime)
                 {
                     _di.RevitService(app);
+                    _firstTime = false;
                 }
             }
             return;

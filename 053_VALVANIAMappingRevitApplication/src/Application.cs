@@ -20,7 +20,7 @@ namespace VALVANIA.Mapping.Revit.Application
     public class Application : IExternalApplication
     {
         private readonly ServiceModule _di = ServiceModule.GetInstance();
-        private readonly bool _firstTime = true;
+        private bool _firstTime = true;
 
         public Result OnShutdown(UIControlledApplication application)
         {
@@ -77,11 +77,11 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             var uiApp = sender as UIApplication;
 
-            // The field is never set to false, so every view activation passes the application on
-            // again.
+            // Only the first view activation passes the application on; the field is then cleared.
             if (_firstTime && uiApp != null)
             {
                 _di.RevitService(uiApp);
+                _firstTime = false;
             }
         }
 

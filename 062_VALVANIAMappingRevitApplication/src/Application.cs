@@ -18,8 +18,8 @@ namespace VALVANIA.Mapping.Revit.Application
     [Regeneration(RegenerationOption.Manual)]
     public class Application : IExternalApplication
     {
-        private readonly ServiceModule _di;
-        private readonly bool _firstTime;
+        private readonly ServiceModule _di = ServiceModule.GetInstance();
+        private bool _firstTime = true;
         public Result OnStartup(UIControlledApplication application)
         {
             Result result;
@@ -75,6 +75,7 @@ namespace VALVANIA.Mapping.Revit.Application
                 return;
             }
             _di.RevitService(uiApplication);
+            _firstTime = false;
         }
         /// <summary>
         /// Every host language other than Russian maps to English.

@@ -113,11 +113,14 @@ public class Application : IExternalApplication
     /// <param name="args">Параметры события</param>
     private void OnApplication_ViewActivated(object sender, AppEvents.ViewActivatedEventArgs args)
     {
-        // Every activated view hands the current UI application to the services.
+        // Only the first activated view hands the UI application to the services.
         if (_firstTime)
         {
             if (sender is UIApplication uiapp)
+            {
                 _di.RevitService(uiapp);
+                _firstTime = false;
+            }
         }
     }
 
@@ -144,7 +147,7 @@ public class Application : IExternalApplication
     /// <summary>
     ///     Определения необходимости выполнять процедуру первого запуска
     /// </summary>
-    private readonly bool _firstTime;
+    private bool _firstTime;
 
     /// <summary>
     ///     Модуль инициализации и разрешения зависимостей
