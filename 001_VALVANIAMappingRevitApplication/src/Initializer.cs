@@ -34,7 +34,7 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             // Must run before CreateRibbonPanels, which reads _tabName and _ribbonCreatorService;
             // a null name throws before any service is touched.
-            _tabName = tabName ?? throw new ArgumentNullException("_tabName");
+            _tabName = tabName ?? throw new ArgumentNullException("tabName");
             IMessageServise messageService = _di.MessageService(uiControlledApplication.MainWindowHandle);
             Language currentLanguage = GetRevitLanguage(uiControlledApplication.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(currentLanguage);

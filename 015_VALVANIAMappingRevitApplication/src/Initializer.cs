@@ -24,7 +24,7 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             // The tab name is stored before anything else, because CreateDocumentationPanel reads
             // it later. A null name throws before any service is touched.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             var messageService = _di.MessageService(application.MainWindowHandle);
             var lang = GetRevitLanguage(application.ControlledApplication.Language);

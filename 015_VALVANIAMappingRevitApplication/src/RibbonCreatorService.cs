@@ -46,7 +46,7 @@ namespace VALVANIA.Mapping.Revit.Application
             }
         }
 
-        private void CreateRibbonPanelDocumentation(string tabName)
+        internal void CreateRibbonPanelDocumentation(string tabName)
         {
             // Matches the panel by either its English or its Russian name, so an existing panel is
             // reused whatever language it was created in.

@@ -26,7 +26,7 @@ namespace VALVANIA.Mapping.Revit.Application
         public static Result OnStartup(UIControlledApplication application, string tabName)
         {
             // A null tab name throws before any service is touched; an empty name is accepted.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             IMessageServise messageService = _di.MessageService(application.MainWindowHandle);
             Language language = GetRevitLanguage(application.ControlledApplication.Language);

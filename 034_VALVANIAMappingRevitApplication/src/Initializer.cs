@@ -32,7 +32,7 @@ namespace VALVANIA.Mapping.Revit.Application
         public static Autodesk.Revit.UI.Result OnStartup(string tabName, UIControlledApplication application)
         {
             // A null tab name is rejected before any service or ribbon work starts.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
             var messageServise = _di.MessageService(application.MainWindowHandle);
             var locLanguage = GetRevitLanguage(application.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(locLanguage);

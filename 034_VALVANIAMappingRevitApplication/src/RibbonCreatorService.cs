@@ -42,7 +42,7 @@ namespace VALVANIA.Mapping.Revit.Application
             }
         }
 
-        private void CreateRibbonPanelDocumentation(string tabName)
+        internal void CreateRibbonPanelDocumentation(string tabName)
         {
             // Matches the panel by either of two fixed titles so a panel created under another UI
             // language is reused rather than duplicated.

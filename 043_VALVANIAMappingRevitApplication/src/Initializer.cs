@@ -47,7 +47,7 @@ namespace VALVANIA.Mapping.Revit.Application
         /// </summary>
         public static Result OnStartup(string tabName, UIControlledApplication application)
         {
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             IMessageServise m = _di.MessageService(application.MainWindowHandle);
             Language language = GetRevitLanguage(application.ControlledApplication.Language);

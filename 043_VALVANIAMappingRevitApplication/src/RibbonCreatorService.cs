@@ -40,7 +40,7 @@ namespace VALVANIA.Mapping.Revit.Application
             }
         }
 
-        private void CreateRibbonPanelDocumentation(string ribbonPanelName)
+        internal void CreateRibbonPanelDocumentation(string ribbonPanelName)
         {
             // An existing panel named in English or Russian is reused so a second documentation
             // panel is not created on the same tab.

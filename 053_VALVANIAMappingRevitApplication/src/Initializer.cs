@@ -25,7 +25,7 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             // The tab name is required; a null name throws before any service or ribbon work
             // starts.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
             IMessageServise messageService = _di.MessageService(application.MainWindowHandle);
 

@@ -33,7 +33,7 @@ namespace VALVANIA.Mapping.Revit.Application
             };
         }
 
-        private void CreateRibbonPanelDocumentation(string ribbonTabName)
+        internal void CreateRibbonPanelDocumentation(string ribbonTabName)
         {
             // Matches the panel by either its English or Russian name so an existing Documentation
             // panel is reused whatever the interface language.

@@ -31,7 +31,7 @@ namespace VALVANIA.Mapping.Revit.Application
         public static Result OnStartup(UIControlledApplication application, string tabName)
         {
             // A null tab name throws before any service, tab or handler is set up.
-            _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+            _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
             IMessageServise message = _di.MessageService(application.MainWindowHandle);
             Language revitLanguage = GetRevitLanguage(application.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(revitLanguage);

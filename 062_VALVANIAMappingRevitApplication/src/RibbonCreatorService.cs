@@ -23,7 +23,7 @@ internal class RibbonCreatorService {
 	private readonly Dictionary<string, RibbonButton> _buttons;
 	private RibbonPanel _ribbonPanelDocumentation;
 
-	private void CreateRibbonPanelDocumentation(string tabName) {
+	internal void CreateRibbonPanelDocumentation(string tabName) {
 		// The panel is matched by its English or Russian title, so a panel created under either
 		// language is reused instead of a duplicate being added to the tab.
 		_ribbonPanelDocumentation = _application.GetRibbonPanels(tabName)

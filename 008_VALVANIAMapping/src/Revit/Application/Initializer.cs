@@ -50,7 +50,7 @@ public static class Initializer
     public static Result Initialize(string tabName, UIControlledApplication app)
     {
         // Название вкладки
-        _tabName = tabName ?? throw new ArgumentNullException(nameof(_tabName));
+        _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
         // Setup the message service
         IMessageServise? messageService = _di.MessageService(app.MainWindowHandle);

@@ -22,7 +22,7 @@ class RibbonCreatorService
     private readonly Dictionary<string, RibbonButton> _buttons;
 
 
-    private void CreateRibbonPanelDocumentation(string tabName)
+    internal void CreateRibbonPanelDocumentation(string tabName)
     {
         // An existing panel is reused whether the ribbon shows it in English or Russian, so no
         // duplicate Documentation panel appears.
