@@ -231,13 +231,12 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
 
         private void OrderByVALVANIA()
         {
-            IEnumerable<string> names = _mappingCollection.Select(c => c.VALVANIAParameter.Name);
-            // Order is first by IsOn (false before true), then by name; names are compared only to
+            // Order is first by IsOn (false before true), then by name; the rows are compared to
             // decide whether the list is already in that order. Example: rows (on "A", off "B")
             // become (off "B", on "A").
-            IEnumerable<string> orderedNames = _mappingCollection.OrderBy(c => c.IsOn).ThenBy(c => c.VALVANIAParameter.Name).Select(c => c.VALVANIAParameter.Name);
+            IEnumerable<IMappingControl> orderedRows = _mappingCollection.OrderBy(c => c.IsOn).ThenBy(c => c.VALVANIAParameter.Name);
 
-            if (!names.SequenceEqual(orderedNames))
+            if (!_mappingCollection.SequenceEqual(orderedRows))
             {
                 MappingCollection = new ObservableCollection<IMappingControl>(_mappingCollection.OrderBy(c => c.IsOn).ThenBy(c => c.VALVANIAParameter.Name));
             }
@@ -250,11 +249,10 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
 
         private void OrderByCustom()
         {
-            IEnumerable<string> names = _mappingCollection.Select(c => c.VALVANIAParameter.Name);
             // Same toggle as the IsOn sort but grouped by IsSaved.
-            IEnumerable<string> orderedNames = _mappingCollection.OrderBy(c => c.IsSaved).ThenBy(c => c.VALVANIAParameter.Name).Select(c => c.VALVANIAParameter.Name);
+            IEnumerable<IMappingControl> orderedRows = _mappingCollection.OrderBy(c => c.IsSaved).ThenBy(c => c.VALVANIAParameter.Name);
 
-            if (!names.SequenceEqual(orderedNames))
+            if (!_mappingCollection.SequenceEqual(orderedRows))
             {
                 MappingCollection = new ObservableCollection<IMappingControl>(_mappingCollection.OrderBy(c => c.IsSaved).ThenBy(c => c.VALVANIAParameter.Name));
             }
