@@ -81,7 +81,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 					// Any exception, including one thrown during Start, Commit or by
 					// EventBeforeCompleted, rolls back a started transaction and is reported
 					// instead of rethrown.
-					if (transaction.HasStarted()) transaction.RollBack();
+					if (transaction.HasStarted() && !transaction.HasEnded()) transaction.RollBack();
 					EventException?.Invoke(this, ex);
 				}
 			}

@@ -167,8 +167,9 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         {
             exception = ex;
             // Rolls back before raising onAbort so handlers see the document with the failed work
-            // already undone.
-            transaction.RollBack();
+            // already undone; a transaction that never started or already ended has nothing to undo.
+            if (transaction.HasStarted() && !transaction.HasEnded())
+                transaction.RollBack();
             this.onAbort?.Invoke(this, exception);
         }
 

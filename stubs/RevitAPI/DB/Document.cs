@@ -332,6 +332,7 @@ namespace Autodesk.Revit.DB
         private readonly string _name;
         private FailureHandlingOptions _options = new FailureHandlingOptions();
         private bool _started;
+        private bool _ended;
         internal readonly List<Action> Undo = new List<Action>();
 
         public Transaction(Document document, string name)
@@ -372,7 +373,9 @@ namespace Autodesk.Revit.DB
             Close();
         }
 
-        public bool HasStarted() => _started;
+        public bool HasStarted() => _started || _ended;
+
+        public bool HasEnded() => _ended;
 
         public FailureHandlingOptions GetFailureHandlingOptions() => _options;
 
@@ -386,6 +389,7 @@ namespace Autodesk.Revit.DB
         private void Close()
         {
             _started = false;
+            _ended = true;
             Undo.Clear();
             _document.OpenTransaction = null;
             _document.ChangeLog.Clear();

@@ -47,7 +47,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
                 {
                     // A transaction that never started, or that rolled back itself, has nothing
                     // left to undo.
-                    if (transaction.HasStarted())
+                    if (transaction.HasStarted() && !transaction.HasEnded())
                         transaction.RollBack();
 
                     ExceptionEvent?.Invoke(this, ex);
