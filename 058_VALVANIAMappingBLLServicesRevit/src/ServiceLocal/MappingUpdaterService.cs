@@ -26,9 +26,9 @@ internal class MappingUpdaterService : BaseRevit
 
     /// <summary>
     /// Registers the MappingUpdater if needed, removes its existing triggers
-    /// and adds a trigger for every element type and its instance categories.
+    /// and adds a trigger for every watched parameter and its categories.
     /// </summary>
-    /// <param name="categoriesElementTypeFromCategoriesInstance">Element types mapped to the categories of their instances.</param>
+    /// <param name="categoriesElementTypeFromCategoriesInstance">Ids of the watched (shared) parameters mapped to the categories whose elements carry them.</param>
     internal void UpdateTriggers(Dictionary<ElementId, IEnumerable<ElementId>> categoriesElementTypeFromCategoriesInstance)
     {
         try
@@ -44,7 +44,7 @@ internal class MappingUpdaterService : BaseRevit
 
             foreach (KeyValuePair<ElementId, IEnumerable<ElementId>> keyValuePair in categoriesElementTypeFromCategoriesInstance)
             {
-                // One change type per key, taken from the element type's id; an empty map leaves
+                // One change type per key, taken from the parameter's id; an empty map leaves
                 // the updater registered with no triggers.
                 ChangeType changeType = Element.GetChangeTypeParameter(keyValuePair.Key);
                 ElementMulticategoryFilter elementMulticategoryFilter = new(keyValuePair.Value.ToList());
