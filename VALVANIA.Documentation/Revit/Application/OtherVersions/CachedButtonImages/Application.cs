@@ -38,21 +38,19 @@ public class Application : IExternalApplication
         {
         }
 
-        RibbonCreatorService rbbnLoader;
+        RibbonCreatorService ribbonCreatorService;
 
         try
         {
-            rbbnLoader = new RibbonCreatorService(application, _di.EventAggregator);
+            ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
 
-            rbbnLoader.InsertRibbons(tabName);
+            ribbonCreatorService.InsertRibbons(tabName);
         }
         catch (Exception ex)
         {
-            var exx = ex;
-
             // The localized message is the outer exception, and the original error is kept as its
             // inner exception.
-            var ex1 = new Exception(Resx.Translation.ErroPluginPanelsCanNotCreated, exx);
+            var ex1 = new Exception(Resx.Translation.ErroPluginPanelsCanNotCreated, ex);
 
             _di.EventAggregator.ThrowException(this, ex1);
 
@@ -121,9 +119,7 @@ public static class Initializer
     {
         var language = GetLanguageByName(languageName);
 
-        var x = _di.EventAggregator;
-
-        x.LangugeSelected(typeof(Initializer), language);
+        _di.EventAggregator.LangugeSelected(typeof(Initializer), language);
     }
 
     private static Language GetLanguageByName(string name)
@@ -188,9 +184,7 @@ public static class Initializer
         }
         catch (Exception ex)
         {
-            var exx = ex;
-
-            var ex1 = new Exception(Resx.Translation.ErroPluginPanelsCanNotCreated, exx);
+            var ex1 = new Exception(Resx.Translation.ErroPluginPanelsCanNotCreated, ex);
 
             _di.EventAggregator.ThrowException("Initializer", ex1);
         }

@@ -55,8 +55,8 @@ namespace VALVANIA.Documentation.Revit.Application
                 _ribbonPanelDocumentation = _application.CreateRibbonPanel(ribbonTabName, Translation.RevitRibbonPanelNameDocumentation);
             }
 
-            PushButtonData ?buttonDataCollectSchedule = null;
-            PushButton ?buttonCollectSchedule = null;
+            PushButtonData ?pushButtonData = null;
+            PushButton ?pushButton = null;
             PulldownButtonData ?buttonDataSchedule = null;
             PulldownButton ?buttonSchedule = null;
 
@@ -86,37 +86,37 @@ namespace VALVANIA.Documentation.Revit.Application
             if (buttonSchedule is not null)
             {
                 idButton = "valvania.documentation.schedule.PlaceOnSheet";
-                buttonDataCollectSchedule = CreateButton<PlaceOnSheetCommand, RibbonButtonAvailability>(
+                pushButtonData = CreateButton<PlaceOnSheetCommand, RibbonButtonAvailability>(
                     idButton,
                     Translation.RevitButtonNamePlaceOnSheet,
                     Translation.RevitButtonTooltipPlaceOnSheet,
                     idButton);
 
-                if (buttonDataCollectSchedule is not null)
+                if (pushButtonData is not null)
                 {
-                    buttonCollectSchedule = buttonSchedule.AddPushButton(buttonDataCollectSchedule);
+                    pushButton = buttonSchedule.AddPushButton(pushButtonData);
                 }
 
-                if (buttonCollectSchedule is not null)
+                if (pushButton is not null)
                 {
-                    _buttons.Add(idButton, buttonCollectSchedule);
+                    _buttons.Add(idButton, pushButton);
                 }
 
                 idButton = "valvania.documentation.schedule.CollectSchedule";
-                buttonDataCollectSchedule = CreateButton<CollectMainScheduleCommand, RibbonButtonAvailability>(
+                pushButtonData = CreateButton<CollectMainScheduleCommand, RibbonButtonAvailability>(
                     idButton,
                     Translation.RevitButtonNameCollectSchedule,
                     Translation.RevitButtonTooltipCollectSchedule,
                     idButton);
 
-                if (buttonDataCollectSchedule is not null)
+                if (pushButtonData is not null)
                 {
-                    buttonCollectSchedule = buttonSchedule.AddPushButton(buttonDataCollectSchedule);
+                    pushButton = buttonSchedule.AddPushButton(pushButtonData);
                 }
 
-                if (buttonCollectSchedule is not null)
+                if (pushButton is not null)
                 {
-                    _buttons.Add(idButton, buttonCollectSchedule);
+                    _buttons.Add(idButton, pushButton);
                 }
             }
         }
@@ -134,8 +134,8 @@ namespace VALVANIA.Documentation.Revit.Application
             // button that was never added) then skips only that button, not the rest.
             try
             {
-                ((RibbonItem)_buttons["valvania.documentation.schedule"]).ItemText = Translation.RevitButtonNameSchedule;
-                ((RibbonItem)_buttons["valvania.documentation.schedule"]).ToolTip = Translation.RevitButtonTooltipSchedule;
+                _buttons["valvania.documentation.schedule"].ItemText = Translation.RevitButtonNameSchedule;
+                _buttons["valvania.documentation.schedule"].ToolTip = Translation.RevitButtonTooltipSchedule;
             }
             catch (Exception)
             {
@@ -143,8 +143,8 @@ namespace VALVANIA.Documentation.Revit.Application
 
             try
             {
-                ((RibbonItem)_buttons["valvania.documentation.schedule.PlaceOnSheet"]).ItemText = Translation.RevitButtonNamePlaceOnSheet;
-                ((RibbonItem)_buttons["valvania.documentation.schedule.PlaceOnSheet"]).ToolTip = Translation.RevitButtonTooltipPlaceOnSheet;
+                _buttons["valvania.documentation.schedule.PlaceOnSheet"].ItemText = Translation.RevitButtonNamePlaceOnSheet;
+                _buttons["valvania.documentation.schedule.PlaceOnSheet"].ToolTip = Translation.RevitButtonTooltipPlaceOnSheet;
             }
             catch (Exception)
             {
@@ -152,8 +152,8 @@ namespace VALVANIA.Documentation.Revit.Application
 
             try
             {
-                ((RibbonItem)_buttons["valvania.documentation.schedule.CollectSchedule"]).ItemText = Translation.RevitButtonNameCollectSchedule;
-                ((RibbonItem)_buttons["valvania.documentation.schedule.CollectSchedule"]).ToolTip = Translation.RevitButtonTooltipCollectSchedule;
+                _buttons["valvania.documentation.schedule.CollectSchedule"].ItemText = Translation.RevitButtonNameCollectSchedule;
+                _buttons["valvania.documentation.schedule.CollectSchedule"].ToolTip = Translation.RevitButtonTooltipCollectSchedule;
             }
             catch (Exception)
             {

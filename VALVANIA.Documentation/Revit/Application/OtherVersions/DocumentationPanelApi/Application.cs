@@ -17,8 +17,8 @@ namespace VALVANIA.Documentation.Revit.Application
 
 		public Result OnStartup(UIControlledApplication uiControlledApplication)
 		{
-			string message = "VALVANIA Test";
-			var messageBus = _di.MessageService(uiControlledApplication.MainWindowHandle);
+			string tabName = "VALVANIA Test";
+			var messageService = _di.MessageService(uiControlledApplication.MainWindowHandle);
 			Language language = GetRevitLanguage(uiControlledApplication.ControlledApplication.Language);
 			_di.LocalizationService.SetLanguage(language);
 
@@ -26,7 +26,7 @@ namespace VALVANIA.Documentation.Revit.Application
 			// swallowed so panels can still be added to the existing tab.
 			try
 			{
-				uiControlledApplication.CreateRibbonTab(message);
+				uiControlledApplication.CreateRibbonTab(tabName);
 			}
 			catch (Exception)
 			{
@@ -37,7 +37,7 @@ namespace VALVANIA.Documentation.Revit.Application
 			try
 			{
 				var ribbonCreatorService = new RibbonCreatorService(uiControlledApplication, _di.EventAggregator);
-				ribbonCreatorService.InsertRibbons(message);
+				ribbonCreatorService.InsertRibbons(tabName);
 			}
 			catch (Exception innerException)
 			{
@@ -93,7 +93,7 @@ namespace VALVANIA.Documentation.Revit.Application
 		public static Result OnStartup(string tabName, UIControlledApplication uiControlledApplication)
 		{
 			_tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
-			var messageBus = _di.MessageService(uiControlledApplication.MainWindowHandle);
+			var messageService = _di.MessageService(uiControlledApplication.MainWindowHandle);
 			Language language = GetRevitLanguage(uiControlledApplication.ControlledApplication.Language);
 			_di.LocalizationService.SetLanguage(language);
 

@@ -60,16 +60,16 @@ public class Application : IExternalApplication
 
     public Result OnShutdown(UIControlledApplication application)
     {
-        Result panelsResult = Result.Succeeded;
+        Result result = Result.Succeeded;
 
         // Task.Run moves the close onto the thread pool, and .Result blocks shutdown until it
         // ends. A thrown error comes back wrapped in AggregateException.
         if (!Task.Run(_di.CloseApplication).Result)
         {
-            panelsResult = Result.Failed;
+            result = Result.Failed;
         }
 
-        return panelsResult;
+        return result;
     }
 
     public void OnApplication_ViewActivated(object sender, Autodesk.Revit.UI.Events.ViewActivatedEventArgs e)

@@ -38,7 +38,7 @@ namespace VALVANIA.Documentation.Revit.Application
         public Result OnStartup(UIControlledApplication application)
         {
             // The same fixed name is used both to create the tab and to insert panels into it.
-            const string governmentTabDecode = "VALVANIA Test";
+            const string tabName = "VALVANIA Test";
             var messageService = _di.MessageService(application.MainWindowHandle);
 
             // Only a Russian host maps to Russian; all other languages use English.
@@ -49,9 +49,9 @@ namespace VALVANIA.Documentation.Revit.Application
             // startup returns Failed without subscribing to view activation.
             try
             {
-                application.CreateRibbonTab(governmentTabDecode);
+                application.CreateRibbonTab(tabName);
                 RibbonCreatorService ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
-                ribbonCreatorService.InsertRibbons(governmentTabDecode);
+                ribbonCreatorService.InsertRibbons(tabName);
             }
             catch (Exception ex)
             {

@@ -31,22 +31,22 @@ namespace VALVANIA.Documentation.Revit.Application
         /// created, the error goes to the event aggregator, Failed is returned and no view handler
         /// is attached.
         /// </summary>
-        public static Result InitializeApplication(UIControlledApplication e, string tabName)
+        public static Result InitializeApplication(UIControlledApplication application, string tabName)
         {
             _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
-            _di.MessageService(e.MainWindowHandle);
+            _di.MessageService(application.MainWindowHandle);
 
             // Only a Russian host maps to Russian; every other host language falls back to
             // English.
-            var language = GetRevitLanguage(e.ControlledApplication.Language);
+            var language = GetRevitLanguage(application.ControlledApplication.Language);
             // The language is set before the ribbon is built so that translated captions are used.
             _di.LocalizationService.SetLanguage(language);
 
             try
             {
-                _ribbonCreatorService = new RibbonCreatorService(e, _di.EventAggregator);
-                e.CreateRibbonTab(_tabName);
+                _ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
+                application.CreateRibbonTab(_tabName);
             }
             catch (Exception ex)
             {
@@ -56,7 +56,7 @@ namespace VALVANIA.Documentation.Revit.Application
                 return Result.Failed;
             }
 
-            e.ViewActivated += OnApplication_ViewActivated;
+            application.ViewActivated += OnApplication_ViewActivated;
 
             return Result.Succeeded;
         }

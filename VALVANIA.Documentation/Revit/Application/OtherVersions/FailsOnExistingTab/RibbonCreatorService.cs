@@ -112,13 +112,13 @@ namespace VALVANIA.Documentation.Revit.Application
         private ImageSource GetImageResource(string name)
         {
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
-            string text = executingAssembly.GetName().Name;
-            Stream manifestResourceStream = executingAssembly.GetManifestResourceStream(text?.Remove(text.Length - 5) + ".Resources.Images.ButtonImages." + name);
+            string assemblyName = executingAssembly.GetName().Name;
+            Stream manifestResourceStream = executingAssembly.GetManifestResourceStream(assemblyName?.Remove(assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + name);
             // A missing resource stops setup with an exception rather than leaving a button
             // without an icon.
             if (manifestResourceStream == null)
             {
-                throw new Exception(text?.Remove(text.Length - 5) + ".Resources.Images.ButtonImages." + name + " not found");
+                throw new Exception(assemblyName?.Remove(assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + name + " not found");
             }
             return BitmapFrame.Create(manifestResourceStream);
         }

@@ -219,7 +219,7 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             // The button loads T1 from the assembly file that holds it, which need not be this
             // assembly. AvailabilityClassName is looked up by name in that same assembly.
-            PushButtonData pbCore = new(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
+            PushButtonData pushButtonData = new(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
             {
                 ToolTip = buttonToolTip,
                 AvailabilityClassName = typeof(T2).FullName,
@@ -227,7 +227,7 @@ namespace VALVANIA.Documentation.Revit.Application
                 Image = GetImageResource(string.Concat(imageName, "_mini.png"))
             };
 
-            return pbCore;
+            return pushButtonData;
         }
 
         /// <summary>

@@ -152,9 +152,7 @@ namespace VALVANIA.Documentation.Revit.Application
             item.LargeImage = GetImageResource(imageName + ".png");
             item.Image = GetImageResource(imageName + "_mini.png");
 
-            PulldownButtonData pulldownButtonData = item;
-
-            return pulldownButtonData;
+            return item;
         }
 
         /// <summary>

@@ -38,25 +38,25 @@ namespace VALVANIA.Documentation.Revit.Application
             // in the other interface language does not add a second panel.
             _ribbonPanelDocumentation = _application.GetRibbonPanels(tabName).FirstOrDefault(p => p.Name == "Documentation" || p.Name == "Документация");
             _ribbonPanelDocumentation ??= _application.CreateRibbonPanel(tabName, Translation.RevitRibbonPanelNameDocumentation);
-            const string commandName = "valvania.documentation.schedule";
+            const string scheduleId = "valvania.documentation.schedule";
 
-            var pullDownButtonData = CreatePullDownButton(commandName, Translation.RevitButtonNameSchedule, Translation.RevitButtonTooltipSchedule, commandName);
+            var pullDownButtonData = CreatePullDownButton(scheduleId, Translation.RevitButtonNameSchedule, Translation.RevitButtonTooltipSchedule, scheduleId);
 
             // If the panel does not return a pull-down, no buttons are added and the dictionary
             // stays empty, so later enable and translation calls do nothing.
             if (_ribbonPanelDocumentation.AddItem(pullDownButtonData) is not PulldownButton pulldownButton) return;
             // The dictionary key must match the literal keys in UpdateTranslation; Add throws on a
             // duplicate key, so this method must run only once per instance.
-            _buttons.Add(commandName, pulldownButton);
+            _buttons.Add(scheduleId, pulldownButton);
 
             // Child ids are derived from the parent id, e.g.
             // "valvania.documentation.schedule.PlaceOnSheet", and double as their icon names.
-            var placeOnSheetId = commandName + ".PlaceOnSheet";
+            var placeOnSheetId = scheduleId + ".PlaceOnSheet";
             var placeOnSheetButtonData = CreateButton<PlaceOnSheetCommand, RibbonButtonAvailability>(placeOnSheetId, Translation.RevitButtonNamePlaceOnSheet, Translation.RevitButtonTooltipPlaceOnSheet, placeOnSheetId);
             var placeOnSheetButton = pulldownButton.AddPushButton(placeOnSheetButtonData);
             if (placeOnSheetButton is not null) _buttons.Add(placeOnSheetId, placeOnSheetButton);
 
-            var collectId = commandName + ".CollectSchedule";
+            var collectId = scheduleId + ".CollectSchedule";
             var collectButtonData = CreateButton<CollectMainScheduleCommand, RibbonButtonAvailability>(collectId, Translation.RevitButtonNameCollectSchedule, Translation.RevitButtonTooltipCollectSchedule, collectId);
             var collectButton = pulldownButton.AddPushButton(collectButtonData);
             if (collectButton is not null) _buttons.Add(collectId, collectButton);
@@ -130,15 +130,15 @@ namespace VALVANIA.Documentation.Revit.Application
             foreach (var button in _buttons) button.Value.Enabled = canUse;
         }
 
-        private PulldownButtonData? CreatePullDownButton(string panelName, string panelText, string panelTooltip, string icon)
+        private PulldownButtonData? CreatePullDownButton(string idButton, string buttonName, string buttonToolTip, string imageName)
         {
-            var panelPlaceOnSheetPullDown = new PulldownButtonData(panelName, panelText)
+            var pullDownButtonData = new PulldownButtonData(idButton, buttonName)
             {
-                ToolTip = panelTooltip,
-                LargeImage = GetImageResource(icon + ".png"),
-                Image = GetImageResource(icon + "_mini.png")
+                ToolTip = buttonToolTip,
+                LargeImage = GetImageResource(imageName + ".png"),
+                Image = GetImageResource(imageName + "_mini.png")
             };
-            return panelPlaceOnSheetPullDown;
+            return pullDownButtonData;
         }
 
         private ImageSource GetImageResource(string name)
