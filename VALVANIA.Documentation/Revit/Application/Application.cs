@@ -73,8 +73,7 @@ namespace VALVANIA.Documentation.Revit.Application
         private Language GetRevitLanguage(Autodesk.Revit.ApplicationServices.LanguageType languageRevit)
         {
             // Only Russian maps to Russian. Every other Revit interface language falls back to English.
-            Language currentLanguage = Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Russian : Language.English;
-            return currentLanguage;
+            return Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Russian : Language.English;
         }
         /// <summary>
         /// Метод для для обработки события изменения вида доступного в Application

@@ -85,8 +85,7 @@ namespace VALVANIA.Documentation.Revit.Application
         /// <returns>Language</returns>
         private static Language GetRevitLanguage(Autodesk.Revit.ApplicationServices.LanguageType languageRevit)
         {
-            Language currentLanguage = Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Russian : Language.English;
-            return currentLanguage;
+            return Autodesk.Revit.ApplicationServices.LanguageType.Russian == languageRevit ? Language.Russian : Language.English;
         }
         /// <summary>
         /// Метод для для обработки события изменения вида доступного в Application

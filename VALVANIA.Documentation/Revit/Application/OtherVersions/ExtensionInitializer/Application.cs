@@ -86,12 +86,10 @@ public class Application : IExternalApplication
     private Language GetRevitLanguage(LanguageType languageType)
     {
         // Every host language other than Russian, including unknown values, maps to English.
-        Language language = languageType switch
+        return languageType switch
         {
             LanguageType.Russian => Language.Russian,
             _ => Language.English
         };
-
-        return language;
     }
 }

@@ -101,13 +101,11 @@ public static class Initializer
 
     private static Language GetRevitLanguage(LanguageType languageType)
     {
-        Language language = languageType switch
+        return languageType switch
         {
             LanguageType.Russian => Language.Russian,
             _ => Language.English
         };
-
-        return language;
     }
 
     private static Language GetLanguageByName(string languageName)
