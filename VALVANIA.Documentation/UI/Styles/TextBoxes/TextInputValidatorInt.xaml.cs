@@ -14,7 +14,7 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         private void TextBoxNumbers(object sender, TextCompositionEventArgs e)
         {
             if (!(sender is TextBox textBox)) return;
-            e.Handled = IsCharAllowed(textBox.Text, e.Text, textBox.SelectionStart, textBox.SelectionLength);
+            e.Handled = IsCharRejected(textBox.Text, e.Text, textBox.SelectionStart, textBox.SelectionLength);
         }
 
         private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -27,12 +27,12 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         {
             if (!(sender is TextBox textBox)) return;
             // Pastes with no string form are always cancelled.
-            var item = e.DataObject.GetDataPresent(typeof(string));
-            if (item)
+            var hasText = e.DataObject.GetDataPresent(typeof(string));
+            if (hasText)
             {
                 var value = (string)e.DataObject.GetData(typeof(string));
-                var isText = IsTextAllowed(textBox.Text, value, textBox.SelectionStart, textBox.SelectionLength);
-                if (isText) e.CancelCommand();
+                var isRejected = IsTextRejected(textBox.Text, value, textBox.SelectionStart, textBox.SelectionLength);
+                if (isRejected) e.CancelCommand();
             }
             else
             {
@@ -43,7 +43,7 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         /// <summary>
         /// Returns true to reject the input, not to accept it.
         /// </summary>
-        private bool IsCharAllowed(string target, string input, int replaceIndex, int replaceLength)
+        private bool IsCharRejected(string target, string input, int replaceIndex, int replaceLength)
         {
             // no separators
             if (input == "." || input == ",") return true;
@@ -59,27 +59,27 @@ namespace VALVANIA.Documentation.UI.Styles.TextBoxes
         /// Returns true to cancel the paste. It checks one character at a time, so the paste is
         /// rejected at the first character that fails.
         /// </summary>
-        private bool IsTextAllowed(string target, string input, int replaceIndex, int replaceLength)
+        private bool IsTextRejected(string target, string input, int replaceIndex, int replaceLength)
         {
             if (input.Length == 0) return false;
             var c = input[0];
-            var strAssembly = c.ToString();
-            if (IsCharAllowed(target, strAssembly, replaceIndex, replaceLength)) return true;
+            var symbol = c.ToString();
+            if (IsCharRejected(target, symbol, replaceIndex, replaceLength)) return true;
 
             // Only the first character replaces the selection. Later characters are inserted with
             // a replace length of 0 because the selection is already gone.
             target = target.Remove(replaceIndex, replaceLength);
-            target = target.Insert(replaceIndex, strAssembly);
+            target = target.Insert(replaceIndex, symbol);
             replaceIndex++;
 
             var i = 1;
             while (i < input.Length)
             {
                 c = input[i];
-                strAssembly = c.ToString();
-                if (IsCharAllowed(target, strAssembly, replaceIndex, 0)) return true;
+                symbol = c.ToString();
+                if (IsCharRejected(target, symbol, replaceIndex, 0)) return true;
 
-                target = target.Insert(replaceIndex, strAssembly);
+                target = target.Insert(replaceIndex, symbol);
                 replaceIndex++;
 
                 i++;
