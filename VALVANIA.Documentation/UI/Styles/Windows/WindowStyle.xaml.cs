@@ -12,13 +12,13 @@ namespace VALVANIA.Documentation.UI.Styles.Windows
         private bool _contentLoaded;
         private static nint[] ICustomMarshalerReadOnlyPermissionSetEnumerator;
 
-        private static void GetIntArrayHebrewNumberParsingContext(ref int d, ref int e, ref int f, object g)
+        private static void MinimizeWindow(ref int d, ref int e, ref int f, object g)
         {
             ((Window)((FrameworkElement)g).TemplatedParent).WindowState = WindowState.Minimized;
             e = 0;
         }
 
-        private static void IDLFLAGFLCIDAddNamedPermissionSet(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
+        private static void StyleConnectCheckId(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
         {
             int l = i;
             g = l;
@@ -29,12 +29,12 @@ namespace VALVANIA.Documentation.UI.Styles.Windows
             d = n;
         }
 
-        private static void IsPositiveInfinityReadOnlyArrayList(ref int d, ref int e, ref int f, ref Window g, ref Button h, ref bool i, object j)
+        private static void StateChangedExit(ref int d, ref int e, ref int f, ref Window g, ref Button h, ref bool i, object j)
         {
             e = 0;
         }
 
-        private static void ResolveAsmEventAdminTools(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
+        private static void InitializeComponentCheckLoaded(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
         {
             bool j = i._contentLoaded;
             g = j;
@@ -54,28 +54,28 @@ namespace VALVANIA.Documentation.UI.Styles.Windows
             d = k;
         }
 
-        private static void SystemAuditCallbackObjectHasFlag(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
+        private static void StyleConnectSkip(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
         {
             d = 15;
         }
 
-        private static void FindNameIllogicalCallContext(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
+        private static void StyleConnectAttachCloseClick(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
         {
             ((Button)j).Click += new RoutedEventHandler(k.CloseWndButton_Click);
             d = 15;
         }
 
-        private static void MinResourceFallbackCulture(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
+        private static void InitializeComponentSkip(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
         {
             d = 10;
         }
 
-        private static void GetManagedCategoryGuidgetProviderType(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
+        private static void InitializeComponentExit(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
         {
             e = 0;
         }
 
-        private static void MediaStopoInst(ref int d, ref int e, ref int f, ref Window g, ref Button h, ref bool i, object j)
+        private static void StateChangedUpdateButton(ref int d, ref int e, ref int f, ref Window g, ref Button h, ref bool i, object j)
         {
             // The button's content switches between two values, so it always matches the state the
             // window has just entered.
@@ -83,13 +83,13 @@ namespace VALVANIA.Documentation.UI.Styles.Windows
             e = 0;
         }
 
-        private static void NumberFormatsetInfrastructure(ref int d, ref int e, ref int f, object g)
+        private static void MaxRestoreWindow(ref int d, ref int e, ref int f, object g)
         {
             ((Window)((FrameworkElement)g).TemplatedParent).WindowState = (((Window)((FrameworkElement)g).TemplatedParent).WindowState == WindowState.Normal) ? WindowState.Maximized : WindowState.Normal;
             e = 0;
         }
 
-        private static void PrefixrefThreadStartException(ref int d, ref int e, ref int f, ref Window g, ref Button h, ref bool i, object j)
+        private static void StateChangedFindButton(ref int d, ref int e, ref int f, ref Window g, ref Button h, ref bool i, object j)
         {
             Window k = (Window)j;
             g = k;
@@ -115,30 +115,30 @@ namespace VALVANIA.Documentation.UI.Styles.Windows
             d = n;
         }
 
-        private static void ThreadPoolEnqueueWorkObjectSystemAclAutoInherited(ref int d, ref int e, ref int f, object g)
+        private static void CloseWindow(ref int d, ref int e, ref int f, object g)
         {
             ((Window)((FrameworkElement)g).TemplatedParent).Close();
             e = 0;
         }
 
-        private static void StrongNameSignatureGenerationExgetMillisecond(ref int d, ref int e, ref int f, object g, WindowStyle h)
+        private static void ComponentConnectAttachStateChanged(ref int d, ref int e, ref int f, object g, WindowStyle h)
         {
             ((Window)g).StateChanged += new EventHandler(h.Window_StateChanged);
             e = 1;
         }
 
-        private static void HashtableEnumeratorIsSignature(ref int d, ref int e, ref int f, WindowStyle g)
+        private static void ComponentConnectSetContentLoaded(ref int d, ref int e, ref int f, WindowStyle g)
         {
             g._contentLoaded = true;
             e = 0;
         }
 
-        private static void LdlenFindComponentsByReference(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
+        private static void StyleConnectExit(ref int d, ref int e, ref int f, ref int g, ref int h, int i, object j, WindowStyle k)
         {
             e = 0;
         }
 
-        private static void ISurrogateSelectorSzArray(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
+        private static void InitializeComponentLoad(ref int d, ref int e, ref int f, ref bool g, ref Uri h, WindowStyle i)
         {
             // The flag is set before LoadComponent runs, so any repeated load request sees true
             // and takes the step-8 path.
