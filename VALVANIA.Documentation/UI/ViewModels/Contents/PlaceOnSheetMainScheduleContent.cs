@@ -71,9 +71,9 @@ namespace VALVANIA.Documentation.UI.ViewModels.Contents
             FirstSheet = null;
             // OrderBy is deferred, so the query runs once per collection below. Each list gets its
             // own sorted copy, and the input is enumerated twice.
-            IEnumerable<SheetDTO> newNextCollection = sheets.OrderBy(x => x.Name);
-            FirstSheetCollection = new ObservableCollection<SheetDTO>(newNextCollection);
-            NextSheetCollection = new ObservableCollection<SheetDTO>(newNextCollection);
+            IEnumerable<SheetDTO> sortedSheets = sheets.OrderBy(x => x.Name);
+            FirstSheetCollection = new ObservableCollection<SheetDTO>(sortedSheets);
+            NextSheetCollection = new ObservableCollection<SheetDTO>(sortedSheets);
             if (oldFirstSheet != null)
             {
                 // Match by Name rather than by reference, since the new list may hold different

@@ -90,8 +90,8 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             // Matching is an exact, case-sensitive comparison with the enum name, so any other
             // string selects English.
-            var systemLanguage = GetLanguageByName(name);
-            _di.EventAggregator.LangugeSelected(typeof(Initializer), systemLanguage);
+            var language = GetLanguageByName(name);
+            _di.EventAggregator.LangugeSelected(typeof(Initializer), language);
         }
 
         private static void OnApplication_ViewActivated(object sender, ViewActivatedEventArgs e)

@@ -49,16 +49,16 @@ namespace VALVANIA.Documentation.Revit.Application
         {
             Assembly assembly = typeof(RibbonCreatorService).Assembly;
 
-            string defaultNamespace = assembly.GetName().Name;
+            string assemblyName = assembly.GetName().Name;
 
             // Drops the last five characters of the assembly name, so a name like
             // "X.Application_2019" gives the resource prefix "X.Application". The assembly name
             // must be at least five characters long.
-            Stream stream = assembly.GetManifestResourceStream($"{defaultNamespace?.Remove(defaultNamespace.Length - 5)}.Resources.Images.ButtonImages.{relativePath}");
+            Stream stream = assembly.GetManifestResourceStream($"{assemblyName?.Remove(assemblyName.Length - 5)}.Resources.Images.ButtonImages.{relativePath}");
 
             if (stream == null)
             {
-                string message = $"{defaultNamespace?.Remove(defaultNamespace.Length - 5)}.Resources.Images.ButtonImages.{relativePath} not found";
+                string message = $"{assemblyName?.Remove(assemblyName.Length - 5)}.Resources.Images.ButtonImages.{relativePath} not found";
                 throw new Exception(message);
             }
 
