@@ -18,8 +18,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// the ref parameters. The return value is always null, and state is always left at 95. Any
         /// other parameters that the body never assigns pass through unchanged.
         /// </summary>
-        private static (CellStyleData odiData, CellStyleData kitData)? CreateTextPoprefpopi(ref int state, ref int step, ref int index,
-            ref WorkbookStylesPart stylesPart, ref bool handled, ref (CellStyleData odiData, CellStyleData kitData)? previousStyles, ref (CellStyleData odiData, CellStyleData kitData)? styles, ref Stylesheet stylesheet,
+        private static (CellStyleData HeaderData, CellStyleData ScheduleData)? BuildCellStyles(ref int state, ref int step, ref int index,
+            ref WorkbookStylesPart stylesPart, ref bool handled, ref (CellStyleData HeaderData, CellStyleData ScheduleData)? previousStyles, ref (CellStyleData HeaderData, CellStyleData ScheduleData)? styles, ref Stylesheet stylesheet,
             ref Fonts fonts, ref Fills fills, ref NumberingFormats numberingFormats, ref Borders borders, ref CellFormats cellFormats, ref Font boldFont,
             ref uint boldFontId, ref Font regularFont, ref uint regularFontId, ref Font hiddenFont, ref uint hiddenFontId, ref Fill grayFill, ref uint grayFillId, ref Fill whiteFill,
             ref uint whiteFillId, ref uint integerFormatId, ref uint decimalFormatId, ref Border border, ref Border dottedBorder, ref uint dottedBorderId, ref Border leftMediumBorder, ref uint leftMediumBorderId,
