@@ -25,7 +25,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// Hands back the cell stored in result by an earlier step and clears exitFlag to end the
         /// lookup.
         /// </summary>
-        private static DocumentFormat.OpenXml.Spreadsheet.Cell ReturnFoundCell(ref int nextState, ref int exitFlag, ref int handlerState, ref ExcelService.b closure, ref DocumentFormat.OpenXml.Spreadsheet.Row row, ref bool rowMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell foundCell, ref bool cellMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell result, VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData cellData, ExcelService service, DocumentFormat.OpenXml.Spreadsheet.SheetData sheetData)
+        private static DocumentFormat.OpenXml.Spreadsheet.Cell ReturnFoundCell(ref int nextState, ref int exitFlag, ref int handlerState, ref ExcelService.CellLookupClosure closure, ref DocumentFormat.OpenXml.Spreadsheet.Row row, ref bool rowMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell foundCell, ref bool cellMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell result, VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData cellData, ExcelService service, DocumentFormat.OpenXml.Spreadsheet.SheetData sheetData)
         {
             exitFlag = 0;
             return result;
@@ -166,7 +166,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// Stores the matched cell in result and goes on to step 61. The real output travels
         /// through result, and the default return value is not used.
         /// </summary>
-        private static DocumentFormat.OpenXml.Spreadsheet.Cell KeepFoundCell(ref int nextState, ref int exitFlag, ref int handlerState, ref ExcelService.b closure, ref DocumentFormat.OpenXml.Spreadsheet.Row row, ref bool rowMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell foundCell, ref bool cellMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell result, VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData cellData, ExcelService service, DocumentFormat.OpenXml.Spreadsheet.SheetData sheetData)
+        private static DocumentFormat.OpenXml.Spreadsheet.Cell KeepFoundCell(ref int nextState, ref int exitFlag, ref int handlerState, ref ExcelService.CellLookupClosure closure, ref DocumentFormat.OpenXml.Spreadsheet.Row row, ref bool rowMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell foundCell, ref bool cellMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell result, VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData cellData, ExcelService service, DocumentFormat.OpenXml.Spreadsheet.SheetData sheetData)
         {
             result = foundCell;
             nextState = 61;
@@ -174,14 +174,14 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         }
 
         /// <summary>
-        /// Looks in an existing row for the cell that matches closure.o and picks step 59 when none
-        /// is found or 60 when one is.
+        /// Looks in an existing row for the cell that matches closure.IsRequestedCell and picks step
+        /// 59 when none is found or 60 when one is.
         /// </summary>
-        private static DocumentFormat.OpenXml.Spreadsheet.Cell FindCellInRow(ref int nextState, ref int exitFlag, ref int handlerState, ref ExcelService.b closure, ref DocumentFormat.OpenXml.Spreadsheet.Row row, ref bool rowMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell foundCell, ref bool cellMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell result, VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData cellData, ExcelService service, DocumentFormat.OpenXml.Spreadsheet.SheetData sheetData)
+        private static DocumentFormat.OpenXml.Spreadsheet.Cell FindCellInRow(ref int nextState, ref int exitFlag, ref int handlerState, ref ExcelService.CellLookupClosure closure, ref DocumentFormat.OpenXml.Spreadsheet.Row row, ref bool rowMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell foundCell, ref bool cellMissing, ref DocumentFormat.OpenXml.Spreadsheet.Cell result, VALVANIA.Documentation.BLL.Services.IO.Excels.Datas.CellData cellData, ExcelService service, DocumentFormat.OpenXml.Spreadsheet.SheetData sheetData)
         {
-            // The predicate closure.o runs on parallel worker threads, so it must not change
-            // shared state. FirstOrDefault gives null when no cell in the row matches.
-            foundCell = System.Linq.ParallelEnumerable.FirstOrDefault(System.Linq.ParallelEnumerable.AsParallel(row.Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>()), new System.Func<DocumentFormat.OpenXml.Spreadsheet.Cell, bool>(closure.o));
+            // The predicate closure.IsRequestedCell runs on parallel worker threads, so it must not
+            // change shared state. FirstOrDefault gives null when no cell in the row matches.
+            foundCell = System.Linq.ParallelEnumerable.FirstOrDefault(System.Linq.ParallelEnumerable.AsParallel(row.Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>()), new System.Func<DocumentFormat.OpenXml.Spreadsheet.Cell, bool>(closure.IsRequestedCell));
             // A null match goes to the path that handles a missing cell, so callers never receive
             // a null from this lookup step alone.
             cellMissing = foundCell == null;
