@@ -57,8 +57,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         private void InsertCellWithValue(SheetData sheetData, CellData cellData, string value, CellValues cellValues, uint? id)
         {
             Cell cell = GetCell(sheetData, cellData);
-            bool flag = id.HasValue;
-            if (flag)
+            if (id.HasValue)
             {
                 cell.StyleIndex = id.Value;
             }
@@ -86,7 +85,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             bool rowExists = currentRow != null;
             if (!rowExists)
             {
-                currentRow = new Row() { RowIndex = (uint)cellData.rowIndex };
+                currentRow = new Row() { RowIndex = cellData.rowIndex };
                 sheetData.Append(currentRow);
             }
 
