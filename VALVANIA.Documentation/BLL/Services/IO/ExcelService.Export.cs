@@ -115,8 +115,6 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 // produced; e.g. 2 groups with 5 items give 2 + 5 + 3 - 1 = 9.
                 var rowCount = information.Groups.Count() + information.Groups.SelectMany(el => el.Rows).Count() + startLine - 1;
 
-                ICollection<string> cellNameList = new List<string>();
-
                 var groupEnumerator = information.Groups.GetEnumerator();
 
                 while (groupEnumerator.MoveNext())
@@ -144,14 +142,10 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                         InsertCellWithValue(sheetData, new CellData(startLine, 2), row.VendorCode, CellValues.String, cellStyle?.VendorCode);
                         InsertCellWithValue(sheetData, new CellData(startLine, 3), row.Nomination, CellValues.String, cellStyle?.Nomination);
 
-                        var valueCell = new CellData(startLine, 4);
-                        var valueCellValue = (object)row.Amount;
-                        var valueType = row.UnitType;
-
                         // Штучные единицы (1, 2) - целое количество, длина и масса (3, 4) - с двумя знаками
-                        InsertCellWithValue(sheetData, valueCell, valueCellValue, CellValues.Number, (int)valueType > 2 ? cellStyle?.AmountBitDeth : cellStyle?.Amount);
+                        InsertCellWithValue(sheetData, new CellData(startLine, 4), row.Amount, CellValues.Number, row.UnitType > ScheduleUnitTypeEnum.Packaging ? cellStyle?.AmountBitDeth : cellStyle?.Amount);
                         InsertCellWithValue(sheetData, new CellData(startLine, 5), row.Unit, CellValues.String, cellStyle?.Unit);
-                        InsertCellWithValue(sheetData, new CellData(startLine, 6), (object)row.Mass, CellValues.Number, cellStyle?.Mass);
+                        InsertCellWithValue(sheetData, new CellData(startLine, 6), row.Mass, CellValues.Number, cellStyle?.Mass);
 
                         // Each item advances the target line, as each group row does above.
                         startLine++;
