@@ -27,7 +27,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// Записывает спецификацию в копию шаблона Excel и сохраняет ее по пути saveFilePath.
         /// </summary>
         public Task<bool> ExportSchedule(string saveFilePath, FileDTO excelFile, MainScheduleInformationDTO information)
-            => ReadExcelFileAsync(excelFile, saveFilePath, information);
+            => WriteExcelFileAsync(excelFile, saveFilePath, information);
 
         #endregion
 

@@ -20,7 +20,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
     {
         #region Public methods
 
-        public async Task<bool> ReadExcelFileAsync(FileDTO excelFile, string saveFilePath, MainScheduleInformationDTO information)
+        public async Task<bool> WriteExcelFileAsync(FileDTO excelFile, string saveFilePath, MainScheduleInformationDTO information)
         {
             await Task.Delay(1);
 
@@ -93,7 +93,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 sheets.Append(sheet);
 
                 // First() throws if a cloned template has no SheetData; the exception then reaches
-                // the catch in ReadExcelFileAsync and is reported as an export failure.
+                // the catch in WriteExcelFileAsync and is reported as an export failure.
                 SheetData sheetData = worksheet.Elements<SheetData>().First();
 
                 (CellStyleData, CellStyleData)? headerExcelStyles = GetDefaultStyleHeaderExcel();
