@@ -30,8 +30,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// <param name="filePath">The path where the Excel file will be saved.</param>
         public void SaveToExcel(MainScheduleInformationDTO mainScheduleDTO, string filePath)
         {
-            byte[] postDataBytes = GetSaveToExcelArray(mainScheduleDTO);
-            File.WriteAllBytes(filePath, postDataBytes);
+            byte[] excelBytes = GetSaveToExcelArray(mainScheduleDTO);
+            File.WriteAllBytes(filePath, excelBytes);
         }
 
         /// <summary>
@@ -41,8 +41,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// <returns>A byte array representing the Excel file.</returns>
         public byte[] SaveToExcelArray(MainScheduleInformationDTO mainScheduleDTO)
         {
-            byte[] postDataBytes = GetSaveToExcelArray(mainScheduleDTO);
-            return postDataBytes;
+            return GetSaveToExcelArray(mainScheduleDTO);
         }
 
         private byte[] GetSaveToExcelArray(MainScheduleInformationDTO mainScheduleDTO)
@@ -57,7 +56,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                 // Get first worksheet containing the cells - the worksheet that already have styles
                 var workbook = workbookPart.Workbook ?? throw new ArgumentNullException("workbook");
-                var firstSheet = workbook.GetFirstChild<Sheets>()?.Elements<Sheet>()?.OfType<Sheet>()?.FirstOrDefault() ?? throw new ArgumentNullException("firstSheet");
+                var firstSheet = workbook.GetFirstChild<Sheets>()?.Elements<Sheet>()?.FirstOrDefault() ?? throw new ArgumentNullException("firstSheet");
 
                 string? worksheetName = null;
 
@@ -77,8 +76,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
         private void InsertDataOnlyCell(WorkbookPart workbookPart, Sheet sheet, MainScheduleInformationDTO mainScheduleDTO)
         {
-            uint? sharedStringIndex;
-            int cellIndex = ExcelEnum.GROUP_ROW_INITIAL_POSITION.GetIntegerValue();
+            uint? styleIndex;
+            int rowIndex = ExcelEnum.GROUP_ROW_INITIAL_POSITION.GetIntegerValue();
 
             #region Table Formulas
 
@@ -122,24 +121,24 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                             #endregion
 
-                            sharedStringIndex = null;
+                            styleIndex = null;
                             if (cellStyleData is not null)
                             {
-                                sharedStringIndex = cellStyleData.Unit;
+                                styleIndex = cellStyleData.Unit;
                             }
 
-                            InsertCellWithValue(sheetData, new CellData(cellIndex, 5), rowScheduleInformation.Unit, CellValues.String, sharedStringIndex);
+                            InsertCellWithValue(sheetData, new CellData(rowIndex, 5), rowScheduleInformation.Unit, CellValues.String, styleIndex);
 
-                            sharedStringIndex = null;
+                            styleIndex = null;
                             if (cellStyleData is not null)
                             {
-                                sharedStringIndex = cellStyleData.Mass;
+                                styleIndex = cellStyleData.Mass;
                             }
 
-                            InsertCellWithValue(sheetData, new CellData(cellIndex, 6), rowScheduleInformation.Mass, CellValues.Number, sharedStringIndex);
+                            InsertCellWithValue(sheetData, new CellData(rowIndex, 6), rowScheduleInformation.Mass, CellValues.Number, styleIndex);
 
                             // Increment Index - the next row is written one line below
-                            cellIndex++;
+                            rowIndex++;
                         }
                     }
                 }
@@ -148,7 +147,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             #endregion
         }
 
-        private void InsertCellWithValue(SheetData sheetData, CellData cellData, object? cellValue, CellValues cellValues = CellValues.String, uint? sharedStringIndex = null)
+        private void InsertCellWithValue(SheetData sheetData, CellData cellData, object? cellValue, CellValues cellValues = CellValues.String, uint? styleIndex = null)
         {
             try
             {
@@ -163,8 +162,8 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                 // At first, get the exact cell in the row. If null, get the first next cell which reference occurs later in the sequence
                 // based on the column number
-                Cell? cell = (Cell?)row.Elements<Cell>().FirstOrDefault(c => c.CellReference! == currentRefInRow)
-                    ?? (Cell?)row.Elements<Cell>().Where(c => string.Compare(c.CellReference!.Value, currentRefInRow, StringComparison.OrdinalIgnoreCase) > 0).FirstOrDefault();
+                Cell? cell = row.Elements<Cell>().FirstOrDefault(c => c.CellReference! == currentRefInRow)
+                    ?? row.Elements<Cell>().Where(c => string.Compare(c.CellReference!.Value, currentRefInRow, StringComparison.OrdinalIgnoreCase) > 0).FirstOrDefault();
                 #endregion
 
                 if (cellValue is not null)
@@ -177,7 +176,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
 
                         DataType = new EnumValue<CellValues>(cellValues),
 
-                        StyleIndex = sharedStringIndex.HasValue ? new UInt32Value(sharedStringIndex.Value) : null,
+                        StyleIndex = styleIndex.HasValue ? new UInt32Value(styleIndex.Value) : null,
                     };
 
                     // Cell value
@@ -247,10 +246,9 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         private string ReplaceHexadecimalSymbols(string? text)
         {
             text ??= "";
-            var r = "[\x00-\x08\x0B\x0C\x0E-\x1F]";
+            var pattern = "[\x00-\x08\x0B\x0C\x0E-\x1F]";
 
-            var resultString = Regex.Replace(text, r, "", RegexOptions.Compiled);
-            return resultString;
+            return Regex.Replace(text, pattern, "", RegexOptions.Compiled);
         }
     }
 }
