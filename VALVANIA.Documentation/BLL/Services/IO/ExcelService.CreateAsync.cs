@@ -68,7 +68,7 @@ public class ExcelService : IExcelService
 
             CellStyleData startCellStyles = styles.Value.start;
             CellStyleData endOfCellStyles = styles.Value.end;
-            uint? borderMask = null;
+            uint? styleIndex = null;
             // Data starts at row 7 of the sheet, and each schedule row then takes the next sheet
             // row. Groups follow one another with no blank row in between. For example, two groups
             // of three and two rows fill rows 7 to 11.
@@ -77,39 +77,39 @@ public class ExcelService : IExcelService
             ICollection<string> vendorCodes = new List<string>();
             // Each group is enumerated as a sequence of rows. The groups are copied to a list
             // first, so they are enumerated exactly once.
-            IEnumerator<GroupScheduleInformationDTO>? schedule = information.ToList().GetEnumerator();
-            while (schedule.MoveNext())
+            IEnumerator<GroupScheduleInformationDTO>? groupEnumerator = information.ToList().GetEnumerator();
+            while (groupEnumerator.MoveNext())
             {
-                GroupScheduleInformationDTO? current = schedule.Current;
+                GroupScheduleInformationDTO? current = groupEnumerator.Current;
                 // Every row of every group uses the start style set. The cell format indexes 45 to
                 // 48 pick the grey-filled, bordered formats.
                 CellStyleData cellStyles = startCellStyles;
                 bool isFirstWasBlack = false;
-                IEnumerator<RowScheduleInformationDTO>? schedules = schedule.Current.ToList().GetEnumerator();
-                while (schedules.MoveNext())
+                IEnumerator<RowScheduleInformationDTO>? rowEnumerator = groupEnumerator.Current.ToList().GetEnumerator();
+                while (rowEnumerator.MoveNext())
                 {
-                    RowScheduleInformationDTO? local = schedules.Current;
+                    RowScheduleInformationDTO? row = rowEnumerator.Current;
                     // Columns 1 to 4 (A to D) hold number, vendor code, name and amount. Column 4
                     // is written as a number, the others as text.
-                    InsertCellWithValue(sheetData, new CellData(rowIndex, 1), local.Number, CellValues.String,
+                    InsertCellWithValue(sheetData, new CellData(rowIndex, 1), row.Number, CellValues.String,
                         cellStyles?.Number);
-                    InsertCellWithValue(sheetData, new CellData(rowIndex, 2), local.VendorCode, CellValues.String,
+                    InsertCellWithValue(sheetData, new CellData(rowIndex, 2), row.VendorCode, CellValues.String,
                         cellStyles?.VendorCode);
-                    InsertCellWithValue(sheetData, new CellData(rowIndex, 3), local.Nomination, CellValues.String,
+                    InsertCellWithValue(sheetData, new CellData(rowIndex, 3), row.Nomination, CellValues.String,
                         cellStyles?.Nomination);
-                    SheetData sheetData1 = sheetData;
+                    SheetData amountSheetData = sheetData;
                     CellData cellData = new CellData(rowIndex, 4);
-                    object amount = local.Amount;
+                    object amount = row.Amount;
                     CellValues type = CellValues.Number;
-                    uint? amount1;
+                    uint? amountStyle;
                     if (cellStyles == null)
                     {
-                        amount1 = null;
-                        borderMask = amount1;
+                        amountStyle = null;
+                        styleIndex = amountStyle;
                     } 
-                    else amount1 = new uint?(cellStyles.Amount);
-                    InsertCellWithValue(sheetData1, cellData, amount, type, amount1);
-                    ScheduleUnitTypeEnum scheduleUnitTypeEnum = local.UnitType;
+                    else amountStyle = new uint?(cellStyles.Amount);
+                    InsertCellWithValue(amountSheetData, cellData, amount, type, amountStyle);
+                    ScheduleUnitTypeEnum scheduleUnitTypeEnum = row.UnitType;
                     // Only the three unit types below write columns 5 to 7. Any other value leaves
                     // those cells untouched in that row.
                     switch (scheduleUnitTypeEnum)
@@ -129,41 +129,41 @@ public class ExcelService : IExcelService
                         case ScheduleUnitTypeEnum.Months:
                             InsertCellWithValue(sheetData, new CellData(rowIndex, 5), "", CellValues.String,
                                 cellStyles?.UnitType);
-                            SheetData sheetData2 = sheetData;
-                            CellData cellData2;
-                            cellData = cellData2 = new CellData(rowIndex, 6);
-                            object unitTypeTimeValue = local.UnitTypeTimeValue;
-                            CellValues cellValues = CellValues.Number;
-                            uint? attribute;
+                            SheetData monthsSheetData = sheetData;
+                            CellData monthsCell;
+                            cellData = monthsCell = new CellData(rowIndex, 6);
+                            object monthsValue = row.UnitTypeTimeValue;
+                            CellValues monthsType = CellValues.Number;
+                            uint? monthsStyle;
                             if (cellStyles == null)
                             {
-                                attribute = null;
-                                borderMask = attribute;
+                                monthsStyle = null;
+                                styleIndex = monthsStyle;
                             }
-                            else attribute = new uint?(cellStyles.UnitType);
-                            InsertCellWithValue(sheetData2, cellData, unitTypeTimeValue, cellValues, attribute);
-                            // The row of cellData2 equals rowIndex, so the unit word lands in the
+                            else monthsStyle = new uint?(cellStyles.UnitType);
+                            InsertCellWithValue(monthsSheetData, cellData, monthsValue, monthsType, monthsStyle);
+                            // The row of monthsCell equals rowIndex, so the unit word lands in the
                             // same row as the count.
-                            InsertCellWithValue(sheetData, new CellData(cellData2.Row, 7), "МЕСЯЦЕВ", CellValues.String,
+                            InsertCellWithValue(sheetData, new CellData(monthsCell.Row, 7), "МЕСЯЦЕВ", CellValues.String,
                                 cellStyles?.UnitType);
                             break;
                         case ScheduleUnitTypeEnum.Days:
                             InsertCellWithValue(sheetData, new CellData(rowIndex, 5), "", CellValues.String,
                                 cellStyles?.UnitType);
-                            SheetData sheetData3 = sheetData;
-                            CellData cellData3;
-                            cellData = cellData3 = new CellData(rowIndex, 6);
-                            object unitTypeTimeValue1 = local.UnitTypeTimeValue;
-                            CellValues cellValues1 = CellValues.Number;
-                            uint? attribute1;
+                            SheetData daysSheetData = sheetData;
+                            CellData daysCell;
+                            cellData = daysCell = new CellData(rowIndex, 6);
+                            object daysValue = row.UnitTypeTimeValue;
+                            CellValues daysType = CellValues.Number;
+                            uint? daysStyle;
                             if (cellStyles == null)
                             {
-                                attribute1 = null;
-                                borderMask = attribute1;
+                                daysStyle = null;
+                                styleIndex = daysStyle;
                             }
-                            else attribute1 = new uint?(cellStyles.UnitType);
-                            InsertCellWithValue(sheetData3, cellData, unitTypeTimeValue1, cellValues1, attribute1);
-                            InsertCellWithValue(sheetData, new CellData(cellData3.Row, 7), "ДНЕЙ", CellValues.String,
+                            else daysStyle = new uint?(cellStyles.UnitType);
+                            InsertCellWithValue(daysSheetData, cellData, daysValue, daysType, daysStyle);
+                            InsertCellWithValue(sheetData, new CellData(daysCell.Row, 7), "ДНЕЙ", CellValues.String,
                                 cellStyles?.UnitType);
                             break;
                     }
@@ -175,10 +175,10 @@ public class ExcelService : IExcelService
 
                 // Row enumerators come from List and are disposed explicitly, because no using
                 // statement wraps them.
-                schedules.Dispose();
+                rowEnumerator.Dispose();
             }
 
-            schedule.Dispose();
+            groupEnumerator.Dispose();
             // The document is closed first, so the stream holds the whole filled package.
             spreadsheetDocument.Dispose();
             File.WriteAllBytes(saveFilePath, memoryStream.ToArray());
@@ -198,12 +198,12 @@ public class ExcelService : IExcelService
     /// <param name="cellIndex">Индекс ячейки</param>
     /// <param name="value">Она же значение</param>
     /// <param name="dataType">Тип значения</param>
-    /// <param name="borderMask">Стиль значения</param>
+    /// <param name="styleIndex">Стиль значения</param>
     private void InsertCellWithValue(SheetData sheetData, 
         CellData cellIndex, 
         object value, 
         CellValues dataType,
-        uint? borderMask)
+        uint? styleIndex)
     {
         // Cell references are built from a 1-based row and column, for example row 7 and column 3
         // give "C7".
@@ -234,7 +234,7 @@ public class ExcelService : IExcelService
         Cell newCell = new()
         {
             CellReference = cellReference, 
-            StyleIndex = borderMask
+            StyleIndex = styleIndex
         };
         // Вставляем новую ячейку после найденной, что позволит идти по порядку
         row.InsertAfter(newCell, refCell);
@@ -633,14 +633,14 @@ public class ExcelService : IExcelService
             cellFormats.Append(fontCellFormat);
         }
 
-        CellFormat fontCellFormat1 = new()
+        CellFormat dateCellFormat = new()
         {
             FormatId = 0u,
             NumberFormatId = 169u,
             FontId = 0u
         };  // 33
-        cellFormats.Append(fontCellFormat1);
-        CellFormat fontCellFormat2 = new()
+        cellFormats.Append(dateCellFormat);
+        CellFormat dateNoWrapCellFormat = new()
         {
             FormatId = 0u,
             NumberFormatId = 169u,
@@ -648,8 +648,8 @@ public class ExcelService : IExcelService
             Alignment = new Alignment { ShrinkToFit = false, WrapText = false },
             ApplyAlignment = true
         };  // 34
-        cellFormats.Append(fontCellFormat2);
-        CellFormat fontCellFormat3 = new()
+        cellFormats.Append(dateNoWrapCellFormat);
+        CellFormat numberNoWrapCellFormat = new()
         {
             FormatId = 0u,
             NumberFormatId = 1u,
@@ -657,8 +657,8 @@ public class ExcelService : IExcelService
             Alignment = new Alignment { ShrinkToFit = false, WrapText = false },
             ApplyAlignment = true
         };  // 35
-        cellFormats.Append(fontCellFormat3);
-        CellFormat fontCellFormat4 = new()
+        cellFormats.Append(numberNoWrapCellFormat);
+        CellFormat numberLeftNoWrapCellFormat = new()
         {
             FormatId = 0u,
             NumberFormatId = 1u,
@@ -666,8 +666,8 @@ public class ExcelService : IExcelService
             Alignment = new Alignment { Horizontal = HorizontalAlignmentValues.Left, ShrinkToFit = false, WrapText = false },
             ApplyAlignment = true
         };  // 36
-        cellFormats.Append(fontCellFormat4);
-        CellFormat fontCellFormat5 = new()
+        cellFormats.Append(numberLeftNoWrapCellFormat);
+        CellFormat dateLeftNoWrapCellFormat = new()
         {
             FormatId = 0u,
             NumberFormatId = 169u,
@@ -675,7 +675,7 @@ public class ExcelService : IExcelService
             Alignment = new Alignment { Horizontal = HorizontalAlignmentValues.Left, ShrinkToFit = false, WrapText = false },
             ApplyAlignment = true
         };  // 37
-        cellFormats.Append(fontCellFormat5);
+        cellFormats.Append(dateLeftNoWrapCellFormat);
         CellFormat dateFormat = new()
         {
             FormatId = 0u,
