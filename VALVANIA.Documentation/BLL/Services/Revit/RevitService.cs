@@ -29,7 +29,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		}
 
 		#region Public methods
-		public IEnumerable<SheetDTO> GetSheets() => this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_TitleBlocks).Select(x => this.GetFamilySymbol(x));
+		public IEnumerable<SheetDTO> GetSheets() => this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_TitleBlocks).Select(x => this.GetSheet(x));
 
 		public bool IsProjectPresetLoaded(ProjectPresetDTO presetDTO) => this._localServices.LoadElementsService.IsFamilyLoaded(this.Document, presetDTO.AnnotationFamilyName);
 
@@ -54,9 +54,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 			// A missing schedule throws instead of returning an empty result.
 			ViewSchedule? schedule = this._localServices.CollectorService.GetElementByName<ViewSchedule>(this.Document, scheduleName) as ViewSchedule ?? throw new Exception(scheduleName + " doesn't exist in project");
 
-			IEnumerable<IEnumerable<String>> data = this._localServices.SheduleInformationService.GetDataFromSchedule(schedule);
-
-			return data;
+			return this._localServices.SheduleInformationService.GetDataFromSchedule(schedule);
 		}
 
 		public void SaveStockForVALVANIASchedule(IEnumerable<(String kpsName, Double value)> stocksToSave, TransactionEventDTO events = null)
@@ -104,7 +102,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 
 					FamilySymbol annotation = this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_GenericAnnotation).FirstOrDefault(x => x.FamilyName == annotationFamilyName) ?? throw new RevitException(Localization.Resx.Translation.ErrorAnnotationSymbolNotLoad);
 
-					IEnumerable<Int32> ints = this._localServices.CollectorService.GetElements<ViewSheet>(this.Document).OfType<ViewSheet>().Select(s => s.SheetNumber).Where(x => x.StartsWith("VALVANIA")).Select(x => x.Replace("VALVANIA", "")).Select(x =>
+					IEnumerable<Int32> existingSheetNumbers = this._localServices.CollectorService.GetElements<ViewSheet>(this.Document).OfType<ViewSheet>().Select(s => s.SheetNumber).Where(x => x.StartsWith("VALVANIA")).Select(x => x.Replace("VALVANIA", "")).Select(x =>
 					{
 						try
 						{
@@ -116,7 +114,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 						}
 					});
 
-					Int32 sheetNumber = ints.Any() ? ints.Max() + 1 : 1;
+					Int32 sheetNumber = existingSheetNumbers.Any() ? existingSheetNumbers.Max() + 1 : 1;
 
 					ElementId firstSheetElementId = firstSheet.Id.ConvertToElementId();
 					if (this.Document.GetElement(firstSheetElementId) is null) throw new RevitException(Localization.Resx.Translation.ErrorFirstSheetNotFound);
@@ -230,7 +228,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		#endregion
 		#region Private methods
 
-		private SheetDTO GetFamilySymbol(FamilySymbol symbol) => new()
+		private SheetDTO GetSheet(FamilySymbol symbol) => new()
 		{
 			Name = symbol.FamilyName + " : " + symbol.Name,
 			Id = symbol.Id.InvariantValue(),
