@@ -9,37 +9,28 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
     {
         public IEnumerable<Element>? GetElements<T>(Document document)
         {
-            IEnumerable<Element>? collection =
-                new FilteredElementCollector(document)
+            return new FilteredElementCollector(document)
                 .OfClass(typeof(T))
                 .OfType<T>()
                 .Cast<Element>();
-
-            return collection;
         }
 
         public IEnumerable<Element>? GetElementsByName<T>(Document document, string elementName)
         {
-            IEnumerable<Element>? collection =
-                new FilteredElementCollector(document)
+            return new FilteredElementCollector(document)
                 .OfClass(typeof(T))
                 .OfType<T>()
                 .Cast<Element>()
                 .Where(x => x.Name == elementName);
-
-            return collection;
         }
 
         public IEnumerable<Element>? GetElementsByNames<T>(Document document, IEnumerable<string> elementsName)
         {
-            IEnumerable<Element>? collection =
-                new FilteredElementCollector(document)
+            return new FilteredElementCollector(document)
                 .OfClass(typeof(T))
                 .OfType<T>()
                 .Cast<Element>()
                 .Where(x => elementsName.Contains(x.Name));
-            
-            return collection;
         }
 
         /// <summary>
@@ -48,10 +39,8 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
         public bool IsElementInDocument<T>(Document document, string familyName)
         {
             // Enumerates the whole collector of class T and stops at the first match.
-            bool result = GetElements<T>(document)!
+            return GetElements<T>(document)!
                 .Any(x => x.Name == familyName);
-
-            return result;
         }
 
         /// <summary>
@@ -70,14 +59,10 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
 
         public IEnumerable<FamilySymbol> GetAllFamilySymbols(Document document)
         {
-            IEnumerable<FamilySymbol> collection = 
-                new FilteredElementCollector(document)
+            return new FilteredElementCollector(document)
                 .WhereElementIsElementType()
                 .OfClass(typeof(FamilySymbol))
-                .OfType<FamilySymbol>()
-                .Cast<FamilySymbol>();
-
-            return collection;
+                .OfType<FamilySymbol>();
         }
 
         /// <summary>
@@ -86,15 +71,11 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesAbstract
         /// </summary>
         public IEnumerable<FamilySymbol> GetAllFamilySymbolsByCategory(Document document, BuiltInCategory category)
         {
-            IEnumerable<FamilySymbol> collection = 
-                new FilteredElementCollector(document)
+            return new FilteredElementCollector(document)
                 .OfCategory(category)
                 .WhereElementIsElementType()
                 .OfClass(typeof(FamilySymbol))
-                .OfType<FamilySymbol>()
-                .Cast<FamilySymbol>();
-
-            return collection;
+                .OfType<FamilySymbol>();
         }
 
         /// <summary>
