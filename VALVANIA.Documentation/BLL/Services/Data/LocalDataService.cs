@@ -28,7 +28,6 @@ namespace VALVANIA.Documentation.BLL.Services.Data
 		{
 			ProjectFile projectFile;
 			IEnumerable<ProjectFile> projectFiles;
-			FileDTO result;
 
 			projectFiles = await _db.ProjectFiles.GetAllAsync();
 			// The match is ordinal and case-sensitive, so ".RVT" is not found. With several
@@ -36,9 +35,7 @@ namespace VALVANIA.Documentation.BLL.Services.Data
 			// KeyNotFoundException is thrown instead of returning null.
 			projectFile = projectFiles.FirstOrDefault(a => a.Extension == ".rvt") ?? throw new KeyNotFoundException();
 
-			result = _mapper.Map<FileDTO>(projectFile);
-
-			return result;
+			return _mapper.Map<FileDTO>(projectFile);
 		}
 
 		#region Blocks
@@ -50,15 +47,13 @@ namespace VALVANIA.Documentation.BLL.Services.Data
             // KeyNotFoundException when absent.
             var familyFile = projectFiles.FirstOrDefault(a => a.Extension == ".rfa") ??
                                             throw new KeyNotFoundException();
-            var fileDto = _mapper.Map<FileDTO>(familyFile);
-            return fileDto;
+            return _mapper.Map<FileDTO>(familyFile);
         }
         
         public async Task<IEnumerable<RequiredScheduleDTO>> GetRequiredScheduleNamesAsync()
         {
             var requiredSchedules = await _db.RequiredSchedules.GetAllAsync();
-            var scheduleDtos = _mapper.Map<IEnumerable<RequiredScheduleDTO>>(requiredSchedules);
-            return scheduleDtos;
+            return _mapper.Map<IEnumerable<RequiredScheduleDTO>>(requiredSchedules);
         }
 
         public async Task<FileDTO> GetExcelFileAsync()
@@ -67,8 +62,7 @@ namespace VALVANIA.Documentation.BLL.Services.Data
             // Only ".xlsx" matches, so ".xls" or ".xlsm" files cause KeyNotFoundException.
             var excelFile = projectFiles.FirstOrDefault(a => a.Extension == ".xlsx") ??
                                             throw new KeyNotFoundException();
-            var fileDto = _mapper.Map<FileDTO>(excelFile);
-            return fileDto;
+            return _mapper.Map<FileDTO>(excelFile);
         }
         #endregion
     }

@@ -48,7 +48,6 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
         {
             Entity entity = null;
             Field field = null;
-            T result = default;
 
             // A null schema, null element or an element without this schema's entity returns
             // default.
@@ -66,9 +65,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
                 return default;
 
             // T must match the field's stored value type, otherwise Revit's Get<T> throws.
-            result = entity.Get<T>(field);
-
-            return result;
+            return entity.Get<T>(field);
         }
 
         public Schema GetSchema(Guid guid) => Schema.Lookup(guid);
