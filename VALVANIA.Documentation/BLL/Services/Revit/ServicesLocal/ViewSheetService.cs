@@ -175,19 +175,19 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         internal SheetScheduleGeometryData GetSheetGeometry(ViewSheet sheet, SizeData margin, double widthReserve, double heightReserve)
         {
             // Only the first title block placed on this sheet is used to measure the usable area.
-            var collection = new FilteredElementCollector(sheet.Document).OwnedByView(sheet.Id)
+            var titleBlock = new FilteredElementCollector(sheet.Document).OwnedByView(sheet.Id)
                 .OfCategory(BuiltInCategory.OST_TitleBlocks)
                 .OfClass(typeof(FamilyInstance))
                 .OfType<FamilyInstance>()
                 .FirstOrDefault();
 
             // A sheet without a title block has no area to measure; the callers report the null.
-            if (collection == null)
+            if (titleBlock == null)
             {
                 return null;
             }
 
-            var box = collection.get_BoundingBox(sheet);
+            var box = titleBlock.get_BoundingBox(sheet);
 
             // Revit's sheet Y axis points up, so the start point is the top-left corner: left
             // margin in from Min.X, top margin down from Max.Y.
@@ -257,15 +257,15 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         {
             // Each row is copied to a list so its second cell can be rewritten with the wrapped
             // text.
-            var sortedLists = data.Select(x => x.ToList()).ToList();
+            var rows = data.Select(x => x.ToList()).ToList();
 
             // Every call places a header first, so each sheet begins with its own header row.
             CreateViewSheetHeader(document, sheet, symbol, ref geometry);
 
             // Filling resumes from the caller's index.
-            for (; i < sortedLists.Count(); i++)
+            for (; i < rows.Count(); i++)
             {
-                var row = sortedLists[i];
+                var row = rows[i];
                 // Rows with fewer than two cells, or an empty second cell, are skipped, and
                 // nothing is placed for them.
                 if (row.Count() < 2 || string.IsNullOrEmpty(row[1]))
@@ -296,9 +296,9 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
                 // The look-ahead estimates the next row's height. Skipped or last rows count as
                 // the default height.
                 var next_row_height = _defaultRowHeight;
-                if (i + 1 < sortedLists.Count())
+                if (i + 1 < rows.Count())
                 {
-                    var next_row = sortedLists[i + 1];
+                    var next_row = rows[i + 1];
                     if (next_row.Count() >= 2 && !string.IsNullOrEmpty(next_row[1]))
                     {
                         var next_column = next_row[1];
@@ -362,30 +362,30 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         {
             // Words are split only on single spaces, so a word longer than the limit still stays
             // on one line.
-            var s = column.Split(' ');
+            var words = column.Split(' ');
             var i = 0;
             var count_lines = 1;
             var current_length = 0;
             var new_column = string.Empty;
 
-            while (i < s.Length)
+            while (i < words.Length)
             {
                 // A word joins the current line while the line length plus the word is under
                 // _lineEstimate. For example, with a limit of 10 and "ab cde fghij": 0+2 gives
                 // length 3, then 3+3 gives 7, then 7+5=12 is not under 10, so "fghij" starts line
                 // 2.
-                if (current_length + s[i].Length < _lineEstimate)
+                if (current_length + words[i].Length < _lineEstimate)
                 {
                     // Each appended word is preceded by a space, including the first one.
-                    new_column = new_column + " " + s[i];
-                    current_length = current_length + s[i].Length + 1;
+                    new_column = new_column + " " + words[i];
+                    current_length = current_length + words[i].Length + 1;
                 }
                 else
                 {
                     count_lines++;
-                    new_column += "\n" + s[i];
+                    new_column += "\n" + words[i];
                     // A new line starts at the word's length with no trailing space counted.
-                    current_length = s[i].Length;
+                    current_length = words[i].Length;
                 }
                 i++;
             }
