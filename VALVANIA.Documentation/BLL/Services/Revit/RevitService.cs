@@ -15,6 +15,7 @@ using VALVANIA.Documentation.BLL.Services.Localization.Resx;
 using VALVANIA.Documentation.BLL.Services.Revit.Bases;
 using VALVANIA.Documentation.BLL.Services.Revit.Datas;
 using VALVANIA.Documentation.BLL.Services.Revit.ExtensionMethods;
+using VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal;
 
 namespace VALVANIA.Documentation.BLL.Services.Revit
 {
@@ -128,7 +129,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 					ViewSheet firstViewSheet = this._localServices.ViewSheetService.CreateViewSheet(this.Document, firstSheetElementId, String.Concat(schedule.Name, " ", counter++.ToString("000")), String.Concat("VALVANIA", sheetNumber++.ToString("000"))) ?? throw new RevitException(Localization.Resx.Translation.ErrorFirstScheetCanNotPlace);
 					this.Document.Regenerate();
 
-					SheetScheduleGeometryData firstSheetGeometry = this._localServices.ViewSheetService.GetFirstSheetGeometry(firstViewSheet, null, 1d, 1.01) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
+					SheetScheduleGeometryData firstSheetGeometry = this._localServices.ViewSheetService.GetFirstSheetGeometry(firstViewSheet, null, ViewSheetService._widthReserve, ViewSheetService._heightReserve) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
 
 					index = this._localServices.ViewSheetService.FillSheet(this.Document, firstViewSheet, annotation, schedule.Data, firstSheetGeometry, index);
 					this.Document.Regenerate();
@@ -138,7 +139,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 						ViewSheet nextViewSheet = this._localServices.ViewSheetService.CreateViewSheet(this.Document, nextSheetElementId, String.Concat(schedule.Name, " ", counter++.ToString("000")), String.Concat("VALVANIA", sheetNumber++.ToString("000"))) ?? throw new RevitException(Localization.Resx.Translation.ErrorNextScheetCanNotPlace);
 						this.Document.Regenerate();
 
-						SheetScheduleGeometryData nextSheetGeometry = this._localServices.ViewSheetService.GetNextSheetGeometry(nextViewSheet, null, 1d, 1.01) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
+						SheetScheduleGeometryData nextSheetGeometry = this._localServices.ViewSheetService.GetNextSheetGeometry(nextViewSheet, null, ViewSheetService._widthReserve, ViewSheetService._heightReserve) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
 
 						index = this._localServices.ViewSheetService.FillSheet(this.Document, nextViewSheet, annotation, schedule.Data, nextSheetGeometry, index);
 						this.Document.Regenerate();

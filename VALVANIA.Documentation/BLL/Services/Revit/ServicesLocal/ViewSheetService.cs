@@ -26,12 +26,12 @@ namespace VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal
         /// <summary>
         /// Поле "Ширина запаса(для выгрузки)"
         /// </summary>
-        private const double _widthReserve = 1;
+        internal const double _widthReserve = 1;
 
         /// <summary>
         /// Поле "Высота запаса(для выгрузки)"
         /// </summary>
-        private const double _heightReserve = 1.01;
+        internal const double _heightReserve = 1.01;
 
         /// <summary>
         /// Поле "Кол-во линий по сметной оценке"
