@@ -207,19 +207,19 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 {
                     // Each group gets a caption row with its name in the nomination column,
                     // written before its items.
-                    var dateStyle = dataStyle.LastStyle;
+                    var captionStyle = dataStyle.LastStyle;
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 1), "",
-                        CellValues.String, dateStyle?.Number);
+                        CellValues.String, captionStyle?.Number);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 2), "",
-                        CellValues.String, dateStyle?.VendorCode);
+                        CellValues.String, captionStyle?.VendorCode);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 3),
-                        group.Name!, CellValues.String, dateStyle?.Nomination);
+                        group.Name!, CellValues.String, captionStyle?.Nomination);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 4), "",
-                        CellValues.String, dateStyle?.Amount);
+                        CellValues.String, captionStyle?.Amount);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 5), "",
-                        CellValues.String, dateStyle?.Unit);
+                        CellValues.String, captionStyle?.Unit);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 6), "",
-                        CellValues.String, dateStyle?.Mass);
+                        CellValues.String, captionStyle?.Mass);
 
                     indexOfRow += 1;
 
