@@ -269,8 +269,7 @@ public class ExcelService : IExcelService
         // give "AB7".
         string columnName = GetExcelColumnName(cellIndex.Column);
         int row = cellIndex.Row;
-        string cellReference = columnName + row;
-        return cellReference;
+        return columnName + row;
     }
 
     /// <summary>
