@@ -194,7 +194,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             SheetData unitSheetData = sheetData;
             CellData unitCell = new CellData(rowIndex, 5);
             string unitText = "";
-            CellValues unitType2 = CellValues.String;
+            CellValues unitCellType = CellValues.String;
             uint? unitStyle;
             if (groupStyle == null)
             {
@@ -203,7 +203,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             }
             else
                 unitStyle = new uint?(groupStyle.Unit);
-            unitService.InsertCellWithValue(unitSheetData, unitCell, unitText, unitType2, unitStyle);
+            unitService.InsertCellWithValue(unitSheetData, unitCell, unitText, unitCellType, unitStyle);
             ExcelService massService = service;
             SheetData massSheetData = sheetData;
             CellData massCell = new CellData(rowIndex, 6);
