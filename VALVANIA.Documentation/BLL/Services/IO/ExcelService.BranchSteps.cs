@@ -102,8 +102,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// before it is tested, so any earlier decimal check has no effect on where the flow goes.
         /// </summary>
         private static void StepDecimalDisabled(ref int state, ref int handlerState, ref int auxState, ref DocumentFormat.OpenXml.Spreadsheet.CellValues cellType, ref DocumentFormat.OpenXml.Spreadsheet.CellValues dataType, ref int intValue, ref bool isInt, ref double doubleValue, ref bool isDouble, ref decimal decimalValue, ref bool isDecimal, DocumentFormat.OpenXml.Spreadsheet.CellValues requestedType, DocumentFormat.OpenXml.Spreadsheet.Cell cell, ExcelService service, object value) {
-            bool flag = false;
-            isDecimal = flag;
+            isDecimal = false;
             int branch;
             // Because isDecimal was just set to false, branch is always 1 here.
             if (isDecimal) branch = 0; else
@@ -229,8 +228,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         /// test.
         /// </summary>
         private static void StepDoubleDisabled(ref int state, ref int handlerState, ref int auxState, ref DocumentFormat.OpenXml.Spreadsheet.CellValues cellType, ref DocumentFormat.OpenXml.Spreadsheet.CellValues dataType, ref int intValue, ref bool isInt, ref double doubleValue, ref bool isDouble, ref decimal decimalValue, ref bool isDecimal, DocumentFormat.OpenXml.Spreadsheet.CellValues requestedType, DocumentFormat.OpenXml.Spreadsheet.Cell cell, ExcelService service, object value) {
-            bool flag = false;
-            isDouble = flag;
+            isDouble = false;
             int branch;
             // With isDouble fixed at false, branch is always 1.
             if (isDouble) branch = 0; else
@@ -251,8 +249,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         private static void StepReadIntValue(ref int state, ref int handlerState, ref int auxState, ref DocumentFormat.OpenXml.Spreadsheet.CellValues cellType, ref DocumentFormat.OpenXml.Spreadsheet.CellValues dataType, ref int intValue, ref bool isInt, ref double doubleValue, ref bool isDouble, ref decimal decimalValue, ref bool isDecimal, DocumentFormat.OpenXml.Spreadsheet.CellValues requestedType, DocumentFormat.OpenXml.Spreadsheet.Cell cell, ExcelService service, object value) {
             int number = (int)value;
             intValue = number;
-            bool flag = true;
-            isInt = flag;
+            isInt = true;
             int branch;
             // isInt was just set to true, so branch is always 0.
             if (isInt) branch = 0; else
