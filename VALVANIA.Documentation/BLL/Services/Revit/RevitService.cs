@@ -15,6 +15,7 @@ using VALVANIA.Documentation.BLL.Services.Localization.Resx;
 using VALVANIA.Documentation.BLL.Services.Revit.Bases;
 using VALVANIA.Documentation.BLL.Services.Revit.Datas;
 using VALVANIA.Documentation.BLL.Services.Revit.ExtensionMethods;
+using VALVANIA.Documentation.BLL.Services.Revit.ServicesLocal;
 
 namespace VALVANIA.Documentation.BLL.Services.Revit
 {
@@ -29,7 +30,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		}
 
 		#region Public methods
-		public IEnumerable<SheetDTO> GetSheets() => this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_TitleBlocks).Select(x => this.GetFamilySymbol(x));
+		public IEnumerable<SheetDTO> GetSheets() => this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_TitleBlocks).Select(x => this.GetSheet(x));
 
 		public bool IsProjectPresetLoaded(ProjectPresetDTO presetDTO) => this._localServices.LoadElementsService.IsFamilyLoaded(this.Document, presetDTO.AnnotationFamilyName);
 
@@ -54,9 +55,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 			// A missing schedule throws instead of returning an empty result.
 			ViewSchedule? schedule = this._localServices.CollectorService.GetElementByName<ViewSchedule>(this.Document, scheduleName) as ViewSchedule ?? throw new Exception(scheduleName + " doesn't exist in project");
 
-			IEnumerable<IEnumerable<String>> data = this._localServices.SheduleInformationService.GetDataFromSchedule(schedule);
-
-			return data;
+			return this._localServices.SheduleInformationService.GetDataFromSchedule(schedule);
 		}
 
 		public void SaveStockForVALVANIASchedule(IEnumerable<(String kpsName, Double value)> stocksToSave, TransactionEventDTO events = null)
@@ -104,7 +103,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 
 					FamilySymbol annotation = this._localServices.CollectorService.GetAllFamilySymbolsByCategory(this.Document, BuiltInCategory.OST_GenericAnnotation).FirstOrDefault(x => x.FamilyName == annotationFamilyName) ?? throw new RevitException(Localization.Resx.Translation.ErrorAnnotationSymbolNotLoad);
 
-					IEnumerable<Int32> ints = this._localServices.CollectorService.GetElements<ViewSheet>(this.Document).OfType<ViewSheet>().Select(s => s.SheetNumber).Where(x => x.StartsWith("VALVANIA")).Select(x => x.Replace("VALVANIA", "")).Select(x =>
+					IEnumerable<Int32> existingSheetNumbers = this._localServices.CollectorService.GetElements<ViewSheet>(this.Document).OfType<ViewSheet>().Select(s => s.SheetNumber).Where(x => x.StartsWith("VALVANIA")).Select(x => x.Replace("VALVANIA", "")).Select(x =>
 					{
 						try
 						{
@@ -116,7 +115,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 						}
 					});
 
-					Int32 sheetNumber = ints.Any() ? ints.Max() + 1 : 1;
+					Int32 sheetNumber = existingSheetNumbers.Any() ? existingSheetNumbers.Max() + 1 : 1;
 
 					ElementId firstSheetElementId = firstSheet.Id.ConvertToElementId();
 					if (this.Document.GetElement(firstSheetElementId) is null) throw new RevitException(Localization.Resx.Translation.ErrorFirstSheetNotFound);
@@ -130,7 +129,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 					ViewSheet firstViewSheet = this._localServices.ViewSheetService.CreateViewSheet(this.Document, firstSheetElementId, String.Concat(schedule.Name, " ", counter++.ToString("000")), String.Concat("VALVANIA", sheetNumber++.ToString("000"))) ?? throw new RevitException(Localization.Resx.Translation.ErrorFirstScheetCanNotPlace);
 					this.Document.Regenerate();
 
-					SheetScheduleGeometryData firstSheetGeometry = this._localServices.ViewSheetService.GetFirstSheetGeometry(firstViewSheet, null, 1d, 1.01) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
+					SheetScheduleGeometryData firstSheetGeometry = this._localServices.ViewSheetService.GetFirstSheetGeometry(firstViewSheet, null, ViewSheetService._widthReserve, ViewSheetService._heightReserve) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
 
 					index = this._localServices.ViewSheetService.FillSheet(this.Document, firstViewSheet, annotation, schedule.Data, firstSheetGeometry, index);
 					this.Document.Regenerate();
@@ -140,7 +139,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 						ViewSheet nextViewSheet = this._localServices.ViewSheetService.CreateViewSheet(this.Document, nextSheetElementId, String.Concat(schedule.Name, " ", counter++.ToString("000")), String.Concat("VALVANIA", sheetNumber++.ToString("000"))) ?? throw new RevitException(Localization.Resx.Translation.ErrorNextScheetCanNotPlace);
 						this.Document.Regenerate();
 
-						SheetScheduleGeometryData nextSheetGeometry = this._localServices.ViewSheetService.GetNextSheetGeometry(nextViewSheet, null, 1d, 1.01) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
+						SheetScheduleGeometryData nextSheetGeometry = this._localServices.ViewSheetService.GetNextSheetGeometry(nextViewSheet, null, ViewSheetService._widthReserve, ViewSheetService._heightReserve) ?? throw new RevitException(Localization.Resx.Translation.ErrorCanNotBeGettedFromScheet);
 
 						index = this._localServices.ViewSheetService.FillSheet(this.Document, nextViewSheet, annotation, schedule.Data, nextSheetGeometry, index);
 						this.Document.Regenerate();
@@ -230,7 +229,7 @@ namespace VALVANIA.Documentation.BLL.Services.Revit
 		#endregion
 		#region Private methods
 
-		private SheetDTO GetFamilySymbol(FamilySymbol symbol) => new()
+		private SheetDTO GetSheet(FamilySymbol symbol) => new()
 		{
 			Name = symbol.FamilyName + " : " + symbol.Name,
 			Id = symbol.Id.InvariantValue(),

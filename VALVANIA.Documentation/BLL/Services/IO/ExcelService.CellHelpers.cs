@@ -57,8 +57,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
         private void InsertCellWithValue(SheetData sheetData, CellData cellData, string value, CellValues cellValues, uint? id)
         {
             Cell cell = GetCell(sheetData, cellData);
-            bool flag = id.HasValue;
-            if (flag)
+            if (id.HasValue)
             {
                 cell.StyleIndex = id.Value;
             }
@@ -86,7 +85,7 @@ namespace VALVANIA.Documentation.BLL.Services.IO
             bool rowExists = currentRow != null;
             if (!rowExists)
             {
-                currentRow = new Row() { RowIndex = (uint)cellData.rowIndex };
+                currentRow = new Row() { RowIndex = cellData.rowIndex };
                 sheetData.Append(currentRow);
             }
 
@@ -208,19 +207,19 @@ namespace VALVANIA.Documentation.BLL.Services.IO
                 {
                     // Each group gets a caption row with its name in the nomination column,
                     // written before its items.
-                    var dateStyle = dataStyle.LastStyle;
+                    var captionStyle = dataStyle.LastStyle;
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 1), "",
-                        CellValues.String, dateStyle?.Number);
+                        CellValues.String, captionStyle?.Number);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 2), "",
-                        CellValues.String, dateStyle?.VendorCode);
+                        CellValues.String, captionStyle?.VendorCode);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 3),
-                        group.Name!, CellValues.String, dateStyle?.Nomination);
+                        group.Name!, CellValues.String, captionStyle?.Nomination);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 4), "",
-                        CellValues.String, dateStyle?.Amount);
+                        CellValues.String, captionStyle?.Amount);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 5), "",
-                        CellValues.String, dateStyle?.Unit);
+                        CellValues.String, captionStyle?.Unit);
                     InsertCellWithValue(sheetData, new CellData((uint)indexOfRow, 6), "",
-                        CellValues.String, dateStyle?.Mass);
+                        CellValues.String, captionStyle?.Mass);
 
                     indexOfRow += 1;
 
