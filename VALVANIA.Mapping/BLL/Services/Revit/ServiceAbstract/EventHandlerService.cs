@@ -8,9 +8,9 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
     {
         private string _transactionName;
         private Func<object> _func;
-        private event EventHandler<object> onSuccess;
-        private event EventHandler<object> onFailed;
-        private event EventHandler<Exception> onAbort;
+        private event EventHandler<object> onBeforeCompleted;
+        private event EventHandler<object> onCompleted;
+        private event EventHandler<Exception> onException;
         private readonly Func<object> _disposedFunction;
 
         public EventHandlerService()
@@ -36,8 +36,8 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         /// </summary>
         public event EventHandler<object> EventBeforeCompleted
         {
-            add => onSuccess += value;
-            remove => onSuccess -= value;
+            add => onBeforeCompleted += value;
+            remove => onBeforeCompleted -= value;
         }
 
         /// <summary>
@@ -45,14 +45,14 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         /// </summary>
         public event EventHandler<object> EventCompleted
         {
-            add => onFailed += value;
-            remove => onFailed -= value;
+            add => onCompleted += value;
+            remove => onCompleted -= value;
         }
 
         public event EventHandler<Exception> EventException
         {
-            add => onAbort += value;
-            remove => onAbort -= value;
+            add => onException += value;
+            remove => onException -= value;
         }
 
         public string GetName() => GetHandlerName();
@@ -78,7 +78,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
                 }
             }
 
-            RaiseFailed(result);
+            RaiseCompleted(result);
         }
 
         public void Dispose() => ResetState();
@@ -111,9 +111,9 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
             // null; all subscribers are dropped so the next run starts with no handlers.
             this._func = this._disposedFunction;
             this.TransactionName = string.Empty;
-            this.onSuccess = null;
-            this.onFailed = null;
-            this.onAbort = null;
+            this.onBeforeCompleted = null;
+            this.onCompleted = null;
+            this.onException = null;
         }
 
         private static string GetHandlerName()
@@ -149,12 +149,12 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
 
         private void RunInTransaction(Autodesk.Revit.DB.Transaction transaction, out object result)
         {
-            // onSuccess is raised before Commit, so handlers run while the transaction is still
+            // onBeforeCompleted is raised before Commit, so handlers run while the transaction is still
             // open and their model changes are committed with the work; if Commit throws, success
             // has already been reported.
             transaction.Start();
             result = this.Func();
-            this.onSuccess?.Invoke(this, result!);
+            this.onBeforeCompleted?.Invoke(this, result!);
             transaction.Commit();
         }
 
@@ -166,16 +166,16 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract
         private void AbortTransaction(Autodesk.Revit.DB.Transaction transaction, Exception ex, out Exception exception)
         {
             exception = ex;
-            // Rolls back before raising onAbort so handlers see the document with the failed work
+            // Rolls back before raising onException so handlers see the document with the failed work
             // already undone; a transaction that never started or already ended has nothing to undo.
             if (transaction.HasStarted() && !transaction.HasEnded())
                 transaction.RollBack();
-            this.onAbort?.Invoke(this, exception);
+            this.onException?.Invoke(this, exception);
         }
 
-        private void RaiseFailed(object result)
+        private void RaiseCompleted(object result)
         {
-            this.onFailed?.Invoke(this, result);
+            this.onCompleted?.Invoke(this, result);
         }
 
         private static bool HasTransaction(Autodesk.Revit.DB.Transaction? transaction)
