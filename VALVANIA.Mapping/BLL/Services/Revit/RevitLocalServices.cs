@@ -45,17 +45,17 @@ namespace VALVANIA.Mapping.BLL.Services.Revit
 
         public VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract.TransactionBuider TransactionBuider
         {
-            get { int state = 0, flag = 0, offset = 0; return GetTransactionBuider(ref state, ref flag, ref offset, this); }
+            get { int state = 0, exitKind = 0, leaveTarget = 0; return GetTransactionBuider(ref state, ref exitKind, ref leaveTarget, this); }
         }
 
         public VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.SchemaMappingService SchemaMappingService
         {
-            get { int state = 0, flag = 0, offset = 0; return GetSchemaMappingService(ref state, ref flag, ref offset, this); }
+            get { int state = 0, exitKind = 0, leaveTarget = 0; return GetSchemaMappingService(ref state, ref exitKind, ref leaveTarget, this); }
         }
 
         public VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.MappingUpdaterService UpdaterMappingService
         {
-            get { int state = 0, flag = 0, offset = 0; return GetUpdaterMappingService(ref state, ref flag, ref offset, this); }
+            get { int state = 0, exitKind = 0, leaveTarget = 0; return GetUpdaterMappingService(ref state, ref exitKind, ref leaveTarget, this); }
         }
 
         private static void getIconFileGetPublicKeyString()
@@ -73,35 +73,35 @@ namespace VALVANIA.Mapping.BLL.Services.Revit
         }
 
         /// <summary>
-        /// Returns the instance's transaction builder and always sets flag to 0. state and offset
+        /// Returns the instance's transaction builder and always sets exitKind to 0. state and leaveTarget
         /// are passed by reference but left unchanged. A null instance throws
         /// NullReferenceException on the field read.
         /// </summary>
-        private static VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract.TransactionBuider GetTransactionBuider(ref int state, ref int flag, ref int offset, RevitLocalServices instance)
+        private static VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract.TransactionBuider GetTransactionBuider(ref int state, ref int exitKind, ref int leaveTarget, RevitLocalServices instance)
         {
             VALVANIA.Mapping.BLL.Services.Revit.ServiceAbstract.TransactionBuider result = instance._transactionBuider;
-            flag = 0;
+            exitKind = 0;
             return result;
         }
 
         /// <summary>
-        /// Same contract as GetTransactionBuider: flag is reset to 0, and state and offset are
+        /// Same contract as GetTransactionBuider: exitKind is reset to 0, and state and leaveTarget are
         /// untouched.
         /// </summary>
-        private static VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.SchemaMappingService GetSchemaMappingService(ref int state, ref int flag, ref int offset, RevitLocalServices instance)
+        private static VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.SchemaMappingService GetSchemaMappingService(ref int state, ref int exitKind, ref int leaveTarget, RevitLocalServices instance)
         {
             VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.SchemaMappingService result = instance._schemaMappingService;
-            flag = 0;
+            exitKind = 0;
             return result;
         }
 
         /// <summary>
-        /// Same contract again: flag is set to 0 and the field is returned as is.
+        /// Same contract again: exitKind is set to 0 and the field is returned as is.
         /// </summary>
-        private static VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.MappingUpdaterService GetUpdaterMappingService(ref int state, ref int flag, ref int offset, RevitLocalServices instance)
+        private static VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.MappingUpdaterService GetUpdaterMappingService(ref int state, ref int exitKind, ref int leaveTarget, RevitLocalServices instance)
         {
             VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal.MappingUpdaterService result = instance._updaterMappingService;
-            flag = 0;
+            exitKind = 0;
             return result;
         }
     }
