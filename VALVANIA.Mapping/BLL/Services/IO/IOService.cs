@@ -86,27 +86,27 @@ namespace VALVANIA.Mapping.BLL.Services.IO
         {
             // Milliseconds in the name keep logs written within one second apart unless they share
             // a type.
-            string text = Path.Combine(PluginLoggerPath, $"{DateTime.Now:HH_mm_ss.fff}_{ex.GetType().Name}.txt");
-            Exception ex2 = ex;
-            string text2 = ex2.ToString();
+            string logPath = Path.Combine(PluginLoggerPath, $"{DateTime.Now:HH_mm_ss.fff}_{ex.GetType().Name}.txt");
+            Exception current = ex;
+            string logText = current.ToString();
             // ToString already includes inner exceptions, so each inner one is written again under
             // its own separator.
-            while (ex2.InnerException != null)
+            while (current.InnerException != null)
             {
-                ex2 = ex2.InnerException;
-                text2 = text2 + "\n\n\n \\\\----------------- Inner Exception -----------------\\\\ \n" + ex2.ToString();
+                current = current.InnerException;
+                logText = logText + "\n\n\n \\\\----------------- Inner Exception -----------------\\\\ \n" + current.ToString();
             }
-            File.WriteAllText(text, text2);
+            File.WriteAllText(logPath, logText);
         }
 
         private string GetPluginPath(params string[] path)
         {
-            string text = Path.Combine(path);
-            if (!Directory.Exists(text))
+            string pluginPath = Path.Combine(path);
+            if (!Directory.Exists(pluginPath))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(pluginPath);
             }
-            return text;
+            return pluginPath;
         }
     }
 }
