@@ -29,14 +29,14 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
         IEnumerable<Datas.ParameterRevitData> parameters = GetSharedParameters().Where(parameter => !valvaNiaParameterGuids.Contains(parameter.Guid));
         ICollection<ParameterDTO> usedParameters = new List<ParameterDTO>();
 
-        foreach (Datas.ParameterRevitData temp in parameters)
+        foreach (Datas.ParameterRevitData sharedParameter in parameters)
         {
             ICollection<CategoryDTO> categories = new List<CategoryDTO>();
 
             foreach (long categoryId in categoryIds)
             {
-                Category? whereCategory = temp.Categories.FirstOrDefault(category => category.Id.InvariantValue() == categoryId);
-                if (whereCategory is null)
+                Category? boundCategory = sharedParameter.Categories.FirstOrDefault(category => category.Id.InvariantValue() == categoryId);
+                if (boundCategory is null)
                     continue;
 
                 // The id is cast straight to BuiltInCategory, so BuiltInCategoryName is only
@@ -47,7 +47,7 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
                 {
                     BuiltInCategoryName = builtInCategory.ToString(),
                     Id = categoryId,
-                    Name = whereCategory.Name
+                    Name = boundCategory.Name
                 });
             }
 
@@ -56,8 +56,8 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
             {
                 usedParameters.Add(new ParameterDTO
                 {
-                    Name = temp.Name,
-                    Guid = temp.Guid,
+                    Name = sharedParameter.Name,
+                    Guid = sharedParameter.Guid,
                     Categories = categories
                 });
             }
@@ -74,8 +74,8 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
 
         foreach (VALVANIAParameterDTO valvaNiaParameter in valvaNiaParameters)
         {
-            Datas.ParameterRevitData? temp = parameters.FirstOrDefault(parameter => parameter.Guid == valvaNiaParameter.Guid);
-            if (temp is null)
+            Datas.ParameterRevitData? sharedParameter = parameters.FirstOrDefault(parameter => parameter.Guid == valvaNiaParameter.Guid);
+            if (sharedParameter is null)
                 continue;
 
             ICollection<CategoryDTO> categories = new List<CategoryDTO>();
@@ -88,15 +88,15 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
 
                 // Matches by the numeric value of the parsed BuiltInCategory, so the category must
                 // also be bound to this parameter to be listed.
-                Category? whereCategory = temp.Categories.FirstOrDefault(category => category.Id.InvariantValue() is long categoryId && categoryId == (long)builtInCategory)!;
-                if (whereCategory is null)
+                Category? boundCategory = sharedParameter.Categories.FirstOrDefault(category => category.Id.InvariantValue() is long categoryId && categoryId == (long)builtInCategory)!;
+                if (boundCategory is null)
                     continue;
 
                 categories.Add(new CategoryDTO
                 {
                     BuiltInCategoryName = builtInCategory.ToString(),
                     Id = (long)builtInCategory,
-                    Name = whereCategory.Name
+                    Name = boundCategory.Name
                 });
             }
 
@@ -104,8 +104,8 @@ public class RevitService : Revit.LocalServices.BaseRevit, IRevitService
             {
                 usedParameters.Add(new ParameterDTO
                 {
-                    Name = temp.Name,
-                    Guid = temp.Guid,
+                    Name = sharedParameter.Name,
+                    Guid = sharedParameter.Guid,
                     Categories = categories
                 });
             }
