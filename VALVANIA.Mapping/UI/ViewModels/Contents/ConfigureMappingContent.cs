@@ -32,11 +32,11 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             ApplyPersonalSettingCommand = new RelayCommand(ApplySettings);
             ApplyCompanySettingCommand = new RelayCommand(ApplySettings);
             ResetCompanySettingCommand = new RelayCommand(() => _configureMappingApplication.Fill());
-            OrderByVALVANIACommand = new RelayCommand(OrderByVALVANIA);
-            OrderBySubscriptionParameterCommand = new RelayCommand(OrderBySubscriptionParameter);
+            OrderByVALVANIACommand = new RelayCommand(OrderByIsOn);
+            OrderBySubscriptionParameterCommand = new RelayCommand(OrderByVALVANIAParameter);
             OrderBySharedParameterCommand = new RelayCommand(OrderBySharedParameter);
             OrderByCategoryCommand = new RelayCommand(OrderByCategory);
-            OrderByCustomCommand = new RelayCommand(OrderByCustom);
+            OrderByCustomCommand = new RelayCommand(OrderByIsSaved);
             DeleteMappingsCommand = new RelayCommand<IMappingControl>(DeleteMappings);
         }
 
@@ -80,16 +80,16 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         /// Replaces the whole list with saved rows sorted by VALVANIA name; the backing field is
         /// set directly, so the change is raised by hand below.
         /// </summary>
-        public void Fill(MappingSettingDTO result)
+        public void Fill(MappingSettingDTO mappingSetting)
         {
             _mappingCollection = new ObservableCollection<IMappingControl>();
 
-            _defaultMappings = result.DefaultMappings;
-            _valvaNiaParameters = result.VALVANIAParameters.OrderBy(p => p.Name);
-            _sharedParameters = result.SharedParameters.OrderBy(p => p.Name);
-            _validCategories = result.ValidCategories.OrderBy(p => p.Name);
+            _defaultMappings = mappingSetting.DefaultMappings;
+            _valvaNiaParameters = mappingSetting.VALVANIAParameters.OrderBy(p => p.Name);
+            _sharedParameters = mappingSetting.SharedParameters.OrderBy(p => p.Name);
+            _validCategories = mappingSetting.ValidCategories.OrderBy(p => p.Name);
 
-            foreach (MappingDTO mapping in result.SavedMappings.OrderBy(p => p.VALVANIAParameter.Name))
+            foreach (MappingDTO mapping in mappingSetting.SavedMappings.OrderBy(p => p.VALVANIAParameter.Name))
             {
                 _mappingCollection.Add(new SavedMappingModel()
                 {
@@ -229,7 +229,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             }
         }
 
-        private void OrderByVALVANIA()
+        private void OrderByIsOn()
         {
             // Order is first by IsOn (false before true), then by name; the rows are compared to
             // decide whether the list is already in that order. Example: rows (on "A", off "B")
@@ -247,7 +247,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             }
         }
 
-        private void OrderByCustom()
+        private void OrderByIsSaved()
         {
             // Same toggle as the IsOn sort but grouped by IsSaved.
             IEnumerable<IMappingControl> orderedRows = _mappingCollection.OrderBy(c => c.IsSaved).ThenBy(c => c.VALVANIAParameter.Name);
@@ -262,7 +262,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             }
         }
 
-        private void OrderBySubscriptionParameter()
+        private void OrderByVALVANIAParameter()
         {
             IEnumerable<string> names = _mappingCollection.Select(c => c.VALVANIAParameter.Name);
             IEnumerable<string> orderedNames = names.OrderBy(n => n);
