@@ -34,8 +34,8 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             _configureMappingApplication = configureMappingApplication;
 
             ApplyCommand = new RelayCommand(Apply);
-            FilterCommand = new RelayCommand(Filter);
-            CancelCommand = new RelayCommand(SwitchValues);
+            FilterCommand = new RelayCommand(SortParameters);
+            CancelCommand = new RelayCommand(Cancel);
         }
         #endregion
 
@@ -76,7 +76,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
         public void Fill(MappingSettingDTO mappingSetting)
         {
             // Parameters are sorted by name here, so each category's list starts out ascending and
-            // the first Filter flips it to descending.
+            // the first sort flips it to descending.
             _allParameterCollection = new ObservableCollection<ParameterDTO>(mappingSetting.VALVANIAParameters.OrderBy(i => i.Name));
             CategoryCollection = new ObservableCollection<CategoryDTO>(mappingSetting.ValidCategories.OrderBy(i => i.Name));
             // Selects the first category by name, or null when there are none, which leaves the
@@ -91,7 +91,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             // selected.
             ParameterCollection.ToList().ForEach(i => i.IsChecked = false);
         }
-        private void Filter()
+        private void SortParameters()
         {
             IEnumerable<string> names = ParameterCollection.Select(i => i.Item.Name);
             IEnumerable<string> sortedNames = names.OrderBy(i => i);
@@ -103,7 +103,7 @@ namespace VALVANIA.Mapping.UI.ViewModels.Contents
             else
                 ParameterCollection = new ObservableCollection<CheckableItem<ParameterDTO>>(ParameterCollection.OrderByDescending(i => i.Item.Name));
         }
-        public void SwitchValues()
+        public void Cancel()
         {
             // Null tells the mapping screen that nothing was chosen.
             _configureMappingApplication.ChangeContentToConfigureMapping(null);
