@@ -92,12 +92,12 @@ public class ServiceModule
   /// <summary>
   /// Shares _revitService with MockRevitService. Whichever is created first is returned by both.
   /// </summary>
-  public IRevitService RevitService(UIApplication uiApplication) => _revitService ?? (_revitService = (IRevitService) new RevitService(uiApplication));
+  public IRevitService RevitService(UIApplication uiApplication) => _revitService ?? (_revitService = new RevitService(uiApplication));
 
   /// <summary>
   /// Built on the cached domain service, so it is tied to the first UIApplication as well.
   /// </summary>
-  public IConfigureMappingApplication ConfigureMappingApplication(UIApplication uiApplication) => _configureMappingApplication ?? (_configureMappingApplication = (IConfigureMappingApplication) new ConfigureMappingApplication(this.DomainService(uiApplication)));
+  public IConfigureMappingApplication ConfigureMappingApplication(UIApplication uiApplication) => _configureMappingApplication ?? (_configureMappingApplication = new ConfigureMappingApplication(this.DomainService(uiApplication)));
 
   /// <summary>
   /// The window handle is captured once. Later handles have no effect.
@@ -110,16 +110,16 @@ public class ServiceModule
   /// </summary>
   public IDomainService MockDomainService(nint mainWindowHandle) => _mockDomainService ?? (_mockDomainService = new DomainService(this.DataService, this.EventAggregator, this.IOService, this.LocalizationService, this.MockRevitService, this.MessageService(mainWindowHandle)));
 
-  public IRevitService MockRevitService => _revitService ?? (_revitService = (IRevitService) new MockRevitService(this.EventAggregator));
+  public IRevitService MockRevitService => _revitService ?? (_revitService = new MockRevitService(this.EventAggregator));
 
-  public IConfigureMappingApplication MockConfigureMappingApplication(nint mainWindowHandle) => _mockConfigureMappingApplication ?? (_mockConfigureMappingApplication = (IConfigureMappingApplication) new ConfigureMappingApplication(this.MockDomainService(mainWindowHandle)));
+  public IConfigureMappingApplication MockConfigureMappingApplication(nint mainWindowHandle) => _mockConfigureMappingApplication ?? (_mockConfigureMappingApplication = new ConfigureMappingApplication(this.MockDomainService(mainWindowHandle)));
 
   /// <summary>
   /// A new window is created on every call, while the application behind it is shared.
   /// </summary>
-  public IConfigureMappingView ConfigureMappingView(UIApplication uiApplication) => (IConfigureMappingView) new ConfigureMappingWindow(uiApplication.MainWindowHandle, this.ConfigureMappingApplication(uiApplication), this.EventAggregator);
+  public IConfigureMappingView ConfigureMappingView(UIApplication uiApplication) => new ConfigureMappingWindow(uiApplication.MainWindowHandle, this.ConfigureMappingApplication(uiApplication), this.EventAggregator);
 
-  public IConfigureMappingView MockConfigureMappingView(nint mainWindowHandle) => (IConfigureMappingView) new ConfigureMappingWindow(mainWindowHandle, this.MockConfigureMappingApplication(mainWindowHandle), this.EventAggregator);
+  public IConfigureMappingView MockConfigureMappingView(nint mainWindowHandle) => new ConfigureMappingWindow(mainWindowHandle, this.MockConfigureMappingApplication(mainWindowHandle), this.EventAggregator);
 
   public ILocalizationService LocalizationService => _serviceProvider.GetRequiredService<ILocalizationService>();
 
