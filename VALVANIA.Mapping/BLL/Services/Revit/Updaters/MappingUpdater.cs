@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
@@ -331,11 +330,11 @@ internal partial class MappingUpdater : IRevitUpdater, IUpdater
 		closure.document = data.GetDocument();
 		// An element reported as both modified and added is processed once. Example: modified {5,
 		// 7} and added {7, 9} give {5, 7, 9}.
-		changedIds = ((IEnumerable<ElementId>)data.GetModifiedElementIds()).Concat<ElementId>((IEnumerable<ElementId>)data.GetAddedElementIds()).Distinct<ElementId>();
+		changedIds = data.GetModifiedElementIds().Concat<ElementId>(data.GetAddedElementIds()).Distinct<ElementId>();
 		// OfType drops ids whose lookup yields null, and the filter drops elements that are no
 		// longer valid. The query is deferred, so it is re-run, lookups included, each time a
 		// category filters it.
-		elements = ((IEnumerable)changedIds.Select(new Func<ElementId, Element>(closure.GetElement))).OfType<Element>()
+		elements = changedIds.Select(new Func<ElementId, Element>(closure.GetElement)).OfType<Element>()
 			.Where(LambdaCache.IsValidFilter ?? (LambdaCache.IsValidFilter = new Func<Element, bool>(LambdaCache.Instance.IsValid)));
 		// No usable elements leads to state 2, so mappings are never loaded and nothing is
 		// written.
