@@ -22,8 +22,7 @@ namespace VALVANIA.Mapping.UI.Views.ViewAlerts
 
             // With a zero or foreign handle, FromHwnd gives null and the dialog opens without an
             // owner instead of throwing.
-            var hwnd = HwndSource.FromHwnd(owner)?.RootVisual as Window;
-            Owner = hwnd;
+            Owner = HwndSource.FromHwnd(owner)?.RootVisual as Window;
 
             TextBlockWarning.Text = title + Translation.Separator + warning;
 

@@ -20,8 +20,7 @@ namespace VALVANIA.Mapping.UI.Views.ViewAlerts
             Rect workingArea = SystemParameters.WorkArea;
 
             // A zero or unknown handle leaves the warning without an owner rather than throwing.
-            var hwnd = HwndSource.FromHwnd(owner)?.RootVisual as Window;
-            Owner = hwnd;
+            Owner = HwndSource.FromHwnd(owner)?.RootVisual as Window;
 
             // The title is followed by two separators before the text.
             TextBlockWarning.Text = title + Translation.Separator + Translation.Separator + warning;

@@ -82,8 +82,7 @@ namespace VALVANIA.Mapping.UI.Views.Views
             {
                 // The handle is zero until the window's native source has been created, for
                 // example by Show.
-                IntPtr windowHandle = new WindowInteropHelper(this).Handle;
-                return windowHandle;
+                return new WindowInteropHelper(this).Handle;
             }
         }
         /// <inheritdoc/>
