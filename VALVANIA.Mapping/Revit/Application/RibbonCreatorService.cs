@@ -94,14 +94,13 @@ internal class RibbonCreatorService
         where T1 : IExternalCommand
         where T2 : IExternalCommandAvailability
     {
-        var buttonData = new PushButtonData(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
+        return new PushButtonData(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
         {
             ToolTip = buttonToolTip,
             AvailabilityClassName = typeof(T2).FullName,
             LargeImage = GetImageResource(imageName + ".png"),
             Image = GetImageResource(imageName + "_mini.png")
         };
-        return buttonData;
     }
 
     private static ImageSource GetImageResource(string imageName)
@@ -120,7 +119,6 @@ internal class RibbonCreatorService
             throw new Exception($"{resourcePath} not found");
         }
 
-        ImageSource image = BitmapFrame.Create(stream);
-        return image;
+        return BitmapFrame.Create(stream);
     }
 }

@@ -106,8 +106,7 @@ namespace VALVANIA.Mapping.Revit.Application
 
             // Subscribed last, only after the panels were created without error.
             uiControlledApplication.ViewActivated += OnApplication_ViewActivated;
-            Result result = Result.Succeeded;
-            return result;
+            return Result.Succeeded;
         }
     }
 }

@@ -52,8 +52,7 @@ namespace VALVANIA.Mapping.Revit.Application
             }
 
             uiControlledApplication.ViewActivated += OnApplication_ViewActivated;
-            Result result = Result.Succeeded;
-            return result;
+            return Result.Succeeded;
         }
 
         /// <summary>
@@ -82,8 +81,7 @@ namespace VALVANIA.Mapping.Revit.Application
             // Waits synchronously for the close task on the calling thread; the result is
             // discarded and success is always returned.
             bool closed = Task.Run<bool>(_di.CloseApplication).Result;
-            Result result2 = Result.Succeeded;
-            return result2;
+            return Result.Succeeded;
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ internal class RibbonCreatorService {
 		where T2 : IExternalCommandAvailability {
 		// Revit loads the command by assembly path and full type name, so T1 must live in a
 		// file-based assembly.
-		PushButtonData pushButtonData = new(idButton,
+		return new(idButton,
 			buttonName,
 			typeof(T1).Assembly.Location,
 			typeof(T1).FullName) {
@@ -90,7 +90,6 @@ internal class RibbonCreatorService {
 			LargeImage = GetImageResource(imageName + ".png"),
 			Image = GetImageResource(imageName + "_mini.png")
 		};
-		return pushButtonData;
 	}
 
 	/// <summary>
@@ -106,7 +105,6 @@ internal class RibbonCreatorService {
 		if(_streamStandard is null)
 			throw new Exception($"{_assemblyName?.Remove(_assemblyName.Length - 5)}.Resources.Images.ButtonImages.{path} not found");
 
-		ImageSource image = BitmapFrame.Create(_streamStandard);
-		return image;
+		return BitmapFrame.Create(_streamStandard);
 	}
 }

@@ -79,14 +79,13 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             // Revit loads the command and availability types by name from this assembly path, so
             // both must be public and in the same assembly as T1.
-            PushButtonData? pushButtonData = new PushButtonData(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
+            return new PushButtonData(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
             {
                 ToolTip = buttonToolTip,
                 AvailabilityClassName = typeof(T2).FullName,
                 LargeImage = GetImageResource(imageName + ".png"),
                 Image = GetImageResource(imageName + "_mini.png"),
             };
-            return pushButtonData;
         }
 
         private static ImageSource GetImageResource(string name)
@@ -101,8 +100,7 @@ namespace VALVANIA.Mapping.Revit.Application
             // A missing icon throws here, which makes CreateButton fail and no button is added.
             if (imageStream == null) throw new Exception(assemblyName + ".Resources.Images.ButtonImages." + name + " not found");
 
-            ImageSource imageSource = BitmapFrame.Create(imageStream);
-            return imageSource;
+            return BitmapFrame.Create(imageStream);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace VALVANIA.Mapping.Revit.Application
             where TCommand : IExternalCommand
             where TAvailability : IExternalCommandAvailability
         {
-            var buttonData = new PushButtonData(idButton, buttonName, typeof(TCommand).Assembly.Location,
+            return new PushButtonData(idButton, buttonName, typeof(TCommand).Assembly.Location,
                 typeof(TCommand).FullName)
             {
                 ToolTip = buttonToolTip,
@@ -88,7 +88,6 @@ namespace VALVANIA.Mapping.Revit.Application
                 LargeImage = GetImageResource(imageName + ".png"),
                 Image = GetImageResource(imageName + "_mini.png"),
             };
-            return buttonData;
         }
 
         private static ImageSource GetImageResource(string imageName)
@@ -105,8 +104,7 @@ namespace VALVANIA.Mapping.Revit.Application
                 throw new Exception(resourcePath + " not found");
             }
 
-            ImageSource image = BitmapFrame.Create(stream);
-            return image;
+            return BitmapFrame.Create(stream);
         }
     }
 }

@@ -87,8 +87,6 @@ class RibbonCreatorService
             throw new Exception(nameSpace?.Remove(nameSpace.Length - 5) +
                                 ".Resources.Images.ButtonImages." + buttonImageName + " not found");
 
-        var imageSource = BitmapFrame.Create(resourceStream);
-
-        return imageSource;
+        return BitmapFrame.Create(resourceStream);
     }
 }

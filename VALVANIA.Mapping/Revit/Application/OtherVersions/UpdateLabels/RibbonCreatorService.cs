@@ -99,9 +99,7 @@ namespace VALVANIA.Mapping.Revit.Application
                 throw new Exception($"{assemblyName?.Remove(assemblyName.Length - 5)}.Resources.Images.ButtonImages.{nameResource} not found");
             }
 
-            var image = BitmapFrame.Create(stream);
-
-            return image;
+            return BitmapFrame.Create(stream);
         }
     }
 }
