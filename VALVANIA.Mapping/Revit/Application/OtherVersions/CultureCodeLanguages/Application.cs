@@ -74,7 +74,7 @@ namespace VALVANIA.Mapping.Revit.Application
 
         public Result OnStartup(UIControlledApplication uiControlledApplication)
         {
-            string methodInfo = "VALVANIA Test";
+            string tabName = "VALVANIA Test";
             IMessageServise messageService = _di.MessageService(uiControlledApplication.MainWindowHandle);
             Language currentLanguage = GetRevitLanguage(uiControlledApplication.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(currentLanguage);
@@ -83,7 +83,7 @@ namespace VALVANIA.Mapping.Revit.Application
             {
                 // Creating a tab whose name already exists throws; the exception is swallowed so
                 // startup continues and panels are added to the existing tab.
-                uiControlledApplication.CreateRibbonTab(methodInfo);
+                uiControlledApplication.CreateRibbonTab(tabName);
             }
             catch (Exception)
             {
@@ -94,13 +94,12 @@ namespace VALVANIA.Mapping.Revit.Application
                 // A panel-creation failure is reported through the event aggregator and fails
                 // startup, so ViewActivated is never subscribed.
                 RibbonCreatorService ribbonCreatorService = new RibbonCreatorService(uiControlledApplication, _di.EventAggregator);
-                ribbonCreatorService.InsertRibbons(methodInfo);
+                ribbonCreatorService.InsertRibbons(tabName);
             }
             catch (Exception e)
             {
-                Exception exception = e;
-                Exception localException2 = new Exception(VALVANIA.Mapping.BLL.Services.Localization.Resx.Translation.ErroPluginPanelsCanNotCreated, exception);
-                _di.EventAggregator.ThrowException(this, localException2);
+                Exception wrapped = new Exception(VALVANIA.Mapping.BLL.Services.Localization.Resx.Translation.ErroPluginPanelsCanNotCreated, e);
+                _di.EventAggregator.ThrowException(this, wrapped);
                 return Result.Failed;
             }
 

@@ -125,11 +125,10 @@ namespace VALVANIA.Mapping.Revit.Application
 
         private static Language GetLanguageByName(string languageName)
         {
-            Language russian = Language.ruRU;
             Language result;
             // Compares against the enum name, so only the exact string "ruRU" selects Russian;
             // null or any other text gives enUS.
-            if (languageName == russian.ToString())
+            if (languageName == Language.ruRU.ToString())
             {
                 result = Language.ruRU;
             }
