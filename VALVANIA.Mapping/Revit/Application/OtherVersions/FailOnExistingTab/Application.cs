@@ -25,7 +25,7 @@ namespace VALVANIA.Mapping.Revit.Application
         /// </summary>
         public Result OnStartup(UIControlledApplication application)
         {
-            string _tabName = "VALVANIA Test";
+            string tabName = "VALVANIA Test";
 
             var messageService = _di.MessageService(application.MainWindowHandle);
             var language = GetRevitLanguage(application.ControlledApplication.Language);
@@ -35,16 +35,15 @@ namespace VALVANIA.Mapping.Revit.Application
             {
                 // Tab creation and panel insertion share one try; if either throws, startup
                 // reports the error and returns Failed without subscribing to view activation.
-                RibbonCreatorService _ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
-                application.CreateRibbonTab(_tabName);
-                _ribbonCreatorService.InsertRibbons(_tabName);
+                RibbonCreatorService ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
+                application.CreateRibbonTab(tabName);
+                ribbonCreatorService.InsertRibbons(tabName);
             }
             catch (Exception ex)
             {
-                Exception innerException = ex;
                 // The original exception is kept as the inner exception under the translated
                 // message.
-                Exception e = new Exception(Translation.ErroPluginPanelsCanNotCreated, innerException);
+                Exception e = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
                 _di.EventAggregator.ThrowException(this, e);
                 return Result.Failed;
             }

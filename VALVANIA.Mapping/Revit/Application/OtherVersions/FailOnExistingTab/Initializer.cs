@@ -62,8 +62,7 @@ namespace VALVANIA.Mapping.Revit.Application
             }
             catch (System.Exception ex)
             {
-                System.Exception innerException = ex;
-                System.Exception e = new System.Exception(Translation.ErroPluginPanelsCanNotCreated, innerException);
+                System.Exception e = new System.Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
                 _di.EventAggregator.ThrowException("Initializer", e);
             }
         }
@@ -72,9 +71,9 @@ namespace VALVANIA.Mapping.Revit.Application
         /// Does not set the language directly; it announces the choice through the event
         /// aggregator.
         /// </summary>
-        public static void SetLanguage(string param)
+        public static void SetLanguage(string languageName)
         {
-            Language language = GetLanguageByName(param);
+            Language language = GetLanguageByName(languageName);
             _di.EventAggregator.LangugeSelected(typeof(Initializer), language);
         }
 
@@ -84,8 +83,7 @@ namespace VALVANIA.Mapping.Revit.Application
         /// </summary>
         private static Language GetLanguageByName(string name)
         {
-            Language russian = Language.Russian;
-            if (name == russian.ToString())
+            if (name == Language.Russian.ToString())
                 return Language.Russian;
             return Language.English;
         }
