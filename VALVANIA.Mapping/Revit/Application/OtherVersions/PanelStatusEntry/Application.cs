@@ -42,7 +42,7 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             string tabName = "VALVANIA Test";
 
-            IMessageServise m = _di.MessageService(application.MainWindowHandle);
+            IMessageServise messageService = _di.MessageService(application.MainWindowHandle);
             Language language = GetRevitLanguage(application.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(language);
 
@@ -63,11 +63,10 @@ namespace VALVANIA.Mapping.Revit.Application
             }
             catch (Exception ex)
             {
-                Exception revitEx = ex;
                 // Wraps the host exception as InnerException so the translated message is shown
                 // without losing the original cause.
-                Exception lastEx = new Exception(Translation.ErroPluginPanelsCanNotCreated, revitEx);
-                _di.EventAggregator.ThrowException(this, lastEx);
+                Exception wrapped = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
+                _di.EventAggregator.ThrowException(this, wrapped);
                 return Result.Failed;
             }
         }

@@ -49,7 +49,7 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
 
-            IMessageServise m = _di.MessageService(application.MainWindowHandle);
+            IMessageServise messageService = _di.MessageService(application.MainWindowHandle);
             Language language = GetRevitLanguage(application.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(language);
 
@@ -90,9 +90,8 @@ namespace VALVANIA.Mapping.Revit.Application
             }
             catch (Exception ex)
             {
-                Exception revitEx = ex;
-                Exception lastEx = new Exception(Translation.ErroPluginPanelsCanNotCreated, revitEx);
-                _di.EventAggregator.ThrowException("Initializer", lastEx);
+                Exception wrapped = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
+                _di.EventAggregator.ThrowException("Initializer", wrapped);
 
             }
         }

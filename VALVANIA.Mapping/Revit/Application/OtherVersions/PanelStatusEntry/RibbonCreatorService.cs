@@ -40,26 +40,26 @@ namespace VALVANIA.Mapping.Revit.Application
             }
         }
 
-        internal void CreateRibbonPanelDocumentation(string ribbonPanelName)
+        internal void CreateRibbonPanelDocumentation(string tabName)
         {
             // An existing panel named in English or Russian is reused so a second documentation
             // panel is not created on the same tab.
-            _ribbonPanelDocumentation = _application.GetRibbonPanels(ribbonPanelName).FirstOrDefault(x => x.Name == "Documentation" || x.Name == "Документация");
+            _ribbonPanelDocumentation = _application.GetRibbonPanels(tabName).FirstOrDefault(x => x.Name == "Documentation" || x.Name == "Документация");
             if (_ribbonPanelDocumentation == null)
-                _ribbonPanelDocumentation = _application.CreateRibbonPanel(ribbonPanelName, Translation.RevitRibbonPanelNameDocumentation);
+                _ribbonPanelDocumentation = _application.CreateRibbonPanel(tabName, Translation.RevitRibbonPanelNameDocumentation);
 
-            string cmdButtonName = string.Empty;
+            string idButton = string.Empty;
             
-            cmdButtonName = "valvania.mapping.Mapping";
-            var cmdButtonMapping = CreateButton<MappingCommand, RibbonButtonAvailability>(cmdButtonName, Translation.RevitButtonNameMapping, Translation.RevitButtonTooltipMapping, cmdButtonName);
+            idButton = "valvania.mapping.Mapping";
+            var cmdButtonMapping = CreateButton<MappingCommand, RibbonButtonAvailability>(idButton, Translation.RevitButtonNameMapping, Translation.RevitButtonTooltipMapping, idButton);
             
             if (cmdButtonMapping != null)
             {
                 // Only a button that AddItem returns as a PushButton is kept, so the texts can be
                 // refreshed later.
-                PushButton pushButtonModifyUdp = _ribbonPanelDocumentation.AddItem(cmdButtonMapping) as PushButton;
-                if (pushButtonModifyUdp != null)
-                    _buttons.Add(cmdButtonName, pushButtonModifyUdp);
+                PushButton pushButtonMapping = _ribbonPanelDocumentation.AddItem(cmdButtonMapping) as PushButton;
+                if (pushButtonMapping != null)
+                    _buttons.Add(idButton, pushButtonMapping);
             }
         }
 
