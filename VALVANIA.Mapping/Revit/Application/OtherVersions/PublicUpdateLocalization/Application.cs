@@ -40,13 +40,13 @@ namespace VALVANIA.Mapping.Revit.Application
                 {
                 }
 
-                RibbonCreatorService rcs = new RibbonCreatorService(application, _di.EventAggregator);
-                rcs.InsertRibbons(tabName);
+                RibbonCreatorService ribbonCreatorService = new RibbonCreatorService(application, _di.EventAggregator);
+                ribbonCreatorService.InsertRibbons(tabName);
             }
             catch (Exception ex)
             {
-                var msg = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
-                _di.EventAggregator.ThrowException(this, msg);
+                var wrapped = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
+                _di.EventAggregator.ThrowException(this, wrapped);
                 return Result.Failed;
             }
 

@@ -58,8 +58,8 @@ namespace VALVANIA.Mapping.Revit.Application
             }
             catch (Exception ex)
             {
-                var msg = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
-                _di.EventAggregator.ThrowException(nameof(Initializer), msg);
+                var wrapped = new Exception(Translation.ErroPluginPanelsCanNotCreated, ex);
+                _di.EventAggregator.ThrowException(nameof(Initializer), wrapped);
             }
         }
 
