@@ -56,20 +56,20 @@ namespace VALVANIA.Mapping.Revit.Application
 
             string idButton = string.Empty;
 
-            PushButtonData buttonButtonMapping = null;
+            PushButtonData pushButtonDataMapping = null;
             PushButton buttonMapping = null;
 
             //Documentation
             idButton = "valvania.mapping.Mapping";
             //Mapping
-            buttonButtonMapping = CreateButton<MappingCommand, RibbonButtonAvailability>(idButton, Translation.RevitButtonNameMapping, Translation.RevitButtonTooltipMapping, idButton);
+            pushButtonDataMapping = CreateButton<MappingCommand, RibbonButtonAvailability>(idButton, Translation.RevitButtonNameMapping, Translation.RevitButtonTooltipMapping, idButton);
 
-            if (buttonButtonMapping == null)
+            if (pushButtonDataMapping == null)
                 return;
 
             // AddItem can return a non-PushButton item; then the button is not registered in
             // _buttons and later relabelling skips it.
-            if ((buttonMapping = _ribbonPanelDocumentation.AddItem(buttonButtonMapping) as PushButton) == null)
+            if ((buttonMapping = _ribbonPanelDocumentation.AddItem(pushButtonDataMapping) as PushButton) == null)
                 return;
 
             // Add throws on a duplicate key, so creating the panel twice in one session fails here
