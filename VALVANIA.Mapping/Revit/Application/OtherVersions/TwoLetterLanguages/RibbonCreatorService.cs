@@ -33,27 +33,27 @@ class RibbonCreatorService
             _ribbonPanelDocumentation = _application.CreateRibbonPanel(tabName,
                 Translation.RevitRibbonPanelNameDocumentation);
 
-        var buttonName = string.Empty;
+        var idButton = string.Empty;
 
         var data = default(PushButtonData);
         var button = default(PushButton);
 
         #region Mapping
 
-        buttonName = "valvania.mapping.Mapping";
+        idButton = "valvania.mapping.Mapping";
 
         data = CreateButton<MappingCommand, RibbonButtonAvailability>(
-            buttonName,
+            idButton,
             Translation.RevitButtonNameMapping,
             Translation.RevitButtonTooltipMapping,
-            buttonName);
+            idButton);
 
         if (data is not null)
             button = _ribbonPanelDocumentation.AddItem(data) as PushButton;
 
         // Registered under its id; Add throws if this runs twice for the same id.
         if (button is not null)
-            _buttons.Add(buttonName, button);
+            _buttons.Add(idButton, button);
 
         #endregion
     }
@@ -77,14 +77,14 @@ class RibbonCreatorService
         var assembly = typeof(RibbonCreatorService).Assembly;
         // Assembly name minus its last five characters is the prefix of the embedded image
         // resources; a name shorter than five characters makes Remove throw.
-        var nameSpace = assembly.GetName().Name;
+        var assemblyName = assembly.GetName().Name;
         var resourceStream =
-            assembly.GetManifestResourceStream(nameSpace?.Remove(nameSpace.Length - 5) + ".Resources.Images.ButtonImages." + buttonImageName);
+            assembly.GetManifestResourceStream(assemblyName?.Remove(assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + buttonImageName);
 
         // A missing image aborts the whole button setup instead of leaving the button without an
         // icon.
         if (resourceStream is null)
-            throw new Exception(nameSpace?.Remove(nameSpace.Length - 5) +
+            throw new Exception(assemblyName?.Remove(assemblyName.Length - 5) +
                                 ".Resources.Images.ButtonImages." + buttonImageName + " not found");
 
         return BitmapFrame.Create(resourceStream);
