@@ -97,14 +97,14 @@ internal class RibbonCreatorService {
 	/// </summary>
 	private ImageSource GetImageResource (string path) {
 		Assembly assemblyCurrent = typeof(RibbonCreatorService).Assembly;
-		string _assemblyName = assemblyCurrent.GetName().Name;
+		string assemblyName = assemblyCurrent.GetName().Name;
 		// Resource names are the assembly name with its last five characters removed, plus
 		// ".Resources.Images.ButtonImages." and the file name; for an assembly named
 		// "Foo.Revit.Application", that gives "Foo.Revit.Resources.Images.ButtonImages.x.png".
-		Stream _streamStandard = assemblyCurrent.GetManifestResourceStream(_assemblyName?.Remove(_assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + path);
-		if(_streamStandard is null)
-			throw new Exception($"{_assemblyName?.Remove(_assemblyName.Length - 5)}.Resources.Images.ButtonImages.{path} not found");
+		Stream stream = assemblyCurrent.GetManifestResourceStream(assemblyName?.Remove(assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + path);
+		if(stream is null)
+			throw new Exception($"{assemblyName?.Remove(assemblyName.Length - 5)}.Resources.Images.ButtonImages.{path} not found");
 
-		return BitmapFrame.Create(_streamStandard);
+		return BitmapFrame.Create(stream);
 	}
 }
