@@ -28,8 +28,8 @@ internal class MappingUpdaterService : BaseRevit
     /// Registers the MappingUpdater if needed, removes its existing triggers
     /// and adds a trigger for every watched parameter and its categories.
     /// </summary>
-    /// <param name="categoriesElementTypeFromCategoriesInstance">Ids of the watched (shared) parameters mapped to the categories whose elements carry them.</param>
-    internal void UpdateTriggers(Dictionary<ElementId, IEnumerable<ElementId>> categoriesElementTypeFromCategoriesInstance)
+    /// <param name="triggers">Ids of the watched (shared) parameters mapped to the categories whose elements carry them.</param>
+    internal void UpdateTriggers(Dictionary<ElementId, IEnumerable<ElementId>> triggers)
     {
         try
         {
@@ -42,7 +42,7 @@ internal class MappingUpdaterService : BaseRevit
             // categories dropped since the last call stop firing the updater.
             DeleteAllTriggers();
 
-            foreach (KeyValuePair<ElementId, IEnumerable<ElementId>> keyValuePair in categoriesElementTypeFromCategoriesInstance)
+            foreach (KeyValuePair<ElementId, IEnumerable<ElementId>> keyValuePair in triggers)
             {
                 // One change type per key, taken from the parameter's id; an empty map leaves
                 // the updater registered with no triggers.
