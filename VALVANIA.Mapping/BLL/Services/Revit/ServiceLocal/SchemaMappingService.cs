@@ -39,7 +39,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal
 
         private Element SchemaElement(Document document) => document.ProjectInformation;
 
-        private bool IsElementHasTraceEntity(Document document)
+        private bool IsElementHasMappingEntity(Document document)
             => _schemaService.ElementHasEntity(SchemaElement(document), _shemaGuid);
 
         public Schema GetOrCreateSchema()
@@ -66,7 +66,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.ServiceLocal
                 return new List<MappingSavedDTO>();
 
             var schema = GetSchema();
-            if (!IsElementHasTraceEntity(document))
+            if (!IsElementHasMappingEntity(document))
                 return new List<MappingSavedDTO>();
 
             // Lines that fail to parse become null and are dropped by OfType, so one bad line
