@@ -64,7 +64,7 @@ public class DefaultMappingRepository : IRepository<DefaultMapping>
         // the entry is still returned.
         result.VALVANIAGuid = Guid.TryParse(record[1].Trim(), out var valvaniaGuid) ? valvaniaGuid : Guid.Empty;
         result.ADSKName = record[2].Trim();
-        result.ADSKGuid = Guid.TryParse(record[3].Trim(), out var adGuid) ? adGuid : Guid.Empty;
+        result.ADSKGuid = Guid.TryParse(record[3].Trim(), out var adskGuid) ? adskGuid : Guid.Empty;
 
         return result;
     }

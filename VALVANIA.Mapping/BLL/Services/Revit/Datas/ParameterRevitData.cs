@@ -6,9 +6,9 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.Datas
 {
     internal class ParameterRevitData
     {
-        public ParameterRevitData(string providerName, Guid externalDefinitionGuid, ElementId bindingParameterElementId, CategorySet categorySet)
+        public ParameterRevitData(string name, Guid externalDefinitionGuid, ElementId bindingParameterElementId, CategorySet categorySet)
         {
-            Name = providerName;
+            Name = name;
             Guid = externalDefinitionGuid;
             Id = bindingParameterElementId;
             // Categories always starts as an empty list, so an empty set leaves it empty rather
