@@ -8,9 +8,7 @@ namespace VALVANIA.Mapping.BLL.Services.Revit.Extensions
     {
         public static bool IsValid(this ElementId id)
         {
-            // The cast makes this a reference comparison with null instead of going through the
-            // ElementId equality operator.
-            if (id == (ElementId)null)
+            if (id == null)
                 return false;
             // InvalidElementId is the sentinel for "no element", so it counts as invalid even
             // though it is a real object.
