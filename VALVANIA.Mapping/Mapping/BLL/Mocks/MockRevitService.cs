@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Revit.DB;
 using VALVANIA.Mapping.BLL.Contracts.DTOs;
 using VALVANIA.Mapping.BLL.Contracts.Interfaces;
 
@@ -19,8 +20,8 @@ namespace Mapping.BLL.Mocks
 
         public MockRevitService(IEventAggregator eventAggregator)
         {
-            var pipeAccessory = new CategoryDTO { Id = -2008055, Name = "Pipe Accessories" };
-            var mechanicalEquipment = new CategoryDTO { Id = -2001140, Name = "Mechanical Equipment" };
+            var pipeAccessory = new CategoryDTO { Id = (long)BuiltInCategory.OST_PipeAccessory, Name = "Pipe Accessories" };
+            var mechanicalEquipment = new CategoryDTO { Id = (long)BuiltInCategory.OST_MechanicalEquipment, Name = "Mechanical Equipment" };
             _categories = [pipeAccessory, mechanicalEquipment];
 
             _parameters =
