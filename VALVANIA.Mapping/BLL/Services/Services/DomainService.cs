@@ -41,9 +41,7 @@ namespace VALVANIA.Mapping.BLL.Services.Services
             {
                 // The Russian name is used only when the UI culture is exactly ru-RU; any other
                 // culture, including a neutral "ru", gets the English name.
-                CategoryDTO category = new(item.CategoryId, item.CategoryCodeId, System.Globalization.CultureInfo.GetCultureInfo("ru-RU").Equals(_localizationService.CultureUI) ? item.CategoryRu : item.CategoryEn);
-
-                return category;
+                return new CategoryDTO(item.CategoryId, item.CategoryCodeId, System.Globalization.CultureInfo.GetCultureInfo("ru-RU").Equals(_localizationService.CultureUI) ? item.CategoryRu : item.CategoryEn);
             });
         }
 
@@ -58,9 +56,7 @@ namespace VALVANIA.Mapping.BLL.Services.Services
             return domainServiceSettings.Where(item => item.CategoryId == category.Id)
                 .Select(item =>
                 {
-                    ParameterDTO parameter = new(item.ParameterId, item.ParameterCodeId, System.Globalization.CultureInfo.GetCultureInfo("ru-RU").Equals(_localizationService.CultureUI) ? item.ParameterRu : item.ParameterEn);
-
-                    return parameter;
+                    return new ParameterDTO(item.ParameterId, item.ParameterCodeId, System.Globalization.CultureInfo.GetCultureInfo("ru-RU").Equals(_localizationService.CultureUI) ? item.ParameterRu : item.ParameterEn);
                 });
         }
 
