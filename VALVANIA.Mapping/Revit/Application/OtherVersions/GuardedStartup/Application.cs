@@ -26,7 +26,7 @@ namespace VALVANIA.Mapping.Revit.Application
             try
             {
                 string tabName = "VALVANIA Test";
-                IMessageServise message = _di.MessageService(application.MainWindowHandle);
+                IMessageServise messageService = _di.MessageService(application.MainWindowHandle);
                 Language revitLanguage = GetRevitLanguage(application.ControlledApplication.Language);
                 // The language is set before the ribbon is built, so panel texts come out in the
                 // host's language.

@@ -32,7 +32,7 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             // A null tab name throws before any service, tab or handler is set up.
             _tabName = tabName ?? throw new ArgumentNullException(nameof(tabName));
-            IMessageServise message = _di.MessageService(application.MainWindowHandle);
+            IMessageServise messageService = _di.MessageService(application.MainWindowHandle);
             Language revitLanguage = GetRevitLanguage(application.ControlledApplication.Language);
             _di.LocalizationService.SetLanguage(revitLanguage);
             try
