@@ -40,26 +40,26 @@ namespace VALVANIA.Mapping.Revit.Application
             }
         }
 
-        internal void CreateRibbonPanelDocumentation(string ribbonPanelName)
+        internal void CreateRibbonPanelDocumentation(string tabName)
         {
             // An existing panel named in English or Russian is reused so a second documentation
             // panel is not created on the same tab.
-            _ribbonPanelDocumentation = _application.GetRibbonPanels(ribbonPanelName).FirstOrDefault(x => x.Name == "Documentation" || x.Name == "Документация");
+            _ribbonPanelDocumentation = _application.GetRibbonPanels(tabName).FirstOrDefault(x => x.Name == "Documentation" || x.Name == "Документация");
             if (_ribbonPanelDocumentation == null)
-                _ribbonPanelDocumentation = _application.CreateRibbonPanel(ribbonPanelName, Translation.RevitRibbonPanelNameDocumentation);
+                _ribbonPanelDocumentation = _application.CreateRibbonPanel(tabName, Translation.RevitRibbonPanelNameDocumentation);
 
-            string cmdButtonName = string.Empty;
+            string idButton = string.Empty;
             
-            cmdButtonName = "valvania.mapping.Mapping";
-            var cmdButtonMapping = CreateButton<MappingCommand, RibbonButtonAvailability>(cmdButtonName, Translation.RevitButtonNameMapping, Translation.RevitButtonTooltipMapping, cmdButtonName);
+            idButton = "valvania.mapping.Mapping";
+            var cmdButtonMapping = CreateButton<MappingCommand, RibbonButtonAvailability>(idButton, Translation.RevitButtonNameMapping, Translation.RevitButtonTooltipMapping, idButton);
             
             if (cmdButtonMapping != null)
             {
                 // Only a button that AddItem returns as a PushButton is kept, so the texts can be
                 // refreshed later.
-                PushButton pushButtonModifyUdp = _ribbonPanelDocumentation.AddItem(cmdButtonMapping) as PushButton;
-                if (pushButtonModifyUdp != null)
-                    _buttons.Add(cmdButtonName, pushButtonModifyUdp);
+                PushButton pushButtonMapping = _ribbonPanelDocumentation.AddItem(cmdButtonMapping) as PushButton;
+                if (pushButtonMapping != null)
+                    _buttons.Add(idButton, pushButtonMapping);
             }
         }
 
@@ -79,14 +79,13 @@ namespace VALVANIA.Mapping.Revit.Application
         {
             // Revit loads the command and availability types by name from this assembly path, so
             // both must be public and in the same assembly as T1.
-            PushButtonData? pushButtonData = new PushButtonData(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
+            return new PushButtonData(idButton, buttonName, typeof(T1).Assembly.Location, typeof(T1).FullName)
             {
                 ToolTip = buttonToolTip,
                 AvailabilityClassName = typeof(T2).FullName,
                 LargeImage = GetImageResource(imageName + ".png"),
                 Image = GetImageResource(imageName + "_mini.png"),
             };
-            return pushButtonData;
         }
 
         private static ImageSource GetImageResource(string name)
@@ -101,8 +100,7 @@ namespace VALVANIA.Mapping.Revit.Application
             // A missing icon throws here, which makes CreateButton fail and no button is added.
             if (imageStream == null) throw new Exception(assemblyName + ".Resources.Images.ButtonImages." + name + " not found");
 
-            ImageSource imageSource = BitmapFrame.Create(imageStream);
-            return imageSource;
+            return BitmapFrame.Create(imageStream);
         }
     }
 }

@@ -81,7 +81,7 @@ internal class RibbonCreatorService {
 		where T2 : IExternalCommandAvailability {
 		// Revit loads the command by assembly path and full type name, so T1 must live in a
 		// file-based assembly.
-		PushButtonData pushButtonData = new(idButton,
+		return new(idButton,
 			buttonName,
 			typeof(T1).Assembly.Location,
 			typeof(T1).FullName) {
@@ -90,7 +90,6 @@ internal class RibbonCreatorService {
 			LargeImage = GetImageResource(imageName + ".png"),
 			Image = GetImageResource(imageName + "_mini.png")
 		};
-		return pushButtonData;
 	}
 
 	/// <summary>
@@ -98,15 +97,14 @@ internal class RibbonCreatorService {
 	/// </summary>
 	private ImageSource GetImageResource (string path) {
 		Assembly assemblyCurrent = typeof(RibbonCreatorService).Assembly;
-		string _assemblyName = assemblyCurrent.GetName().Name;
+		string assemblyName = assemblyCurrent.GetName().Name;
 		// Resource names are the assembly name with its last five characters removed, plus
 		// ".Resources.Images.ButtonImages." and the file name; for an assembly named
 		// "Foo.Revit.Application", that gives "Foo.Revit.Resources.Images.ButtonImages.x.png".
-		Stream _streamStandard = assemblyCurrent.GetManifestResourceStream(_assemblyName?.Remove(_assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + path);
-		if(_streamStandard is null)
-			throw new Exception($"{_assemblyName?.Remove(_assemblyName.Length - 5)}.Resources.Images.ButtonImages.{path} not found");
+		Stream stream = assemblyCurrent.GetManifestResourceStream(assemblyName?.Remove(assemblyName.Length - 5) + ".Resources.Images.ButtonImages." + path);
+		if(stream is null)
+			throw new Exception($"{assemblyName?.Remove(assemblyName.Length - 5)}.Resources.Images.ButtonImages.{path} not found");
 
-		ImageSource image = BitmapFrame.Create(_streamStandard);
-		return image;
+		return BitmapFrame.Create(stream);
 	}
 }
