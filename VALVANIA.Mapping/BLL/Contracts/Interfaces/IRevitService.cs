@@ -9,7 +9,7 @@ namespace VALVANIA.Mapping.BLL.Contracts.Interfaces
         IEnumerable<ParameterDTO> GetVALVANIAParameters(IEnumerable<VALVANIAParameterDTO> valvaNiaParameterDTOs);
 
         /// <summary>
-        /// Returns only shared parameters whose Guids are in the first list, limited to the given
+        /// Returns only shared parameters whose Guids are not in the first list, limited to the given
         /// category ids.
         /// </summary>
         IEnumerable<ParameterDTO> GetShareParameters(IEnumerable<Guid> valvaNiaParameterGuids, IEnumerable<long> validCategories);
