@@ -16,13 +16,13 @@ namespace VALVANIA.Filters.Revit.Commands.ButtonAvailability {
       }
       else {
         //Недоступна в браузере проекта, на спецификации, листе, чертежном виде и легенде:
-        bool isSupportedView = applicationData.ActiveUIDocument.ActiveView is ViewSchedule
+        bool isUnsupportedView = applicationData.ActiveUIDocument.ActiveView is ViewSchedule
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.DrawingSheet
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.DraftingView
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.Legend
           || applicationData.ActiveUIDocument.ActiveView.ViewType == ViewType.ProjectBrowser;
 
-        if (!isSupportedView) {
+        if (!isUnsupportedView) {
           isAvailable = true;
         }
         else {
