@@ -64,10 +64,9 @@ internal class CollectorService
             .Where(x => x.Name == elementName);
     }
 
-    public T GetInstanceByName<T>(string familyName) where T : FamilyInstance
+    public T GetInstanceByFamilyName<T>(string familyName) where T : FamilyInstance
     {
-        // Despite its name, this matches by family name, so it returns the first instance of any
-        // type in that family.
+        // Matches by family name, so it returns the first instance of any type in that family.
         return GetInstancesByFamilyName<T>(familyName)?.FirstOrDefault();
     }
 
