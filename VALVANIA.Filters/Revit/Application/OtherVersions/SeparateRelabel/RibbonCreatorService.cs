@@ -94,7 +94,7 @@ namespace VALVANIA.Filters.Revit.Application
         /// <summary>
         /// Обновляет подписи панели и кнопок плагина в соответствии с текущей локализацией.
         /// </summary>
-        public void InitializeRibbonPanelFilters()
+        public void UpdateRibbonTexts()
         {
             // Any missing key or API failure stops the relabelling at that point and is swallowed,
             // leaving the remaining labels in the previous language.
