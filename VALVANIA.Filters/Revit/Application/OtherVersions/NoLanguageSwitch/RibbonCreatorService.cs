@@ -17,11 +17,11 @@ namespace VALVANIA.Filters.Revit.Application
         /// <summary>
         /// Метод создания RibbonPanel фильтров
         /// </summary>
-        internal void CreateRibbonPanelFilters(string ribbonPanelName)
+        internal void CreateRibbonPanelFilters(string tabName)
         {
-            // With this overload, the tab named by ribbonPanelName must already exist, or the host
+            // With this overload, the tab named by tabName must already exist, or the host
             // throws.
-            _ribbonPanelFilters = _application.CreateRibbonPanel(ribbonPanelName, Savd.RibbonPanelFilters);
+            _ribbonPanelFilters = _application.CreateRibbonPanel(tabName, Savd.RibbonPanelFilters);
 
             /*Add filters*/
             var idConfigFilter = "valvania.filters.FilterConfiguration";
