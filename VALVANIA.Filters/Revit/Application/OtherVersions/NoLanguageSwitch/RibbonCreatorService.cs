@@ -3,7 +3,7 @@ using VALVANIA.Filters.Revit.Commands;
 using VALVANIA.Filters.Revit.Commands.ButtonAvailability;
 using System;
 using System.Collections.Generic;
-using Savd = VALVANIA.Filters.BLL.Services.Localization.Resx.Strings;
+using VALVANIA.Filters.BLL.Services.Localization.Resx;
 
 
 namespace VALVANIA.Filters.Revit.Application
@@ -21,25 +21,25 @@ namespace VALVANIA.Filters.Revit.Application
         {
             // With this overload, the tab named by tabName must already exist, or the host
             // throws.
-            _ribbonPanelFilters = _application.CreateRibbonPanel(tabName, Savd.RibbonPanelFilters);
+            _ribbonPanelFilters = _application.CreateRibbonPanel(tabName, Strings.RibbonPanelFilters);
 
             /*Add filters*/
             var idConfigFilter = "valvania.filters.FilterConfiguration";
             // The id also serves as the image name, so each button needs "<id>.png" and
             // "<id>_mini.png" among the embedded images.
-            var filterConfigurationButton = CreateButton<FilterConfigurationCommand, RibbonButtonAvailability>(idConfigFilter, Savd.RibbonButtonAddConfiguredFilter, Savd.RevitButtonTooltipAddConfiguredFilter, idConfigFilter);
+            var filterConfigurationButton = CreateButton<FilterConfigurationCommand, RibbonButtonAvailability>(idConfigFilter, Strings.RibbonButtonAddConfiguredFilter, Strings.RevitButtonTooltipAddConfiguredFilter, idConfigFilter);
 
             var idUniqueRunFilter = "valvania.filters.AddUniqueRunFilter";
-            var buttonUniqueRunFilter = CreateButton<AddUniqueRunFilterCommand, RibbonButtonAvailability>(idUniqueRunFilter, Savd.RibbonButtonAddUniqueRunFilter, Savd.RevitButtonTooltipAddUniqueRunFilter, idUniqueRunFilter);
+            var buttonUniqueRunFilter = CreateButton<AddUniqueRunFilterCommand, RibbonButtonAvailability>(idUniqueRunFilter, Strings.RibbonButtonAddUniqueRunFilter, Strings.RevitButtonTooltipAddUniqueRunFilter, idUniqueRunFilter);
 
             var idNotFoundFilter = "valvania.filters.AddNotFoundFilter";
-            var filterNotFoundButton = CreateButton<AddNotFoundFilterCommand, RibbonButtonAvailability>(idNotFoundFilter, Savd.RibbonButtonAddNotFoundFilter, Savd.RevitButtonTooltipAddNotFoundFilter, idNotFoundFilter);
+            var filterNotFoundButton = CreateButton<AddNotFoundFilterCommand, RibbonButtonAvailability>(idNotFoundFilter, Strings.RibbonButtonAddNotFoundFilter, Strings.RevitButtonTooltipAddNotFoundFilter, idNotFoundFilter);
 
-            var addPulldownButtonData = new PulldownButtonData("addPulldown", Savd.RibbonPulldownButtonCreateFilters)
+            var addPulldownButtonData = new PulldownButtonData("addPulldown", Strings.RibbonPulldownButtonCreateFilters)
             {
                 LargeImage = GetImageResource("valvania.filters.FilterPulldown.png"),
                 Image = GetImageResource("valvania.filters.FilterPulldown_mini.png"),
-                ToolTip = Savd.RibbonPulldownButtonTooltipCreateFilters
+                ToolTip = Strings.RibbonPulldownButtonTooltipCreateFilters
             };
 
 
@@ -47,22 +47,22 @@ namespace VALVANIA.Filters.Revit.Application
 
             /*Delete filters*/
             var idConfigFilterDelete = "valvania.filters.DeleteConfiguredFilters";
-            var configuredFilterButtonDelete = CreateButton<DeleteConfiguredFiltersCommand, RibbonButtonAvailability>(idConfigFilterDelete, Savd.RibbonButtonRemoveConfiguredFilter, Savd.RevitButtonTooltipRemoveConfiguredFilter, idConfigFilterDelete);
+            var configuredFilterButtonDelete = CreateButton<DeleteConfiguredFiltersCommand, RibbonButtonAvailability>(idConfigFilterDelete, Strings.RibbonButtonRemoveConfiguredFilter, Strings.RevitButtonTooltipRemoveConfiguredFilter, idConfigFilterDelete);
 
             var idUniqueRunFilterDelete = "valvania.filters.DeleteUniqueRunFilters";
-            var uniqueRunFilterButtonDelete = CreateButton<DeleteUniqueRunFiltersCommand, RibbonButtonAvailability>(idUniqueRunFilterDelete, Savd.RibbonButtonRemoveUniqueRunFilter, Savd.RevitButtonTooltipRemoveUniqueRunFilter, idUniqueRunFilterDelete);
+            var uniqueRunFilterButtonDelete = CreateButton<DeleteUniqueRunFiltersCommand, RibbonButtonAvailability>(idUniqueRunFilterDelete, Strings.RibbonButtonRemoveUniqueRunFilter, Strings.RevitButtonTooltipRemoveUniqueRunFilter, idUniqueRunFilterDelete);
 
             var idNotFoundFilterDelete = "valvania.filters.DeleteNotFoundRunFilters";
-            var notFoundRunFilterButtonDelete = CreateButton<DeleteNotFoundRunFiltersCommand, RibbonButtonAvailability>(idNotFoundFilterDelete, Savd.RibbonButtonRemoveNotFoundFilter, Savd.RevitButtonTooltipRemoveNotFoundFilter, idNotFoundFilterDelete);
+            var notFoundRunFilterButtonDelete = CreateButton<DeleteNotFoundRunFiltersCommand, RibbonButtonAvailability>(idNotFoundFilterDelete, Strings.RibbonButtonRemoveNotFoundFilter, Strings.RevitButtonTooltipRemoveNotFoundFilter, idNotFoundFilterDelete);
 
 
             // Reuses the icons of the remove-configured button instead of loading dedicated
             // pulldown images.
-            var deletePulldownButtonData = new PulldownButtonData("deletePulldown", Savd.RibbonPulldownButtonRemoveFilters)
+            var deletePulldownButtonData = new PulldownButtonData("deletePulldown", Strings.RibbonPulldownButtonRemoveFilters)
             {
                 LargeImage = configuredFilterButtonDelete.LargeImage,
                 Image = configuredFilterButtonDelete.Image,
-                ToolTip = Savd.RibbonPulldownButtonTooltipRemoveFilters
+                ToolTip = Strings.RibbonPulldownButtonTooltipRemoveFilters
             };
 
 
@@ -70,7 +70,7 @@ namespace VALVANIA.Filters.Revit.Application
             /*------*/
 
             var idCopyFilter = "valvania.filters.CopyFilter";
-            var copyFilterButtonData = CreateButton<CopyFilterCommand, RibbonButtonAvailability>(idCopyFilter, Savd.RibbonButtonCopyFilter, Savd.RevitButtonTooltipCopyFilter, idCopyFilter);
+            var copyFilterButtonData = CreateButton<CopyFilterCommand, RibbonButtonAvailability>(idCopyFilter, Strings.RibbonButtonCopyFilter, Strings.RevitButtonTooltipCopyFilter, idCopyFilter);
 
             // The order of the three items fixes the indices used below: 0 is the add pulldown, 1
             // is the copy button, 2 is the delete pulldown. The returned list is then reused to
