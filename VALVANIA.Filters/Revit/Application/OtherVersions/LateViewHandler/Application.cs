@@ -7,19 +7,19 @@ namespace VALVANIA.Filters.Revit.Application
     [Regeneration(RegenerationOption.Manual)]
     public class Application : IExternalApplication
     {
-        public Result OnStartup(UIControlledApplication e)
+        public Result OnStartup(UIControlledApplication application)
         {
             // Startup must run before the panel is built, because it creates the ribbon service
             // and the tab the panel goes into.
-            Result result = Initializer.OnStartup(e, "VALVANIA Test Filters");
-            Initializer.CreateRibbonPanelFilters(e);
+            Result result = Initializer.OnStartup(application, "VALVANIA Test Filters");
+            Initializer.CreateRibbonPanelFilters(application);
 
             return result;
         }
 
-        public Result OnShutdown(UIControlledApplication e)
+        public Result OnShutdown(UIControlledApplication application)
         {
-            return Initializer.OnShutdown(e);
+            return Initializer.OnShutdown(application);
         }
     }
 }
