@@ -80,14 +80,14 @@ namespace VALVANIA.Filters.Revit.Application
             }
         }
 
-        public static void TryAddConfigurationQuestion(Func<(bool, string, string, System.Collections.Generic.IEnumerable<int>, System.Collections.Generic.IEnumerable<int>)> addContent)
+        public static void TryAddConfigurationQuestion(Func<(bool, string, string, System.Collections.Generic.IEnumerable<int>, System.Collections.Generic.IEnumerable<int>)> question)
         {
-            _di.ConfigurationManager.AddConfigurationQuestion(addContent);
+            _di.ConfigurationManager.AddConfigurationQuestion(question);
         }
 
-        public static void SetLanguageAndEventResetUi(string selectedText)
+        public static void SetLanguageAndEventResetUi(string languageName)
         {
-            var language = GetLanguageByName(selectedText);
+            var language = GetLanguageByName(languageName);
             _di.LocalizationService.SetLanguage(language);
             // The language service is updated before subscribers are told, so redrawn UI reads the
             // new language.
