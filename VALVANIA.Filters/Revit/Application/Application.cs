@@ -163,10 +163,10 @@ namespace VALVANIA.Filters.Revit.Application
         /// <summary>
         /// Метод для получения перечисления, содержащего опорные языки на Данный момент в Revit
         /// </summary>
-        /// <param name="enum"></param>
+        /// <param name="language"></param>
         /// <returns></returns>
-        private static BLL.Contracts.Enums.Language GetRevitLanguage(LanguageType @enum) => 
-            (@enum == LanguageType.Russian ?
+        private static BLL.Contracts.Enums.Language GetRevitLanguage(LanguageType language) => 
+            (language == LanguageType.Russian ?
             BLL.Contracts.Enums.Language.ru_RU : BLL.Contracts.Enums.Language.en_US);
 
         /// <summary>
