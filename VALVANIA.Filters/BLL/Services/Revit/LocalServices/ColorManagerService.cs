@@ -52,13 +52,13 @@ internal class ColorManagerService
         Schema schema = Schema.Lookup(new Guid(schemaGuid));
         Entity entity = new Entity(schema);
 
-        Field f = schema.GetField("Red");
-        Field f2 = schema.GetField("Green");
-        Field f3 = schema.GetField("Blue");
+        Field redField = schema.GetField("Red");
+        Field greenField = schema.GetField("Green");
+        Field blueField = schema.GetField("Blue");
 
-        entity.Set(f, red);
-        entity.Set(f2, green);
-        entity.Set(f3, blue);
+        entity.Set(redField, red);
+        entity.Set(greenField, green);
+        entity.Set(blueField, blue);
 
         // Writing the entity replaces any earlier colour stored on the element under this schema,
         // and needs an open transaction.
@@ -77,11 +77,11 @@ internal class ColorManagerService
             return new Color(0, 0, 0);
         Schema schema = Schema.Lookup(new Guid(schemaGuid));
         Entity entity = filter.GetEntity(schema);
-        Field f = schema.GetField("Red");
-        Field f2 = schema.GetField("Green");
-        Field f3 = schema.GetField("Blue");
+        Field redField = schema.GetField("Red");
+        Field greenField = schema.GetField("Green");
+        Field blueField = schema.GetField("Blue");
         // The byte casts truncate, so a stored 300 reads back as 44.
-        Color color = new Color((byte)entity.Get<int>(f), (byte)entity.Get<int>(f2), (byte)entity.Get<int>(f3));
+        Color color = new Color((byte)entity.Get<int>(redField), (byte)entity.Get<int>(greenField), (byte)entity.Get<int>(blueField));
         return color;
     }
 
