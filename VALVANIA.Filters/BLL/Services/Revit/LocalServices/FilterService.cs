@@ -94,7 +94,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
                 Autodesk.Revit.DB.Color color = new Autodesk.Revit.DB.Color(rule.Color.R, rule.Color.G, rule.Color.B);
                 // Second rule, combined with AND: only elements whose run-id contains the plugin
                 // prefix match, so filters stay tied to elements this plugin tagged.
-                FilterRule copyFilterRule = ParameterFilterRuleFactory.CreateContainsRule(runIdParameterId, rule.PluginPrefix, true);
+                FilterRule pluginPrefixRule = ParameterFilterRuleFactory.CreateContainsRule(runIdParameterId, rule.PluginPrefix, true);
 
                 // A positive FilterId that still resolves to a filter is edited in place. A
                 // missing or deleted id falls through and a new filter is created.
@@ -102,7 +102,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
                 if(filterElement != null)
                 {
                     ChangeFilter(rule.FilterName, filterElement,
-                        new List<FilterRule> { filterRule, copyFilterRule },
+                        new List<FilterRule> { filterRule, pluginPrefixRule },
                         color, rule.Visibility);
                     filterElements.Add(filterElement);
                 }
@@ -111,7 +111,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
                     // Categories only apply when creating a filter. Existing filters keep the
                     // categories they already have.
                     filterElement = CreateNewFilter(rule.FilterName, rule.Categories.Select(x => (BuiltInCategory)x).ToList(),
-                        new List<FilterRule> { filterRule, copyFilterRule }, color, rule.Visibility);
+                        new List<FilterRule> { filterRule, pluginPrefixRule }, color, rule.Visibility);
                     filterElements.Add(filterElement);
                 }
             }
@@ -515,7 +515,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
                 case FilterIntegerRule filterIntegerRule:
                     // Yes/No parameters are stored as integer rules, so the parameter's data type
                     // tells them apart from plain ints. Any non-zero value reads as true.
-                    if(filterParameter is ParameterElement parameter2 && parameter2.GetDefinition().GetDataType() == SpecTypeId.Boolean.YesNo)
+                    if(filterParameter is ParameterElement integerParameter && integerParameter.GetDefinition().GetDataType() == SpecTypeId.Boolean.YesNo)
                     {
                         filterRuleDTO.ParameterValue = (filterIntegerRule.RuleValue != 0) ? true : false;
                         filterRuleDTO.StorageType = ParameterStorageType.YesNo;
