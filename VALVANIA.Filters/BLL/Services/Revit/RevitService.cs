@@ -245,7 +245,7 @@ public class RevitService : RevitBase, IRevitService
             if (familyInstance.MEPModel == null || familyInstance.MEPModel.ConnectorManager == null) return false;
 
             // Instances of this category are accepted by either family name prefix.
-            if (element.Category is not null && element.Category.Id.Value.Equals(-2008126))
+            if (element.Category is not null && element.Category.Id.Value.Equals((long)BuiltInCategory.OST_CableTrayFitting))
             {
                 return familyInstance.Symbol.FamilyName.StartsWith(StringConstants.ElementPrefix)
                        || familyInstance.Symbol.FamilyName.StartsWith(StringConstants.CableTrayPrefix);
@@ -253,7 +253,7 @@ public class RevitService : RevitBase, IRevitService
 
             // Instances of this category are accepted only by the fitting prefix; any other
             // category falls through to false.
-            if (element.Category is not null && element.Category.Id.Value.Equals(-2008010))
+            if (element.Category is not null && element.Category.Id.Value.Equals((long)BuiltInCategory.OST_DuctFitting))
             {
                 return familyInstance.Symbol.FamilyName.StartsWith(StringConstants.HerculesFitting);
             }
