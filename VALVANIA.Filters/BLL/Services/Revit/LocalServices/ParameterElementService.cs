@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using VALVANIA.Filters.BLL.Contracts.DomainDTO;
+using VALVANIA.Filters.BLL.Contracts.Enums;
 using VALVANIA.Filters.BLL.Services.Revit.Models;
 using VALVANIA.Filters.BLL.Services.Revit.Utils;
 
@@ -69,7 +70,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 
 		/// <summary>
 		/// Builds a DTO straight from a model parameter with no ParameterInfo, so there is no key
-		/// and conversion id 1 is used for both reading and writing back.
+		/// and conversion None is used for both reading and writing back.
 		/// </summary>
 		public static ParameterWithValueDTO GetParameterValue(Element element, Parameter revitParameter)
 		{
@@ -83,8 +84,8 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 				ParameterKey = null,
 				ParameterGuid = revitParameter.IsShared ? revitParameter.GUID : new Guid(),
 				ParameterName = revitParameter.Definition.Name,
-				ValueConversionId = 1,
-				ParameterValue = value == null ? null : ParameterInteractionUtils.ConvertFromRevit(value, 1),
+				ValueConversionId = (int)ConversionParameter.None,
+				ParameterValue = value == null ? null : ParameterInteractionUtils.ConvertFromRevit(value, (int)ConversionParameter.None),
 				IsReadOnly = revitParameter.IsReadOnly
 			};
 
