@@ -206,7 +206,7 @@ public class RibbonCreatorService
     /// </summary>
     private void UpdateRibbonTexts()
     {
-        // A missing key or a failed cast aborts the remaining assignments but is swallowed, so
+        // A missing key or a null entry aborts the remaining assignments but is swallowed, so
         // texts after the failing line keep their previous values and startup continues.
         try
         {
@@ -216,41 +216,41 @@ public class RibbonCreatorService
                 _ribbonPanelFilters.Title = Strings.RibbonPanelFilters;
             }
 
-            ((RibbonButton)_buttons["addPulldown"]).ItemText =
+            _buttons["addPulldown"].ItemText =
                 Strings.RibbonPulldownButtonCreateFilters;
-            ((RibbonButton)_buttons["addPulldown"]).ToolTip =
+            _buttons["addPulldown"].ToolTip =
                 Strings.RibbonPulldownButtonTooltipCreateFilters;
-            ((RibbonButton)_buttons["deletePulldown"]).ItemText =
+            _buttons["deletePulldown"].ItemText =
                 Strings.RibbonPulldownButtonRemoveFilters;
-            ((RibbonButton)_buttons["deletePulldown"]).ToolTip =
+            _buttons["deletePulldown"].ToolTip =
                 Strings.RibbonPulldownButtonTooltipRemoveFilters;
-            ((RibbonButton)_buttons["valvania.filters.FilterConfiguration"]).ItemText =
+            _buttons["valvania.filters.FilterConfiguration"].ItemText =
                 Strings.RibbonButtonAddConfiguredFilter;
-            ((RibbonButton)_buttons["valvania.filters.FilterConfiguration"]).ToolTip =
+            _buttons["valvania.filters.FilterConfiguration"].ToolTip =
                 Strings.RevitButtonTooltipAddConfiguredFilter;
-            ((RibbonButton)_buttons["valvania.filters.AddUniqueRunFilter"]).ItemText =
+            _buttons["valvania.filters.AddUniqueRunFilter"].ItemText =
                 Strings.RibbonButtonAddUniqueRunFilter;
-            ((RibbonButton)_buttons["valvania.filters.AddUniqueRunFilter"]).ToolTip =
+            _buttons["valvania.filters.AddUniqueRunFilter"].ToolTip =
                 Strings.RevitButtonTooltipAddUniqueRunFilter;
-            ((RibbonButton)_buttons["valvania.filters.AddNotFoundFilter"]).ItemText =
+            _buttons["valvania.filters.AddNotFoundFilter"].ItemText =
                 Strings.RibbonButtonAddNotFoundFilter;
-            ((RibbonButton)_buttons["valvania.filters.AddNotFoundFilter"]).ToolTip =
+            _buttons["valvania.filters.AddNotFoundFilter"].ToolTip =
                 Strings.RevitButtonTooltipAddNotFoundFilter;
-            ((RibbonButton)_buttons["valvania.filters.DeleteConfiguredFilters"]).ItemText =
+            _buttons["valvania.filters.DeleteConfiguredFilters"].ItemText =
                 Strings.RibbonButtonRemoveConfiguredFilter;
-            ((RibbonButton)_buttons["valvania.filters.DeleteConfiguredFilters"]).ToolTip =
+            _buttons["valvania.filters.DeleteConfiguredFilters"].ToolTip =
                 Strings.RevitButtonTooltipRemoveConfiguredFilter;
-            ((RibbonButton)_buttons["valvania.filters.DeleteUniqueRunFilters"]).ItemText =
+            _buttons["valvania.filters.DeleteUniqueRunFilters"].ItemText =
                 Strings.RibbonButtonRemoveUniqueRunFilter;
-            ((RibbonButton)_buttons["valvania.filters.DeleteUniqueRunFilters"]).ToolTip =
+            _buttons["valvania.filters.DeleteUniqueRunFilters"].ToolTip =
                 Strings.RevitButtonTooltipRemoveUniqueRunFilter;
-            ((RibbonButton)_buttons["valvania.filters.DeleteNotFoundRunFilters"]).ItemText =
+            _buttons["valvania.filters.DeleteNotFoundRunFilters"].ItemText =
                 Strings.RibbonButtonRemoveNotFoundFilter;
-            ((RibbonButton)_buttons["valvania.filters.DeleteNotFoundRunFilters"]).ToolTip =
+            _buttons["valvania.filters.DeleteNotFoundRunFilters"].ToolTip =
                 Strings.RevitButtonTooltipRemoveNotFoundFilter;
-            ((RibbonButton)_buttons["valvania.filters.CopyFilter"]).ItemText =
+            _buttons["valvania.filters.CopyFilter"].ItemText =
                 Strings.RibbonButtonCopyFilter;
-            ((RibbonButton)_buttons["valvania.filters.CopyFilter"]).ToolTip =
+            _buttons["valvania.filters.CopyFilter"].ToolTip =
                 Strings.RevitButtonTooltipCopyFilter;
         }
         catch (Exception)

@@ -487,7 +487,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
             var filterRuleDTO = new FilterRuleDTO
             {
                 PluginPrefix = pluginConfiguration.PluginPrefix,
-                Color = System.Drawing.Color.FromArgb((int)filterColor.Red, (int)filterColor.Green, (int)filterColor.Blue),
+                Color = System.Drawing.Color.FromArgb(filterColor.Red, filterColor.Green, filterColor.Blue),
                 ParameterId = elementFilterRule.GetRuleParameter().InvariantValue(),
                 Visibility = _visibilityManagerService.GetVisible(filterElement),
                 ParameterName = filterParameter.Name,
