@@ -29,8 +29,6 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 			}
 
 			_externalEvent = externalEvent;
-
-			_externalEvent = externalEvent;
 		}
 		
 		public void SetGlobalOnExceptionHandler(EventHandler<Exception> eventHandler)
@@ -82,7 +80,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 		/// </summary>
 		public void Execute(UIApplication uiApplication)
 		{
-			_eventHandlerService.EventCompleted += ServiceEventHandler_OnDispose; ;
+			_eventHandlerService.EventCompleted += ServiceEventHandler_OnDispose;
 			_eventHandlerService.Execute(uiApplication);
 		}
 
