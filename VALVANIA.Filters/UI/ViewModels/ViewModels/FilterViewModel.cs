@@ -49,8 +49,7 @@ namespace VALVANIA.Filters.UI.ViewModels.ViewModels
                     // throws if the new plugin has no parameters, and setting the plugin to null
                     // throws here as well.
                     Parameters = _selectedPlugin.Parameters;
-                    var first = Parameters.First();
-                    SelectedParameter = first;
+                    SelectedParameter = Parameters.First();
                 }
             }
         }

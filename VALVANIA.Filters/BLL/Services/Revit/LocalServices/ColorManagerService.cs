@@ -81,8 +81,7 @@ internal class ColorManagerService
         Field greenField = schema.GetField("Green");
         Field blueField = schema.GetField("Blue");
         // The byte casts truncate, so a stored 300 reads back as 44.
-        Color color = new Color((byte)entity.Get<int>(redField), (byte)entity.Get<int>(greenField), (byte)entity.Get<int>(blueField));
-        return color;
+        return new Color((byte)entity.Get<int>(redField), (byte)entity.Get<int>(greenField), (byte)entity.Get<int>(blueField));
     }
 
     /// <summary>

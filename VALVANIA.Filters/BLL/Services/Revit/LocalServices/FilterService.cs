@@ -459,8 +459,7 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
                 ElementParameterFilter parameterFilterRule = new ElementParameterFilter(rule);
                 filterList.Add(parameterFilterRule);
             }
-            LogicalAndFilter parameterLogicAndFilter = new LogicalAndFilter(filterList);
-            return parameterLogicAndFilter;
+            return new LogicalAndFilter(filterList);
         }
         public string GetRunStringId(Element element)
         {

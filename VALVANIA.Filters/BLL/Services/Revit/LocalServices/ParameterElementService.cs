@@ -174,10 +174,8 @@ namespace VALVANIA.Filters.BLL.Services.Revit.LocalServices
 
 			dynamic valueToRevit = ParameterInteractionUtils.
 				ConvertToRevit(parameter.ParameterValue, parameter.ValueConversionId);
-			bool result = ParameterInteractionUtils.
+			return ParameterInteractionUtils.
 				SetValue(parameterInElement, valueToRevit);
-
-			return result;
 		}
 
 

@@ -217,15 +217,12 @@ namespace VALVANIA.Filters.Revit.Application
             // returning null, so a wrong name fails during ribbon creation.
             if (stream == null)
             {
-                var mes = $"{assemblyPath}.Resources.Images.ButtonImages.{imageName} not found";
-                throw new Exception(mes);
+                throw new Exception($"{assemblyPath}.Resources.Images.ButtonImages.{imageName} not found");
             }
 
             // BitmapFrame.Create decodes the image from the stream, which is left open because the
             // frame may still read from it.
-            ImageSource result = BitmapFrame.Create(stream);
-
-            return result;
+            return BitmapFrame.Create(stream);
         }
     }
 }
