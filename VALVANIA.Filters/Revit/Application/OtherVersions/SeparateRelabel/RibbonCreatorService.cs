@@ -40,7 +40,7 @@ namespace VALVANIA.Filters.Revit.Application
             var addConfiguredFilterButton = CreateButton<FilterConfigurationCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonAddConfiguredFilter, Strings.RevitButtonTooltipAddConfiguredFilter, buttonIdName);
 
             buttonIdName = "valvania.filters.AddUniqueRunFilter";
-            var addFilterMurButton = CreateButton<AddUniqueRunFilterCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonAddUniqueRunFilter, Strings.RevitButtonTooltipAddUniqueRunFilter, buttonIdName);
+            var addUniqueRunFilterButton = CreateButton<AddUniqueRunFilterCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonAddUniqueRunFilter, Strings.RevitButtonTooltipAddUniqueRunFilter, buttonIdName);
 
             buttonIdName = "valvania.filters.AddNotFoundFilter";
             var addNotFoundFilterButton = CreateButton<AddNotFoundFilterCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonAddNotFoundFilter, Strings.RevitButtonTooltipAddNotFoundFilter, buttonIdName);
@@ -53,7 +53,7 @@ namespace VALVANIA.Filters.Revit.Application
             var deleteFilterConfigurationButton = CreateButton<DeleteConfiguredFiltersCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonRemoveConfiguredFilter, Strings.RevitButtonTooltipRemoveConfiguredFilter, buttonIdName);
 
             buttonIdName = "valvania.filters.DeleteUniqueRunFilters";
-            var deleteFilterMurButton = CreateButton<DeleteUniqueRunFiltersCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonRemoveUniqueRunFilter, Strings.RevitButtonTooltipRemoveUniqueRunFilter, buttonIdName);
+            var deleteUniqueRunFilterButton = CreateButton<DeleteUniqueRunFiltersCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonRemoveUniqueRunFilter, Strings.RevitButtonTooltipRemoveUniqueRunFilter, buttonIdName);
 
             buttonIdName = "valvania.filters.DeleteNotFoundRunFilters";
             var deleteNotFoundRunFiltersButton = CreateButton<DeleteNotFoundRunFiltersCommand, RibbonButtonAvailability>(buttonIdName, Strings.RibbonButtonRemoveNotFoundFilter, Strings.RevitButtonTooltipRemoveNotFoundFilter, buttonIdName);
@@ -75,11 +75,11 @@ namespace VALVANIA.Filters.Revit.Application
             // The pushbuttons go into the pulldowns only after stacking; the returned items are
             // added to the same list so every control gets registered below by its name.
             filterItems.Add(addPulldown.AddPushButton(addConfiguredFilterButton));
-            filterItems.Add(addPulldown.AddPushButton(addFilterMurButton));
+            filterItems.Add(addPulldown.AddPushButton(addUniqueRunFilterButton));
             filterItems.Add(addPulldown.AddPushButton(addNotFoundFilterButton));
 
             filterItems.Add(deletePulldown.AddPushButton(deleteFilterConfigurationButton));
-            filterItems.Add(deletePulldown.AddPushButton(deleteFilterMurButton));
+            filterItems.Add(deletePulldown.AddPushButton(deleteUniqueRunFilterButton));
             filterItems.Add(deletePulldown.AddPushButton(deleteNotFoundRunFiltersButton));
 
             foreach (var item in filterItems)
