@@ -210,14 +210,14 @@ namespace VALVANIA.Filters.Revit.Application
             var assemblyName = assemblyExecutable.GetName().Name;
             // Remove throws if the assembly name is shorter than five characters, and a renamed
             // assembly changes the prefix that every image lookup depends on.
-            var assemblyPath = assemblyName.Remove(assemblyName.Length - 5);
-            var stream = assemblyExecutable.GetManifestResourceStream($"{assemblyPath}.Resources.Images.ButtonImages.{imageName}");
+            var resourcePrefix = assemblyName.Remove(assemblyName.Length - 5);
+            var stream = assemblyExecutable.GetManifestResourceStream($"{resourcePrefix}.Resources.Images.ButtonImages.{imageName}");
 
             // A missing resource throws with the full resource name in the message instead of
             // returning null, so a wrong name fails during ribbon creation.
             if (stream == null)
             {
-                throw new Exception($"{assemblyPath}.Resources.Images.ButtonImages.{imageName} not found");
+                throw new Exception($"{resourcePrefix}.Resources.Images.ButtonImages.{imageName} not found");
             }
 
             // BitmapFrame.Create decodes the image from the stream, which is left open because the
