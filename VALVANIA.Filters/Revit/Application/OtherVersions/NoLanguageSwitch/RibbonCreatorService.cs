@@ -91,11 +91,11 @@ namespace VALVANIA.Filters.Revit.Application
             pullDownMenus.Add(deletePulldown.AddPushButton(notFoundRunFilterButtonDelete));
 
             /*add button link*/
-            using (var i = pullDownMenus.GetEnumerator())
+            using (var enumerator = pullDownMenus.GetEnumerator())
             {
-                while (i.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    var ribbonItem = i.Current;
+                    var ribbonItem = enumerator.Current;
                     // Dictionary.Add throws on a duplicate key, so every ribbon item name must be
                     // unique: the three stacked items and the six push-button ids. The two
                     // pulldowns are stored too, as PulldownButton derives from RibbonButton.
